@@ -1,0 +1,31 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RespawnCleanup : MonoBehaviour {
+	public string[] destroyTheseObjects;
+	public DS_ObjectCreation[] createTheseObjects;
+	
+	void Start () {
+		if (destroyTheseObjects.Length > 0) {
+			for (int i = 0; i < destroyTheseObjects.Length; i++) {
+				if (GameObject.Find(destroyTheseObjects[i]) != null) {
+					GameObject tempGameObject = GameObject.Find(destroyTheseObjects[i]);
+					Destroy(tempGameObject);
+				}
+			}
+		}
+		if (createTheseObjects.Length > 0) {
+			for (int j = 0; j < createTheseObjects.Length; j++) {
+				Transform tempTransform = transform;
+				if (createTheseObjects[j].createLocation != null)
+					tempTransform = createTheseObjects[j].createLocation;
+						
+				if (GameObject.Find(createTheseObjects[j].findGameObjectLocation) != null)
+					tempTransform = GameObject.Find(createTheseObjects[j].findGameObjectLocation).transform;
+
+				GameObject tempRespawn1 = (GameObject)Instantiate(createTheseObjects[j].createObject, tempTransform.position, tempTransform.rotation); 					
+			}
+		}
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,74 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UI_DestroyObjectTracker : MonoBehaviour
+{
+	public UI_DestroyObjectTrackerSetup UI;
+
+	public GameObject[] trackObjects;
+
+	private Extra_UI_Controller theExtraUIController;
+
+	private int objectsDestroyed;
+
+	public virtual void Start()
+	{
+		if ((UnityEngine.Object)GameObject.Find("The UI") != (UnityEngine.Object)null)
+		{
+			theExtraUIController = (Extra_UI_Controller)GameObject.Find("The UI").GetComponent(typeof(Extra_UI_Controller));
+		}
+		UnityEngine.MonoBehaviour.print((object)("tracking objects: " + trackObjects.Length));
+	}
+
+	public virtual void Update()
+	{
+		if (trackObjects.Length > 0)
+		{
+			int num = 0;
+			GameObject[] array = trackObjects;
+			int i = 0;
+			for (int length = array.Length; i < length; i++)
+			{
+                if (array[i] == null)
+				{
+					num++;
+				}
+			}
+			objectsDestroyed = num;
+		}
+		else
+		{
+			UnityEngine.Object.Destroy((UnityEngine.Object)base.gameObject);
+		}
+		UI_Link();
+	}
+
+	public virtual void UI_Link()
+	{
+		ExtraUISetup extraUISetup = null;
+		if (UI.use == UI_Bar_Choice.BAR_A)
+		{
+			extraUISetup = theExtraUIController.barA;
+		}
+		else if (UI.use == UI_Bar_Choice.BAR_B)
+		{
+			extraUISetup = theExtraUIController.barB;
+		}
+		else if (UI.use == UI_Bar_Choice.BAR_C)
+		{
+			extraUISetup = theExtraUIController.barC;
+		}
+		extraUISetup.barMode = barMode.Hidden;
+		if (objectsDestroyed != trackObjects.Length)
+		{
+			extraUISetup.isActive = true;
+			extraUISetup.subtitle = objectsDestroyed + " / " + trackObjects.Length + " " + UI.title;
+		}
+		else
+		{
+			extraUISetup.isActive = false;
+			UnityEngine.Object.Destroy((UnityEngine.Object)base.gameObject);
+		}
+	}
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class AI_Pathfinder : UnityEngine.MonoBehaviour {
+    public AI_Pathfinder() {
+    }
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class IgnoreEnemyCount : UnityEngine.MonoBehaviour {
+    public IgnoreEnemyCount() {
+    }
+    public void Start() {
+    }
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class LookAtPlayer : UnityEngine.MonoBehaviour {
+    public LookAtPlayer() {
+    }
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class w : UnityEngine.MonoBehaviour {
+    public w() {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ag : MonoBehaviour
+{
+    virtual public void Main() {}
+}
