@@ -3,6 +3,8 @@ using System;
 
 internal partial class GarbageCollectManager : MonoBehaviour
 {
+	private int frameFreq;
+
 	public GarbageCollectManager()
 	{
 		// frame frequency to call System.GC.Collect()

@@ -62,7 +62,7 @@ public class SpawnPoint : MonoBehaviour {
 		if (ImmunityEngine.buildForDesktops && destroyPointWhenEnemiesReach > 1) destroyPointWhenEnemiesReach = (int)(destroyPointWhenEnemiesReach * timesEnemyCountOnDesktopBy);
 	}
 	
-	void EnemyKilled(AI_Controller_Simple theController) {
+	public void EnemyKilled(AI_Controller_Simple theController) {
 		if (theController.parentSpawnPoint == this) {
 			enemiesKilled ++;
 			killCount ++;
