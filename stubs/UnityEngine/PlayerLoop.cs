@@ -46,6 +46,7 @@ namespace UnityEngine
 			Application.levelToLoad = null;
 			Application.quit = false;
 			Device(RuntimePlatform.OSXPlayer, "Desktop", 480, 320);
+			Application.systemLanguage = SystemLanguage.English;
 			Screen.showCursor = true;
 			Random.source = new System.Random(1);
 		}
@@ -57,6 +58,8 @@ namespace UnityEngine
 			Screen.width = width;
 			Screen.height = height;
 		}
+
+		public static void Language(SystemLanguage language) { Application.systemLanguage = language; }
 
 		public static void Resource(string path, Object asset) { Resources.table[path] = asset; }
 

@@ -9,6 +9,7 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { Return = 13 }
 	public enum ScaleMode { StretchToFill }
+	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
 
 	public static class Application
 	{
@@ -19,6 +20,7 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get { return level; } }
 		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.OSXPlayer;
+		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 
 		public static void LoadLevel(string name) { levelToLoad = name; }
 		public static void Quit() { quit = true; }

@@ -78,6 +78,111 @@ public class ImmunityEngineNotifications
 
 }
 
+//What an action does when it runs: carried out by ImmunityClasses.RunImmunityActions below.
+[System.Serializable]
+public class ImmunityActions
+{
+    public bool triggered;
+    public DS_ObjectCreation[] create;
+    public ImmunityActionsActivation activation;
+    public ImmunityActionsTriggers triggers;
+    public ImmunityActionsUI UI;
+    public ImmunityActionsDestroy destroy;
+    public ImmunityActionsAudio audio;
+    public ImmunityActionsEngine engine;
+}
+[System.Serializable]
+public class ImmunityActionsActivation
+{
+    public ImmunityActionsActivation_gameObjects[] gameObjects;
+    public ImmunityActionsActivation_findAndActivate[] findAndActivate;
+    public string[] activateCoinGroup;
+}
+[System.Serializable]
+public class ImmunityActionsActivation_gameObjects
+{
+    public GameObject @object;
+    public bool activate;
+}
+[System.Serializable]
+public class ImmunityActionsActivation_findAndActivate
+{
+    public string find;
+    public bool activate;
+}
+[System.Serializable]
+public class ImmunityActionsTriggers
+{
+    public ImmunityActionsTriggers_findAndTrigger[] findDistanceTriggers;
+    public ImmunityActionsTriggers_findDoor[] findDoors;
+    public ImmunityActionsTriggers_findEmitter[] findEmitters;
+}
+[System.Serializable]
+public class ImmunityActionsTriggers_findAndTrigger
+{
+    public string findDistanceTrigger = string.Empty;
+    public bool trigger;
+}
+[System.Serializable]
+public class ImmunityActionsTriggers_findDoor
+{
+    public string findDoor = string.Empty;
+    public bool open;
+}
+[System.Serializable]
+public class ImmunityActionsTriggers_findEmitter
+{
+    public string findEmitter = string.Empty;
+    public bool emit;
+}
+[System.Serializable]
+public class ImmunityActionsUI
+{
+    public bool modifyInterface;
+    public bool showJump;
+    public bool showAttack;
+    public bool showKunai;
+    public bool showSpecial;
+    public bool forceShowUI;
+    public bool resetLocations;
+}
+[System.Serializable]
+public class ImmunityActionsDestroy
+{
+    public GameObject[] gameObjects;
+    public string[] findAndDestroy;
+}
+[System.Serializable]
+public class ImmunityActionsAudio
+{
+    public string loadSound = string.Empty;
+    public float volume = 1;
+    public float pitch = 1;
+}
+[System.Serializable]
+public class ImmunityActionsEngine
+{
+    public bool freeUnusedAssets;
+}
+
+//Actions run every X seconds, up to repeatLimit times (-1: no limit): carried out by ImmunityClasses.ImmunityTimedAction below.
+[System.Serializable]
+public class ImmunityTimedAction
+{
+    public bool useTimedActions;
+    public ImmunityTimedActionOptions options;
+    public ImmunityActions actions;
+}
+[System.Serializable]
+public class ImmunityTimedActionOptions
+{
+    public int repeatLimit = -1;
+    public float everyXSeconds;
+    public bool runAtFirstUpdate;
+    public float countdown;
+    public bool startFlag;
+}
+
 [System.Serializable]
 public class ImmunityClasses : MonoBehaviour
 {
