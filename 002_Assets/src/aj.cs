@@ -4,7 +4,7 @@ using UnityScript.Lang;
 using UnityEngine;
 
 [Serializable]
-public class CoinActivator : MonoBehaviour
+public class Collectable_COIN_ActivateObjects : MonoBehaviour
 {
     public bool deactivateAllCoinsAtStart = false;
     public bool disableGameObjectsAtStart = false;

@@ -145,7 +145,7 @@ namespace UnityEngine
 			return isGrounded;
 		}
 
-		internal void Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			Vector3 from = transform.position, to = from + motion;
 			if (to.y < 0) to.y = 0;

@@ -1,6 +1,14 @@
 using System;
 using UnityEngine;
 
+//The joystick's room to move, in screen pixels
+[Serializable]
+public class Boundary
+{
+	public Vector2 min = Vector2.zero;
+	public Vector2 max = Vector2.zero;
+}
+
 [RequireComponent(typeof(GUITexture))]
 [Serializable]
 public class Controls : MonoBehaviour
