@@ -10,7 +10,7 @@ public class PortalSFX : MonoBehaviour
     private float scaleY = 0.0f;
     public virtual void Start()
     {
-        if (theMaterial != null) theMaterial = this.renderer.sharedMaterial;
+        if (theMaterial == null) theMaterial = this.renderer.sharedMaterial;
     }
 
     public virtual void Update()

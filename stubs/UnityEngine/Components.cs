@@ -103,7 +103,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera current { get { return main; } }
+		// Only set while a camera renders, which scripts never see.
+		public static Camera current { get { return null; } }
 
 		// A 60 degree perspective camera looking along its forward axis.
 		public Ray ScreenPointToRay(Vector3 position)

@@ -123,8 +123,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value)
 		{
+			bool received = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour) PlayerLoop.Call(c, methodName, value);
+				if (c is MonoBehaviour) received |= PlayerLoop.Call(c, methodName, value);
+			if (!received) PlayerLoop.errors.Add("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)

@@ -114,12 +114,13 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			shown.Clear();
+			Coroutine[] running = coroutines.ToArray();
 			List<MonoBehaviour> live = Behaviours();
 			foreach (MonoBehaviour m in live)
 				if (!m.started && Alive(m)) { m.started = true; Call(m, "Start"); }
 			foreach (MonoBehaviour m in live)
 				if (Alive(m)) Call(m, "Update");
-			foreach (Coroutine c in coroutines.ToArray())
+			foreach (Coroutine c in running)
 				if (!c.owner.destroyed && c.owner.gameObject.activeInHierarchy) c.Step();
 			coroutines.RemoveAll(c => c.done || c.owner.destroyed);
 			foreach (MonoBehaviour m in live)
@@ -199,14 +200,15 @@ namespace UnityEngine
 		}
 
 		// Calls a message by name, public or not, as Unity does; an IEnumerator it returns runs as a coroutine.
-		internal static void Call(Component target, string message, params object[] args)
+		internal static bool Call(Component target, string message, params object[] args)
 		{
 			MethodInfo method = Find(target.GetType(), message, args.Length);
 			if (method == null && args.Length > 0) { method = Find(target.GetType(), message, 0); args = new object[0]; }
-			if (method == null) return;
+			if (method == null) return false;
 			object result = null;
 			if (Guard(target, () => { result = method.Invoke(target, args); return true; }) && result is IEnumerator routine)
 				((MonoBehaviour)target).StartCoroutine(routine);
+			return true;
 		}
 
 		static MethodInfo Find(Type type, string name, int parameters)
@@ -238,8 +240,8 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is Collider col) || !col.enabled || col.destroyed || Inside(col, from) || !Inside(col, to)) continue;
-					go.SendMessage("OnTriggerEnter", mover);
-					mover.gameObject.SendMessage("OnTriggerEnter", col);
+					foreach (Component m in go.components.ToArray()) if (m is MonoBehaviour) Call(m, "OnTriggerEnter", mover);
+					foreach (Component m in mover.gameObject.components.ToArray()) if (m is MonoBehaviour) Call(m, "OnTriggerEnter", col);
 				}
 			}
 		}

@@ -70,7 +70,7 @@ namespace UnityEngine
 		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static Vector3 mouse;
 
-		public static bool anyKeyDown { get { return pressed.Count > 0; } }
+		public static bool anyKeyDown { get { foreach (string p in pressed) if (!p.Contains(" up ")) return true; return false; } }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }

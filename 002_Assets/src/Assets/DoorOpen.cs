@@ -72,7 +72,7 @@ public partial class DoorOpen : MonoBehaviour
 	
 	public virtual void Move (Vector3 start, Vector3 end)
 	{
-		if (springMode) {transform.position = Vector3.Lerp (transform.position, end, Time.deltaTime * theSpeed);}
-		else {transform.position = Vector3.Lerp (start, end, timer);}
+		if (springMode) {theTransform.position = Vector3.Lerp (theTransform.position, end, Time.deltaTime * theSpeed);}
+		else {theTransform.position = Vector3.Lerp (start, end, timer);}
 	}
 }

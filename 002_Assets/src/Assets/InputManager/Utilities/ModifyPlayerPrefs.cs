@@ -53,7 +53,7 @@ public class ModifyPlayerPrefs : MonoBehaviour {
 			Application.LoadLevel(changeLevelOnEndDesktopOverride);		
 		}
 
-		if(changeLevelOnEnd != string.Empty) {			
+		else if(changeLevelOnEnd != string.Empty) {			
 			print(name + " - Loading Level: " + changeLevelOnEnd);
 			Application.LoadLevel(changeLevelOnEnd);		
 		}

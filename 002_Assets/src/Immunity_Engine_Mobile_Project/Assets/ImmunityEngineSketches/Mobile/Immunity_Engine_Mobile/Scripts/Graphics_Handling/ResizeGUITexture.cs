@@ -28,8 +28,8 @@ public class ResizeGUITexture : MonoBehaviour
 		if (Screen.width <= resizeIfScreenWiderThan)
 		{
 			Rect newInset = guiTexture.pixelInset;
-			newInset.x = this.newSizeX;
-			newInset.y = this.newSizeY;
+			newInset.width = this.newSizeX;
+			newInset.height = this.newSizeY;
 			guiTexture.pixelInset = newInset;
 		}
 		Destroy (this);
