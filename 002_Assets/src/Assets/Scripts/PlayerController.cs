@@ -268,6 +268,7 @@ public class PlayerController : MonoBehaviour
 		flags.specialAttacking = false;
 		flags.specialAttackFlag = false;
 		flags.isHit = false;
+		landing = false;
 		if (references.specialRenderer != null) references.specialRenderer.enabled = false;
 		flags.idle = true;
 		PlayAnimation(animationNames.animationIdle);
@@ -329,7 +330,6 @@ public class PlayerController : MonoBehaviour
 		flags.isDead = false;
 		flags.jumping = false;
 		flags.jumpAttacking = false;
-		landing = false;
 		ResetIdle();
 		if (references.spawn != null && GameObject.Find("SpawnManager") != null)
 		{
