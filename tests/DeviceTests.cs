@@ -13,6 +13,13 @@ public class DeviceTests : Host
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal(new Rect(10, 20, 64, 64), resize.guiTexture.pixelInset);
 		Assert.Null(resize.GetComponent(typeof(ResizeGUITexture)));
+
+		PlayerLoop.Device(RuntimePlatform.IPhonePlayer, "iPhone2,1", 480, 320);
+		resize = Add<ResizeGUITexture>("Jump Button");
+		resize.guiTexture.pixelInset = new Rect(10, 20, 64, 64);
+		resize.newSizeX = resize.newSizeY = 32;
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal(new Rect(10, 20, 32, 32), resize.guiTexture.pixelInset);
 	}
 
 	static AudioSource Music()

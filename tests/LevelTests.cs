@@ -129,6 +129,18 @@ public class LevelTests : Host
 	}
 
 	[Fact]
+	public void DoorMovesTheTransformItIsGiven()
+	{
+		DoorOpen door = Door();
+		Transform panel = new GameObject("Panel").transform;
+		door.theTransform = panel;
+		door.openDoor = true;
+		PlayerLoop.Run(3.5f, 0.25f);
+		Assert.Equal(new Vector3(0, 3, 0), panel.position);
+		Assert.Equal(new Vector3(1, 0, 0), door.transform.position);
+	}
+
+	[Fact]
 	public void SpringDoorEasesTowardsItsGoal()
 	{
 		DoorOpen door = Door();
@@ -203,7 +215,6 @@ public class LevelTests : Host
 	{
 		Renderer portal = Add<Renderer>("Portal");
 		PortalSFX sfx = (PortalSFX)portal.gameObject.AddComponent(typeof(PortalSFX));
-		sfx.theMaterial = portal.sharedMaterial;
 		PlayerLoop.Run(1f, 0.25f);
 		Vector2 scale = portal.sharedMaterial.mainTextureScale;
 		Assert.Equal(System.Math.Cos(1) * 0.5 + 1, scale.x, 3);

@@ -77,7 +77,9 @@ public class MenusTests : Host
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal("Main Menu", PlayerLoop.loadedLevel);
 
-		Add<ModifyPlayerPrefs>("End Of Level").changeLevelOnEndDesktopOverride = "Desktop Menu";
+		ModifyPlayerPrefs both = Add<ModifyPlayerPrefs>("End Of Level");
+		both.changeLevelOnEndDesktopOverride = "Desktop Menu";
+		both.changeLevelOnEnd = "Main Menu";
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal("Desktop Menu", PlayerLoop.loadedLevel);
 	}
