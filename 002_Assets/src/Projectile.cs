@@ -159,7 +159,6 @@ public class Projectile : MonoBehaviour
                         hitDelayCounter = hitDelay;
                     }
                     if (customSoundPath != string.Empty) GlobalAudioSFX.LoadAndPlaySound(customSoundPath, 1, 1);
-                    if (causeDaze) thePlayerController.dazePlayer(dazeValue);
                     if (timeToDie != null) timeToDie.LaunchPrefab();
                     if (destroyProjectileOnHit) UnityEngine.Object.Destroy(gameObject);
                     if (destroyComponentOnHit) UnityEngine.Object.Destroy(this);

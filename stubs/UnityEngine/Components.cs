@@ -11,7 +11,8 @@ namespace UnityEngine
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum SkinQuality { Auto = 0, Bone1 = 1 }
 
-	// Every clip is one second long; the playing state's time runs with the frames. A Once clip stops and rewinds at its end.
+	// Every clip is one second long; the playing state's time runs with the frames. A Once clip stops and rewinds at its end;
+	// a Loop or ClampForever clip plays on, its normalizedTime counting past 1 (1.5 is half way through the second loop).
 	public sealed class AnimationState : TrackedReference
 	{
 		internal float time;
@@ -33,8 +34,14 @@ namespace UnityEngine
 	{
 		internal List<AnimationState> states = new List<AnimationState>();
 		internal AnimationState current;
+		WrapMode mode = WrapMode.Once;
 
-		public WrapMode wrapMode { get; set; } = WrapMode.Once;
+		// Setting it sets every state's wrap mode too, as Unity does.
+		public WrapMode wrapMode
+		{
+			get { return mode; }
+			set { mode = value; foreach (AnimationState s in states) s.wrapMode = value; }
+		}
 
 		public AnimationState this[string name]
 		{
@@ -69,10 +76,7 @@ namespace UnityEngine
 		{
 			if (current == null || !current.playing) return;
 			current.time += deltaTime * current.speed;
-			if (current.time < 1) return;
-			if (current.wrapMode == WrapMode.Loop) current.time -= (float)Math.Floor(current.time);
-			else if (current.wrapMode == WrapMode.ClampForever) current.time = Math.Min(current.time, 1);
-			else { current.playing = false; current.weight = 0; current.time = 0; }
+			if (current.time >= 1 && current.wrapMode == WrapMode.Once) { current.playing = false; current.weight = 0; current.time = 0; }
 		}
 	}
 
