@@ -129,6 +129,41 @@ public class EnemyAITests : Host
 	}
 
 	[Fact]
+	public void GhoulGrowlsAsItRisesAndGroansWhenHitThroughEnemySpeechWithAPauseBetween()
+	{
+		PlayerController player = Level();
+		Under(Under(new GameObject("Engine"), new GameObject("Audio")), new GameObject("Enemy Speech")).AddComponent(typeof(EnemySpeech));
+		AudioSource one = Add<AudioSource>("ES Channel 1"), two = Add<AudioSource>("ES Channel 2");
+		Add<AudioSource>("ES Channel 3");
+		AudioClip growl = new AudioClip(), ow = new AudioClip();
+		PlayerLoop.Resource("Audio/Ghoul/Growl", growl);
+		PlayerLoop.Resource("Audio/Ghoul/Ow", ow);
+		AudioSetup voice = (AudioSetup)PlayerLoop.Prefab("Ghoul Voice").AddComponent(typeof(AudioSetup));
+		voice.audioSetup.isActive = true;
+		voice.audioSetup.spawned = new[] { new AI_Controller_Simple_EnemyAudio_Sound { soundPath = "Audio/Ghoul/Growl", delay = 1 } };
+		voice.audioSetup.gettingHit = new[] { new AI_Controller_Simple_EnemyAudio_Sound { soundPath = "Audio/Ghoul/Ow", volume = 0.8f } };
+		AI_Controller_Simple prefab = Ghoul();
+		prefab.audioSetup.useAudioTemplate = voice.gameObject;
+		prefab.health = 25;
+		prefab.canAttack = false;
+		PlayerLoop.Run(2.1f, 0.1f);
+		AI_Controller_Simple ghoul = Spawn(prefab, new Vector3(0, 0, 2));
+		PlayerLoop.Frame(0.1f);
+		Assert.Null(GameObject.Find("Ghoul Voice(Clone)"));
+		Assert.Same(growl, one.clip);
+		Assert.True(one.isPlaying);
+		PlayerLoop.Run(0.3f, 0.1f);
+		Reciever(ghoul).transferDamage(10, player.transform, false, 0, 0);
+		Assert.Equal(15, ghoul.health);
+		Assert.False(two.isPlaying);
+		PlayerLoop.Run(0.8f, 0.1f);
+		Reciever(ghoul).transferDamage(10, player.transform, false, 0, 0);
+		Assert.Same(ow, two.clip);
+		Assert.Equal(0.8f, two.volume);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
 	public void GhoulOutOfReachWaitsAndOneLeftFarBehindOrUnderTheLevelGoes()
 	{
 		Level();
@@ -140,7 +175,7 @@ public class EnemyAITests : Host
 		PlayerLoop.Run(1f, 0.1f);
 		Assert.Equal(new Vector3(0, 0, 27), waiting.transform.position);
 		Assert.False(waiting.targetInProximity);
-		Assert.NotNull(waiting.gameObject);
+		Assert.True(waiting != null);
 		Assert.True(left == null && fallen == null);
 		Assert.Empty(PlayerLoop.errors);
 	}
