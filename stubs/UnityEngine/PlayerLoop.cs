@@ -162,6 +162,8 @@ namespace UnityEngine
 			if (o.destroyed) return;
 			if (o is GameObject go)
 			{
+				// Unity deactivates the object first: its scripts get OnDisable seeing it inactive, then OnDestroy.
+				if (go.activeInHierarchy) { go.activeSelf = false; ActivationChanged(go); }
 				foreach (Transform child in go.transform) DestroyNow(child.gameObject);
 				foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
 				go.destroyed = true;

@@ -21,6 +21,17 @@ public class LocalizeSimpleTexts
 }
 
 [Serializable]
+public class LocalizeSimpleLocalizations
+{
+	public LocalizeSimpleTexts english;
+	public LocalizeSimpleTexts chinese;
+	public LocalizeSimpleTexts korean;
+	public LocalizeSimpleTexts spanish;
+	public LocalizeSimpleTexts french;
+	public LocalizeSimpleTexts german;
+}
+
+[Serializable]
 public class LocalizeSimpleText : MonoBehaviour
 {
 	private bool updateFlag;
