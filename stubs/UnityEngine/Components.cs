@@ -11,7 +11,8 @@ namespace UnityEngine
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum SkinQuality { Auto = 0, Bone1 = 1 }
 
-	// Every clip is one second long; the playing state's time runs with the frames. A Once clip stops and rewinds at its end.
+	// Every clip is one second long; the playing state's time runs with the frames. A Once clip stops and rewinds at its end;
+	// Play (and CrossFade) stops and rewinds the other playing states, as Stop does.
 	public sealed class AnimationState : TrackedReference
 	{
 		internal float time;
@@ -51,7 +52,12 @@ namespace UnityEngine
 		public bool Play(string animation, PlayMode mode)
 		{
 			current = this[animation];
-			foreach (AnimationState s in states) { s.playing = s == current; s.weight = s == current ? 1 : 0; }
+			foreach (AnimationState s in states)
+			{
+				if (s.playing && s != current) s.time = 0;
+				s.playing = s == current;
+				s.weight = s == current ? 1 : 0;
+			}
 			current.time = 0;
 			return true;
 		}

@@ -66,9 +66,9 @@ namespace UnityEngine
 		// A prefab: an object outside the scene, to be cloned by Instantiate.
 		public static GameObject Prefab(string name) { return new GameObject(name, true); }
 
-		public static Touch Touch(int fingerId, float x, float y, TouchPhase phase)
+		public static Touch Touch(int fingerId, float x, float y, TouchPhase phase, int tapCount = 1)
 		{
-			Touch t = new Touch { fingerId = fingerId, position = new Vector2(x, y), phase = phase, tapCount = 1 };
+			Touch t = new Touch { fingerId = fingerId, position = new Vector2(x, y), phase = phase, tapCount = tapCount };
 			Touch before = Input.touchList.Find(p => p.fingerId == fingerId);
 			if (Input.touchList.Contains(before)) t.deltaPosition = t.position - before.position;
 			return t;

@@ -840,6 +840,9 @@ public class UI_Controller : MonoBehaviour
                         Color newColor11 = androidHudImage.color;
                         newColor11.a = ahpha11;
                         androidHudImage.color = newColor11;
+                        Color newColor12 = androidJoystickRing.color;
+                        newColor12.a = opacityFadeout;
+                        androidJoystickRing.color = newColor12;
                     }
                     else
                     {
