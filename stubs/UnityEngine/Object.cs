@@ -131,10 +131,12 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Split('/');
+			// "A/B" walks down from the root object A; a leading "/" ("/A") also asks for a root object.
+			string[] path = name.TrimStart('/').Split('/');
+			bool fromRoot = path.Length > 1 || name.StartsWith("/");
 			foreach (GameObject go in PlayerLoop.scene)
 			{
-				if (go.name != path[0] || !go.activeInHierarchy || (path.Length > 1 && go.transform.parent != null)) continue;
+				if (go.name != path[0] || !go.activeInHierarchy || (fromRoot && go.transform.parent != null)) continue;
 				Transform t = go.transform;
 				for (int i = 1; i < path.Length && t != null; i++)
 					t = t.children.Find(ch => ch.name == path[i] && ch.gameObject.activeInHierarchy);

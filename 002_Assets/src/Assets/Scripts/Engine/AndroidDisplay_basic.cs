@@ -56,7 +56,7 @@ public class AndroidDisplay_basic : MonoBehaviour{
 			theGUIText.pixelOffset = offset;
 		}
 		
-		if(loadNewTexture != string.Empty && theGUI != null){ theGUI.texture = (Texture)Resources.Load(loadNewTexture); }
+		if(deviceModel == "Android" && loadNewTexture != string.Empty && theGUI != null){ theGUI.texture = (Texture)Resources.Load(loadNewTexture); }
 		Destroy(this);
     }
 }
