@@ -129,7 +129,7 @@ namespace UnityEngine
 	}
 
 	// Tests a ray against the enabled colliders of active objects: a SphereCollider by its radius,
-	// any other collider as a unit box scaled by its transform.
+	// any other collider as a unit box scaled by its transform. As in Unity, a collider the ray starts in is not hit.
 	public static class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -171,8 +171,7 @@ namespace UnityEngine
 			Vector3 oc = o - c;
 			float b = Vector3.Dot(oc, d), disc = b * b - (Vector3.Dot(oc, oc) - r * r);
 			if (disc < 0) return -1;
-			float t = -b - (float)Math.Sqrt(disc);
-			return t >= 0 ? t : -b + (float)Math.Sqrt(disc);
+			return -b - (float)Math.Sqrt(disc);
 		}
 
 		static float HitBox(Vector3 o, Vector3 d, Vector3 c, Vector3 half)
@@ -186,8 +185,7 @@ namespace UnityEngine
 				near = Math.Max(near, Math.Min(t1, t2));
 				far = Math.Min(far, Math.Max(t1, t2));
 			}
-			if (near > far || far < 0) return -1;
-			return near >= 0 ? near : far;
+			return near > far ? -1 : near;
 		}
 	}
 
