@@ -13,6 +13,7 @@ namespace UnityEngine
 
 	// Every clip is one second long; the playing state's time runs with the frames. A Once clip stops and rewinds at its end;
 	// a Loop or ClampForever clip plays on, its normalizedTime counting past 1 (1.5 is half way through the second loop).
+	// Play (and CrossFade) stops and rewinds the other playing states, as Stop does.
 	public sealed class AnimationState : TrackedReference
 	{
 		internal float time;
@@ -34,13 +35,13 @@ namespace UnityEngine
 	{
 		internal List<AnimationState> states = new List<AnimationState>();
 		internal AnimationState current;
-		WrapMode mode = WrapMode.Once;
+		WrapMode wrap = WrapMode.Once;
 
 		// Setting it sets every state's wrap mode too, as Unity does.
 		public WrapMode wrapMode
 		{
-			get { return mode; }
-			set { mode = value; foreach (AnimationState s in states) s.wrapMode = value; }
+			get { return wrap; }
+			set { wrap = value; foreach (AnimationState s in states) s.wrapMode = value; }
 		}
 
 		public AnimationState this[string name]
@@ -58,7 +59,12 @@ namespace UnityEngine
 		public bool Play(string animation, PlayMode mode)
 		{
 			current = this[animation];
-			foreach (AnimationState s in states) { s.playing = s == current; s.weight = s == current ? 1 : 0; }
+			foreach (AnimationState s in states)
+			{
+				if (s.playing && s != current) s.time = 0;
+				s.playing = s == current;
+				s.weight = s == current ? 1 : 0;
+			}
 			current.time = 0;
 			return true;
 		}
