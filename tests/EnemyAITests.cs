@@ -36,8 +36,8 @@ public class EnemyAITests : Host
 		ghoul.theMeshRenderer = (Renderer)Under(prefab, PlayerLoop.Prefab("Ghoul Mesh")).AddComponent(typeof(SkinnedMeshRenderer));
 		ghoul.theMesh = ghoul.theMeshRenderer.transform;
 		ghoul.theShadow = (Renderer)Under(prefab, PlayerLoop.Prefab("Ghoul Shadow")).AddComponent(typeof(Renderer));
-		ghoul.standardMaterial = new Material();
-		ghoul.deathMaterial = new Material();
+		ghoul.standardMaterial = new Material { mainTexture = new Texture2D { name = "Ghoul Skin" } };
+		ghoul.deathMaterial = new Material { mainTexture = new Texture2D { name = "Ghoul Ghost" } };
 		ghoul.theCorpse = PlayerLoop.Prefab("Ghoul Corpse");
 		ghoul.animationAttacks = new[] { "Attack 1" };
 		ghoul.AttackPower = 10;
@@ -115,13 +115,13 @@ public class EnemyAITests : Host
 		Assert.Equal(ghoul.transform.position, corpse.transform.position);
 		Assert.Equal(ghoul.transform.localScale, corpse.transform.localScale);
 		Assert.Equal(1, ghoul.deathMode);
-		Assert.Same(ghoul.deathMaterial, ghoul.theMeshRenderer.material);
-		Assert.Equal("iPhone/Transparent/Vertex Color", ghoul.deathMaterial.shader.name);
+		Assert.Equal("Ghoul Ghost", ghoul.theMeshRenderer.material.mainTexture.name);
+		Assert.Equal("iPhone/Transparent/Vertex Color", ghoul.theMeshRenderer.material.shader.name);
 		Assert.True(Reciever(ghoul).ignoreMeleeDamage && Reciever(ghoul).ignoreProjectiles);
 		Assert.False(ui.barA.isActive);
 		PlayerLoop.Run(1f, 0.1f);
 		Assert.Equal(1, ghoul.theAnimation["Death"].weight);
-		Assert.InRange(ghoul.deathMaterial.color.a, 0.9f, 0.95f);
+		Assert.InRange(ghoul.theMeshRenderer.material.color.a, 0.9f, 0.95f);
 		Assert.Equal(53, player.playerStats.focus);
 		PlayerLoop.Run(2.5f, 0.1f);
 		Assert.Null(GameObject.Find("Ghoul(Clone)"));
@@ -370,7 +370,7 @@ public class EnemyAITests : Host
 		minotaur.theAnimation = (Animation)prefab.AddComponent(typeof(Animation));
 		minotaur.theMeshRenderer = (Renderer)Under(prefab, PlayerLoop.Prefab("Minotaur Mesh")).AddComponent(typeof(SkinnedMeshRenderer));
 		minotaur.theShadow = (Renderer)Under(prefab, PlayerLoop.Prefab("Minotaur Shadow")).AddComponent(typeof(Renderer));
-		minotaur.deathMaterial = new Material();
+		minotaur.deathMaterial = new Material { mainTexture = new Texture2D { name = "Minotaur Ghost" } };
 		minotaur.theCorpse = PlayerLoop.Prefab("Minotaur Corpse");
 		minotaur.animationWalk = "Charge";
 		minotaur.animationAttacks = new[] { "Gore" };
@@ -394,7 +394,7 @@ public class EnemyAITests : Host
 		Assert.Equal(53, player.playerStats.focus);
 		Assert.Equal(minotaur.transform.localScale, GameObject.Find("Minotaur Corpse(Clone)").transform.localScale);
 		Assert.Null(minotaur.GetComponent(typeof(CharacterController)));
-		Assert.Same(minotaur.deathMaterial, minotaur.theMeshRenderer.material);
+		Assert.Equal("Minotaur Ghost", minotaur.theMeshRenderer.material.mainTexture.name);
 		Assert.True(Reciever(minotaur).ignoreMeleeDamage && Reciever(minotaur).ignoreProjectiles);
 		Assert.Equal(1, minotaur.theAnimation["Death"].weight);
 		int health = player.playerStats.health;

@@ -153,8 +153,9 @@ public class SpawnTests : Host
 		PlayerLoop.Run(3.5f, 0.1f);
 		Assert.Equal(0, ghoul.deathMode);
 		Assert.Equal(5, ghoul.health);
-		Assert.Same(ghoul.standardMaterial, ghoul.theMeshRenderer.material);
-		Assert.Equal(1, ghoul.standardMaterial.color.a);
+		Assert.Equal("Ghoul Skin", ghoul.theMeshRenderer.material.mainTexture.name);
+		Assert.Equal("iPhone/Vertex Colored", ghoul.theMeshRenderer.material.shader.name);
+		Assert.Equal(1, ghoul.theMeshRenderer.material.color.a);
 		Assert.False(Reciever(ghoul).ignoreMeleeDamage || Reciever(ghoul).ignoreProjectiles);
 		Assert.True(ghoul.transform.position.z > 6);
 		Assert.Equal(9, graveyard.enemiesCreated);
