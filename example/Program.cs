@@ -14,7 +14,7 @@ static class Program
 		Build();
 		Console.WriteLine("Engine: " + ImmunityEngine.currentiPhoneGeneration + ", " + ImmunityEngine.deviceClass + " device, language " + ImmunityEngine.language + ", run speed " + Time.timeScale);
 		string before = "";
-		for (int frame = 1; frame <= 30 * 11; frame++)
+		for (int frame = 1; frame <= 30 * 25; frame++)
 		{
 			Script(frame);
 			PlayerLoop.Frame(1 / 30f);
@@ -46,7 +46,7 @@ static class Program
 		player.AddComponent(typeof(Animation));
 		player.AddComponent(typeof(PlayerController));
 		player.AddComponent(typeof(CameraRelativeControl));
-		player.AddComponent(typeof(DamageReciever));
+		((DamageReciever)player.AddComponent(typeof(DamageReciever))).hitPause = 1.5f;
 		GameObject kunai = PlayerLoop.Prefab("Kunai");
 		kunai.AddComponent(typeof(TimeToDie));
 		((Kunai)player.AddComponent(typeof(Kunai))).kunaiPrefab = kunai;
@@ -93,6 +93,42 @@ static class Program
 		trap.transform.position = new Vector3(7, 0, 12);
 		trap.transform.eulerAngles = new Vector3(0, 180, 0);
 		trap.enabled = false;
+
+		// A graveyard far down the level: ghouls rise at its graves when the player comes near.
+		Add<SpawnManager>("SpawnManager");
+		Add<Extra_UI_Controller>("The UI");
+		Add<Renderer>("NinjaSense_Indicator");
+		SpawnPoint graveyard = Add<SpawnPoint>("Graveyard");
+		graveyard.transform.position = new Vector3(7, 0, -30);
+		graveyard.playerDistanceProximity = 12;
+		graveyard.destroyPointWhenEnemiesReach = 1;
+		graveyard.spawnPoints = new[] { new GameObject("Grave A"), new GameObject("Grave B") };
+		graveyard.spawnPoints[0].transform.position = new Vector3(4, 0, -30);
+		graveyard.spawnPoints[1].transform.position = new Vector3(10, 0, -30);
+		graveyard.enemiesToSpawn = new[] { Ghoul() };
+	}
+
+	// The ghoul prefab as the inspector fills it.
+	static GameObject Ghoul()
+	{
+		GameObject prefab = PlayerLoop.Prefab("Ghoul");
+		prefab.tag = "Enemy";
+		prefab.AddComponent(typeof(CharacterController));
+		prefab.AddComponent(typeof(DamageReciever));
+		AI_Controller_Simple ghoul = (AI_Controller_Simple)prefab.AddComponent(typeof(AI_Controller_Simple));
+		ghoul.theAnimation = (Animation)prefab.AddComponent(typeof(Animation));
+		GameObject mesh = PlayerLoop.Prefab("Ghoul Mesh"), shadow = PlayerLoop.Prefab("Ghoul Shadow");
+		mesh.transform.parent = shadow.transform.parent = prefab.transform;
+		ghoul.theMeshRenderer = (Renderer)mesh.AddComponent(typeof(SkinnedMeshRenderer));
+		ghoul.theMesh = mesh.transform;
+		ghoul.theShadow = (Renderer)shadow.AddComponent(typeof(Renderer));
+		ghoul.standardMaterial = new Material();
+		ghoul.deathMaterial = new Material();
+		ghoul.theCorpse = PlayerLoop.Prefab("Ghoul Corpse");
+		ghoul.animationAttacks = new[] { "Attack 1" };
+		ghoul.AttackPower = 10;
+		ghoul.health = 20;
+		return prefab;
 	}
 
 	static GUITexture Button(string name, float x, float y)
@@ -103,7 +139,7 @@ static class Program
 	}
 
 	// What the player does, frame by frame: walk right with the joystick over the coins, jump,
-	// strike the crate twice, throw a kunai, then stand in the dart trap's line of fire.
+	// strike the crate twice, throw a kunai, take a dart from the trap, then walk down to the graveyard and fight its ghoul.
 	static void Script(int frame)
 	{
 		if (frame == 30) PlayerLoop.Touches(PlayerLoop.Touch(0, 60, 60, TouchPhase.Began));
@@ -112,6 +148,12 @@ static class Program
 		if (frame == 95 || frame == 150 || frame == 190 || frame == 225) PlayerLoop.Touches(PlayerLoop.Touch(1, frame == 95 ? 420 : frame == 225 ? 420 : 350, frame == 225 ? 120 : 40, TouchPhase.Began));
 		if (frame == 96 || frame == 151 || frame == 191 || frame == 226) PlayerLoop.Touches();
 		if (frame == 240) GameObject.Find("Dart Trap").GetComponent<ShootProjectiles>().enabled = true;
+		if (frame == 300) GameObject.Find("Dart Trap").GetComponent<ShootProjectiles>().enabled = false;
+		if (frame == 330) PlayerLoop.Touches(PlayerLoop.Touch(0, 60, 60, TouchPhase.Began));
+		if (frame > 330 && frame < 480) PlayerLoop.Touches(PlayerLoop.Touch(0, 60, 25, TouchPhase.Moved));
+		if (frame == 480) PlayerLoop.Touches();
+		if (frame > 500 && frame % 10 == 0) PlayerLoop.Touches(PlayerLoop.Touch(1, 350, 40, TouchPhase.Began));
+		if (frame > 500 && frame % 10 == 1) PlayerLoop.Touches();
 	}
 
 	static string State()
@@ -119,10 +161,10 @@ static class Program
 		PlayerController player = (PlayerController)GameObject.Find("Player").GetComponent(typeof(PlayerController));
 		Vector3 p = player.transform.position;
 		BreakableObjects crate = GameObject.Find("Crate") != null ? GameObject.Find("Crate").GetComponent<BreakableObjects>() : null;
-		return "player at (" + Math.Round(p.x) + ", " + Math.Round(p.y) + ")  " + player.animationNames.currentAnimation
+		return "player at (" + Math.Round(p.x / 2) * 2 + ", " + Math.Round(p.y) + ", " + Math.Round(p.z / 2) * 2 + ")  " + player.animationNames.currentAnimation
 			+ "  health " + player.playerStats.health + "  focus " + player.playerStats.focus
 			+ "  HUD: health bar " + GameObject.Find("Health Bar").guiTexture.pixelInset.width + "px, focus bar " + GameObject.Find("Focus Bar").guiTexture.pixelInset.width
 			+ "px, lives/coins " + GameObject.Find("Lives And Coins").guiText.text.Replace("\n", " ")
-			+ "  crate " + (crate != null ? "health " + crate.health : "broken");
+			+ "  crate " + (crate != null ? "health " + crate.health : "broken") + "  enemies " + GameObject.FindGameObjectsWithTag("Enemy").Length;
 	}
 }

@@ -92,7 +92,7 @@ public class PlayerController_Dazed
 public class PlayerController_Combat
 {
 	public int attackDamage = 10;
-	public float attackRange = 2;
+	public float attackRange = 3;
 	public int specialDamage = 30;
 	public float specialRange = 5;
 	public float pushStrength = 3;
