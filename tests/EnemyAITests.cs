@@ -282,6 +282,26 @@ public class EnemyAITests : Host
 	}
 
 	[Fact]
+	public void BillyBouncesOffWhatHeWalksIntoButNotOffIgnoredLayers()
+	{
+		Level();
+		AI_Controller_Follow billy = Billy(new Vector3(0, 0, 20));
+		Collider hedge = (Collider)new GameObject("Hedge") { layer = 11 }.AddComponent(typeof(Collider));
+		hedge.transform.position = new Vector3(0, 0, 18);
+		hedge.transform.localScale = new Vector3(4, 4, 1);
+		PlayerLoop.Run(1f, 0.1f);
+		Assert.False(billy.movement.bounce);
+		Collider rock = (Collider)new GameObject("Rock").AddComponent(typeof(Collider));
+		rock.transform.position = new Vector3(0, 0, 14);
+		rock.transform.localScale = new Vector3(4, 4, 1);
+		PlayerLoop.Run(0.5f, 0.1f);
+		Assert.True(billy.movement.bounce);
+		PlayerLoop.Run(1.1f, 0.1f);
+		Assert.False(billy.movement.bounce);
+		Assert.Equal(0, billy.movement.bounceCounter);
+	}
+
+	[Fact]
 	public void BillyHurtTakesAMomentToRecoverAndFaintsDroppingWhatHeCarries()
 	{
 		Level();

@@ -162,7 +162,7 @@ namespace UnityEngine
 			if (to.y < 0) to.y = 0;
 			transform.position = to;
 			moved = to - from;
-			if (detectCollisions) PlayerLoop.Triggers(this, from, to);
+			PlayerLoop.Triggers(this, from, to);
 		}
 	}
 

@@ -233,7 +233,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Entering a collider (moving into its box, or sphere) sends OnTriggerEnter to both objects.
+		// Entering a collider (moving into its box, or sphere) sends OnTriggerEnter to both objects,
+		// and OnControllerColliderHit to the one that moved.
 		internal static void Triggers(CharacterController mover, Vector3 from, Vector3 to)
 		{
 			foreach (GameObject go in scene.ToArray())
@@ -244,6 +245,7 @@ namespace UnityEngine
 					if (!(c is Collider col) || !col.enabled || col.destroyed || Inside(col, from) || !Inside(col, to)) continue;
 					foreach (Component m in go.components.ToArray()) if (m is MonoBehaviour) Call(m, "OnTriggerEnter", mover);
 					foreach (Component m in mover.gameObject.components.ToArray()) if (m is MonoBehaviour) Call(m, "OnTriggerEnter", col);
+					foreach (Component m in mover.gameObject.components.ToArray()) if (m is MonoBehaviour) Call(m, "OnControllerColliderHit", new ControllerColliderHit { gameObject = go });
 				}
 			}
 		}
