@@ -164,6 +164,26 @@ public class EnemyAITests : Host
 	}
 
 	[Fact]
+	public void GhoulsWalkingSideBySideBumpApartEvenBeforeTheSpawnManagerListsThem()
+	{
+		Level();
+		ImmunityEngine.timenow = 0;
+		SpawnManager.enemies = null;
+		AI_Controller_Simple prefab = Ghoul();
+		prefab.collideWithEnemies = true;
+		AI_Controller_Simple one = Spawn(prefab, new Vector3(-0.4f, 0, 10));
+		Spawn(prefab, new Vector3(0.4f, 0, 10));
+		int turned = 0;
+		for (int i = 0; i < 45; i++)
+		{
+			PlayerLoop.Frame(0.1f);
+			if (one.transform.rotation.y < 0) turned++;
+		}
+		Assert.InRange(turned, 1, 44);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
 	public void GhoulOutOfReachWaitsAndOneLeftFarBehindOrUnderTheLevelGoes()
 	{
 		Level();

@@ -711,7 +711,7 @@ public class AI_Controller_Simple : MonoBehaviour
 				}
 				if (this.targetInProximity && !this.targetInAttackProximity && this.collideWithEnemies && this.bumpUpdateCounter <= 0)
 				{
-					if (RuntimeServices.EqualityOperator(typeof(SpawnManager), null) || !RuntimeServices.EqualityOperator(SpawnManager.enemies, null))
+					if (RuntimeServices.EqualityOperator(typeof(SpawnManager), null) || RuntimeServices.EqualityOperator(SpawnManager.enemies, null))
 					{
 						this.theEnemies = GameObject.FindGameObjectsWithTag("Enemy");
 					}
