@@ -348,6 +348,7 @@ public class InterfaceTests : Host, System.IDisposable
 		score.transform.position = new Vector3(0.5f, 0.9f, 3);
 		score.guiText.pixelOffset = new Vector2(5, 5);
 		score.location = dguiLocations.Top_Right;
+		score.desktopBuildsOnly = false;
 		score.spaceX = score.spaceY = 10;
 		GUITexture icon = Add<GUITexture>("Score Icon");
 		icon.pixelInset = new Rect(25, 15, 20, 20);
@@ -360,6 +361,11 @@ public class InterfaceTests : Host, System.IDisposable
 		Assert.Equal(new Vector2(322, 238), shadow.pixelOffset);
 		Assert.Equal(new Vector3(0, 0, 3), score.transform.position);
 		Assert.Equal(Vector3.zero, score.transform.localScale);
+
+		GuitextPositioning desktopOnly = Add<GuitextPositioning>("Desktop Hint");
+		desktopOnly.guiText.pixelOffset = new Vector2(5, 5);
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal(new Vector2(5, 5), desktopOnly.guiText.pixelOffset);
 	}
 
 	[Fact]
@@ -384,6 +390,7 @@ public class InterfaceTests : Host, System.IDisposable
 		panel.guiTexture.pixelInset = new Rect(5, 5, 100, 40);
 		panel.transform.position = new Vector3(0.5f, 0.5f, 2);
 		panel.location = dguiLocations.Middle;
+		panel.desktopBuildsOnly = false;
 		panel.spaceY = 10;
 		GUITexture icon = Add<GUITexture>("Pause Icon");
 		icon.pixelInset = new Rect(0, 0, 16, 16);
@@ -395,6 +402,11 @@ public class InterfaceTests : Host, System.IDisposable
 		Assert.Equal(new Rect(185, 145, 16, 16), icon.pixelInset);
 		Assert.Equal(new Vector2(200, 155), label.pixelOffset);
 		Assert.Equal(new Vector3(0, 0, 2), panel.transform.position);
+
+		desktopGuiPositioning desktopOnly = Add<desktopGuiPositioning>("Quit Panel");
+		desktopOnly.guiTexture.pixelInset = new Rect(5, 5, 100, 40);
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal(new Rect(5, 5, 100, 40), desktopOnly.guiTexture.pixelInset);
 	}
 
 	[Fact]
@@ -404,6 +416,7 @@ public class InterfaceTests : Host, System.IDisposable
 		desktopGuiPositioning panel = Add<desktopGuiPositioning>("Pause Panel");
 		panel.guiTexture.pixelInset = new Rect(5, 5, 100, 40);
 		panel.location = dguiLocations.Middle;
+		panel.desktopBuildsOnly = false;
 		panel.overide.overideForHD = true;
 		panel.overide.overideLocation = dguiLocations.Bottom_Left;
 		panel.overide.overideSpaceX = 4;

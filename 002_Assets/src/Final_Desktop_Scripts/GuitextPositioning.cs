@@ -41,7 +41,7 @@ public class GuitextPositioning : MonoBehaviour
 		transform.position = Vector3.zero;
 		transform.localScale = Vector3.zero;
 		transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, zDepth);
-		isActive = true;
+		isActive = false;
 		
 		if(desktopBuildsOnly == true && ImmunityEngine.buildForDesktops == true || desktopBuildsOnly == false)
 		{

@@ -58,7 +58,7 @@ public class desktopGuiPositioning : MonoBehaviour
 		Vector3 localPosition = base.transform.localPosition;
 		localPosition.z = z;
 		base.transform.localPosition = localPosition;
-		isActive = true;
+		isActive = false;
 		if ((desktopBuildsOnly && ImmunityEngine.buildForDesktops) || !desktopBuildsOnly)
 		{
 			isActive = true;
