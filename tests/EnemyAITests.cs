@@ -424,12 +424,12 @@ public class EnemyAITests : Host
 		Assert.InRange(minotaur.transform.position.z, 2f, 2.5f);
 		Assert.InRange(player.playerStats.health, 60, 90);
 
-		minotaur.InflictDamage(10);
-		minotaur.InflictDamage(10);
+		Reciever(minotaur).transferDamage(10, player.transform, false, 0, 0);
+		Reciever(minotaur).transferDamage(10, player.transform, false, 0, 0);
 		Assert.Equal(5, minotaur.health);
 		Assert.True(minotaur.isHit);
 		PlayerLoop.Run(0.3f, 0.1f);
-		minotaur.InflictDamage(10);
+		Reciever(minotaur).transferDamage(10, player.transform, true, 0, 0);
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal(53, player.playerStats.focus);
 		Assert.Equal(minotaur.transform.localScale, GameObject.Find("Minotaur Corpse(Clone)").transform.localScale);

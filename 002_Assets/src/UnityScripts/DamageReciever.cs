@@ -19,6 +19,7 @@ public class DamageReciever : UnityEngine.MonoBehaviour {
     private PlayerController thePlayerController;
     private AI_Controller_HogKing theHogKingController;
     private AI_Controller_PumpkinHead theAI_Controller_PumpkinHead;
+    private AI_Controller_Minotaur theAI_Controller_Minotaur;
     private BreakableObjects theBreakableObject;
     public float hitPause;
     private float hitDelay;
@@ -42,6 +43,8 @@ public class DamageReciever : UnityEngine.MonoBehaviour {
         if (this.GetComponent(typeof(BreakableObjects)) != null) this.theBreakableObject = (BreakableObjects)this.GetComponent(typeof(BreakableObjects));
         // Pumpkin Head
         if (this.GetComponent(typeof(AI_Controller_PumpkinHead)) != null) this.theAI_Controller_PumpkinHead = (AI_Controller_PumpkinHead)this.GetComponent(typeof(AI_Controller_PumpkinHead));
+        // Minotaur
+        if (this.GetComponent(typeof(AI_Controller_Minotaur)) != null) this.theAI_Controller_Minotaur = (AI_Controller_Minotaur)this.GetComponent(typeof(AI_Controller_Minotaur));
         // Audio Source
         if (this.GetComponent(typeof(UnityEngine.AudioSource)) != null) this.theAudioSource = (UnityEngine.AudioSource)this.GetComponent(typeof(UnityEngine.AudioSource));
         // spawn point
@@ -104,6 +107,14 @@ public class DamageReciever : UnityEngine.MonoBehaviour {
                 this.hitDelay = this.hitPause;
                 if (this.hitPrefab.thePrefab.Length >= 1) createHitPrefab();
                 if (this.debug) UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this.gameObject).name + " (DamageReciever) - transfering damage to AI_Controller_PumpkinHead ( isProjectile: " + (object)isProjectile + " )");
+            }
+            if (this.theAI_Controller_Minotaur != null) if (isProjectile && !this.ignoreProjectiles || !isProjectile && !this.ignoreMeleeDamage) {
+                this.theAI_Controller_Minotaur.InflictDamage((int)theDamage);
+                // Play Sound
+                PlayHitSound();
+                this.hitDelay = this.hitPause;
+                if (this.hitPrefab.thePrefab.Length >= 1) createHitPrefab();
+                if (this.debug) UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this.gameObject).name + " (DamageReciever) - transfering damage to AI_Controller_Minotaur ( isProjectile: " + (object)isProjectile + " )");
             }
         }
     }
