@@ -416,6 +416,12 @@ public class ControlsTests : Host, System.IDisposable
 		Assert.Equal(39, PlayerPrefs.GetInt("UI_BUTTON_HANDLE_Y"));
 		Release();
 		Assert.Equal(0.1f, handle.color.a);
+		Action reset = Add<Action>("Tutorial Reset");
+		reset.actions.atStart.UI.modifyInterface = reset.actions.atStart.UI.resetLocations = true;
+		PlayerLoop.Run(2.1f, 0.1f);
+		Assert.Equal(new Rect(380, 10, 40, 20), handle.pixelInset);
+		Assert.Equal(new Rect(360, 20, 50, 50), controls.attackButton.pixelInset);
+		Assert.Equal(360, PlayerPrefs.GetInt("UI_BUTTON_HANDLE_X"));
 		ImmunityEngine.pauseGame = true;
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal(0f, handle.color.a);

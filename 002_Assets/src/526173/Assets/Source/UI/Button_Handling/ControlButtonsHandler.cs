@@ -29,6 +29,7 @@ public class ControlButtonsHandler : MonoBehaviour {
 	private float resetWait = 0;
 	
 	private bool updateCustomPositionAtStart = false;
+	private Rect sceneInset;						// the handler's place in the scene
 	
 	public virtual void Start () {
 
@@ -53,6 +54,7 @@ public class ControlButtonsHandler : MonoBehaviour {
 		jumpOffset.y 		= handler.pixelInset.y - jump.pixelInset.y;
 		specialOffset.x 	= handler.pixelInset.x - special.pixelInset.x;
 		specialOffset.y 	= handler.pixelInset.y - special.pixelInset.y;
+		sceneInset			= handler.pixelInset;
 	}
 
 	public virtual void Update () {
@@ -319,6 +321,8 @@ public class ControlButtonsHandler : MonoBehaviour {
 	// Reset Locations (without saving)
 	//-------------------------------------------------
 	public virtual void ResetLocationsWithoutSave() {
+		handler.pixelInset = sceneInset;
+		updateButtonPositions();
 	}
 	
 }
