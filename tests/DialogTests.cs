@@ -534,6 +534,21 @@ public class DialogTests : Host
 		Assert.Equal(new Vector3(0, 2, 0), GameObject.Find("Retry Menu(Clone)").transform.position);
 		PlayerLoop.Run(1f);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == "Retry Menu(Clone)");
+
+		// The end objects load the main menu: its engine starts it unpaused, and its buttons answer.
+		Assert.True(ImmunityEngine.pauseGame);
+		Application.LoadLevel("Main Menu");
+		PlayerLoop.Frame(Step);
+		Add<ImmunityEngine>("Engine");
+		Add<Camera>("Main Camera").gameObject.tag = "MainCamera";
+		be arenas = Add<be>("Arenas Button");
+		arenas.screenToLoad = 3;
+		arenas.guiTexture.pixelInset = new Rect(0, 0, 480, 320);
+		ScreenController.currentScreen = 1;
+		ScreenController.fadeIn = true;
+		PlayerLoop.Click(240, 160);
+		PlayerLoop.Frame(Step);
+		Assert.Equal(3, ScreenController.currentScreen);
 		Assert.Empty(PlayerLoop.errors);
 	}
 }

@@ -100,24 +100,6 @@ public class ImmunityEngineTests : Host
 	}
 
 	[Fact]
-	public void TheUnlockNotificationIsShownOnceAndHidden()
-	{
-		GameObject prefab = PlayerLoop.Prefab("Unlock Notification");
-		prefab.tag = "Notification";
-		PlayerLoop.Resource("Prefabs/Engine Stuff/Unlock Notification", prefab);
-		ImmunityEngine engine = Engine();
-		engine.SetNotification(true);
-		engine.SetNotification(true);
-		Assert.Single(GameObject.FindGameObjectsWithTag("Notification"));
-		Assert.True(engine.notifications.isActive);
-		PlayerLoop.Frame(0.1f);
-		engine.SetNotification(false);
-		PlayerLoop.Frame(0.1f);
-		Assert.Empty(GameObject.FindGameObjectsWithTag("Notification"));
-		Assert.False(engine.notifications.isActive);
-	}
-
-	[Fact]
 	public void TimeStringAndMemoryFreeing()
 	{
 		Assert.Equal("2:05", ImmunityEngine.SecsToTimeString(125));

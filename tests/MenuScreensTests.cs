@@ -436,6 +436,8 @@ public class MenuScreensTests : Host
 		GameObject text = PlayerLoop.Prefab("Text");
 		text.transform.parent = prefab.transform;
 		((Notification)prefab.AddComponent(typeof(Notification))).theText = (GUIText)text.AddComponent(typeof(GUIText));
+		prefab.tag = "Notification";
+		PlayerLoop.Resource("Prefabs/Engine Stuff/Unlock Notification", prefab);
 		ScreenController menu = Add<ScreenController>("Screen Controller");
 		menu.notificationPrefab = prefab;
 		menu.origin = new GameObject("Notification Spot").transform;
@@ -446,6 +448,7 @@ public class MenuScreensTests : Host
 		Assert.False(PlayerPrefs.HasKey("AUTO_MAINMENU_NOTIFICATION"));
 		PlayerLoop.Run(1.5f);
 		Assert.Equal("Roof Arena unlocked!", ((Notification)shown.GetComponent(typeof(Notification))).theText.text);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Notification"));
 		Assert.Empty(PlayerLoop.errors);
 	}
 

@@ -35,8 +35,6 @@ public class ImmunityEngine : MonoBehaviour
     public static bool purchaseInProgress;
     public static bool alwaysTrue = true;
 
-    private GameObject shownNotification;
-
     public virtual void Awake()
     {
         buildForHD = build.thisBuildIsForHD;
@@ -65,6 +63,8 @@ public class ImmunityEngine : MonoBehaviour
 
         count = 0;
         timenow = 0;
+        pauseGame = false;
+        pauseScreenVisible = false;
     }
 
     public virtual void Update()
@@ -99,13 +99,10 @@ public class ImmunityEngine : MonoBehaviour
         if (debug.guiShowLanguage) GUI.Label(new Rect(10, 10, 200, 20), language);
     }
 
-    //the unlock notification: shown from its prefab, hidden by destroying it
+    //the unlock notification (shown by the menu's ScreenController) tells the engine while it is up
     public virtual void SetNotification(bool on)
     {
         notifications.isActive = on;
-        if (on && shownNotification == null && Resources.Load(notifications.getPrefabPath()) != null)
-            shownNotification = (GameObject)Instantiate(Resources.Load(notifications.getPrefabPath()));
-        if (!on && shownNotification != null) Destroy(shownNotification);
     }
 
     //level 1 unloads the assets nothing uses, level 2 also collects the garbage
