@@ -802,6 +802,9 @@ public class EnemyAITests : Host
 		speech.deathSounds = new[] { "Argh" };
 		AudioClip argh = new AudioClip();
 		PlayerLoop.Resource("Audio/Speech/NinjaGuy/Death/Argh", argh);
+		player.playerStats.health = 0;
+		PlayerLoop.Run(2.1f, 0.1f);
+		Assert.Equal(2, player.playerStats.lives);
 		Projectile blade = Thrown("Swinging Blade", new Vector3(1, 0, 0));
 		blade.hitEnemies = false;
 		blade.hitPlayer = true;
@@ -811,6 +814,8 @@ public class EnemyAITests : Host
 		Assert.True(player.flags.isDead);
 		Assert.Equal(1, player.references.animationTarget["Death"].weight);
 		Assert.Same(argh, speech.audio.clip);
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal(2, player.playerStats.lives);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

@@ -328,6 +328,7 @@ public class PlayerController : MonoBehaviour
 		lastPosition = transform.position;
 		playerStats.health = playerStats.maxHealth;
 		flags.isDead = false;
+		deadTime = 0;
 		flags.jumping = false;
 		flags.jumpAttacking = false;
 		ResetIdle();
