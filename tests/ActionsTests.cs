@@ -293,7 +293,7 @@ public class ActionsTests : Host
 		bridge.cameraXRotation = 20;
 		bridge.cameraYRotation = 90;
 		bridge.cameraZoomMinDistance = -2;
-		bridge.cameraZoomMaxDistance = 1;
+		bridge.cameraZoomMaxDistance = -2;
 		bridge.cameraSpeed = 2;
 		PlayerLoop.Run(5f, 0.1f);
 		Assert.Equal(20, rig.transform.eulerAngles.x, 1);
