@@ -94,7 +94,7 @@ static class Program
 		trap.transform.eulerAngles = new Vector3(0, 180, 0);
 		trap.enabled = false;
 
-		// A graveyard far down the level: ghouls rise at its graves when the player comes near.
+		// A graveyard far down the level: ghouls rise at its graves (its own children) when the player comes near.
 		Add<SpawnManager>("SpawnManager");
 		Add<Extra_UI_Controller>("The UI");
 		Add<Renderer>("NinjaSense_Indicator");
@@ -105,6 +105,7 @@ static class Program
 		graveyard.spawnPoints = new[] { new GameObject("Grave A"), new GameObject("Grave B") };
 		graveyard.spawnPoints[0].transform.position = new Vector3(4, 0, -30);
 		graveyard.spawnPoints[1].transform.position = new Vector3(10, 0, -30);
+		foreach (GameObject grave in graveyard.spawnPoints) grave.transform.parent = graveyard.transform;
 		graveyard.enemiesToSpawn = new[] { Ghoul() };
 	}
 
