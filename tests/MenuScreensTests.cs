@@ -320,7 +320,7 @@ public class MenuScreensTests : Host
 		Color hidden = card.theLock.sharedMaterial.color;
 		hidden.a = 0;
 		card.theLock.sharedMaterial.color = hidden;
-		PlayerLoop.Run(1.2f);
+		PlayerLoop.Run(3.2f);
 		Assert.True(card.isLocked);
 		Assert.True(card.leftArrow.color.a <= 0);
 		Assert.Equal(0.5f, card.rightArrow.color.a);
@@ -338,11 +338,28 @@ public class MenuScreensTests : Host
 		Assert.False(card.isLocked);
 		PlayerLoop.Run(1.2f);
 		Assert.True(card.theLock.sharedMaterial.color.a <= 0);
+		Assert.True(card.rightArrow.color.a <= 0);
+		Assert.InRange(card.leftArrow.color.a, 0.5f, 0.53f);
 		Assert.True(card.playButton.color.a >= 0.5f);
 		card.gameObject.SendMessage("RemoteHit", null);
 		PlayerLoop.Frame(Step);
 		Assert.Equal("Roof Arena", PlayerLoop.loadedLevel);
 		Assert.Equal(1, PlayerPrefs.GetInt("AUTO_MAINMENU_ARENA"));
+	}
+
+	[Fact]
+	public void ArenaCardOpensOnTheSelectedArenaWithItsLock()
+	{
+		ScreenController.currentScreen = 3;
+		ScreenController.selectedArena = 2;
+		Texture2D temple = Art("Covers/Arena Temple");
+		ArenaSelectTransitions card = ArenaCard(Arena("Dojo Arena", "ARENA_DOJO"), Arena("Roof Arena", "ARENA_ROOF"), Arena("Arena Temple", "ARENA_TEMPLE", "SUMO_BEATEN"));
+		PlayerLoop.Run(1f);
+		Assert.Same(temple, card.renderer.sharedMaterial.mainTexture);
+		Assert.True(card.isLocked);
+		card.gameObject.SendMessage("RemoteHit", null);
+		PlayerLoop.Frame(Step);
+		Assert.Equal("", PlayerLoop.loadedLevel);
 	}
 
 	[Fact]
@@ -404,14 +421,15 @@ public class MenuScreensTests : Host
 		PlayerPrefs.SetInt("AUTO_MAINMENU_ARENA", 1);
 		PlayerPrefs.SetInt("AUTO_MAINMENU_SCREEN", 3);
 		ScreenController.fadeIn = false;
-		ArenaSelectTransitions card = ArenaCard(Arena("Dojo Arena", "ARENA_DOJO"), Arena("Roof Arena", "ARENA_ROOF"));
 		Add<Levels>("Levels");
 		Add<ScreenController>("Screen Controller");
+		ArenaSelectTransitions card = ArenaCard(Arena("Dojo Arena", "ARENA_DOJO"), Arena("Roof Arena", "ARENA_ROOF"));
 		PlayerLoop.Frame(Step);
 		Assert.Equal(3, ScreenController.currentScreen);
 		Assert.True(ScreenController.fadeIn);
 		Assert.Equal(1, ScreenController.selectedEpisode);
 		Assert.Equal(2, ScreenController.selectedLevel);
+		Assert.Equal(1, ScreenController.selectedArena);
 		Assert.Equal(1, card.selectedArena);
 		foreach (string key in new[] { "AUTO_MAINMENU_EPISODE", "AUTO_MAINMENU_LEVEL", "AUTO_MAINMENU_ARENA", "AUTO_MAINMENU_SCREEN" })
 			Assert.False(PlayerPrefs.HasKey(key));
@@ -704,7 +722,7 @@ public class MenuScreensTests : Host
 		PlayerLoop.Frame(Step);
 		PlayerLoop.Axis("Mouse ScrollWheel", 0);
 		Assert.Equal(2, ScreenController.selectedEpisode);
-		Assert.Equal(2, ScreenController.selectedLevel);
+		Assert.Equal(0, ScreenController.selectedLevel);
 		Assert.Same(two.remoteClip, two.audio.clip);
 		Assert.True(two.audio.isPlaying);
 
@@ -1018,6 +1036,8 @@ public class MenuScreensTests : Host
 	{
 		TouchNinjaGuy ninja = NinjaGuy();
 		ninja.ignoreIfThisGUIwasTouched = Gui("Options Button", 440, 40);
+		ninja.animation["Idle 01"].weight = 0.7f;
+		ninja.animation["Hit 1"].weight = 0.3f;
 		PlayerLoop.Frame(Step);
 		PlayerLoop.Touches(PlayerLoop.Touch(0, 240, 160, TouchPhase.Began));
 		PlayerLoop.Frame(Step);

@@ -59,6 +59,7 @@ public class TouchEpisode : MonoBehaviour
         if (!episodeLocked && ScreenController.selectedEpisode != episodeID)
         {
             ScreenController.selectedEpisode = episodeID;
+            ScreenController.selectedLevel = 0;
             if (remoteClip != null)
             {
                 audio.clip = remoteClip;

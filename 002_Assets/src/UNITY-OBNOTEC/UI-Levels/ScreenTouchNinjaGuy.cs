@@ -209,12 +209,12 @@ public class TouchNinjaGuy : MonoBehaviour
 
     public virtual void GetCurrentAnimation()
     {
-        int maxWeight = 0;
+        float maxWeight = 0;
         foreach (AnimationState animationState in anim)
         {
             if (animationState.weight > maxWeight)
             {
-                maxWeight = (int)animationState.weight;
+                maxWeight = animationState.weight;
                 animState = animationState;
             }
         }

@@ -121,6 +121,7 @@ public class ArenaSelectTransitions : MonoBehaviour
 			this.debug = false;
 		}
 
+        selectedArena = ScreenController.selectedArena;
         this.theRenderer.sharedMaterial.mainTexture = (Texture)Resources.Load(this.theLevels.arenas[selectedArena].uiFilePath);
 		CheckIfLocked();
 
@@ -129,8 +130,6 @@ public class ArenaSelectTransitions : MonoBehaviour
 
 		if (ImmunityEngine.buildForAndroid == true)
 			scrollSpeed *= 3f;
-
-        selectedArena = ScreenController.selectedArena;
 
         if (arenaKillCount != null)
             arenaKillCount.material.color = arenaKillCountColor;
@@ -235,7 +234,7 @@ public class ArenaSelectTransitions : MonoBehaviour
 				    }
 			    }
 
-                if (this.theScreenFade.opacityCounter < 1)
+                if (this.theScreenFade.opacityCounter >= 1)
                 {
                     if (this.hasLevelBefore)
                         if (leftArrow.color.a < 0.5f)
