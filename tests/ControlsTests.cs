@@ -196,6 +196,23 @@ public class ControlsTests : Host, System.IDisposable
 	}
 
 	[Fact]
+	public void NinjaAsksForFocusAgainOnceHisWordsHaveEnded()
+	{
+		Level();
+		ImmunityEngine.timenow = 5;
+		PlayerLoop.Resource("Audio/Speech/NinjaGuy/Focus/More Focus", PlayerLoop.Clip(1));
+		player.playerStats.focus = 10;
+		Touch(1, 240, 100, TouchPhase.Began);
+		Release();
+		Assert.True(voice.isPlaying);
+		PlayerLoop.Run(1f, 0.1f);
+		Assert.False(voice.isPlaying);
+		Touch(1, 240, 100, TouchPhase.Began);
+		Release();
+		Assert.True(voice.isPlaying);
+	}
+
+	[Fact]
 	public void AttackButtonMakesTheIdlePlayerAttack()
 	{
 		Level();

@@ -75,4 +75,13 @@ public class HudTests : Host
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal(new Vector3(0, 0, -1), arrow.transform.forward);
 	}
+
+	[Fact]
+	public void StealthArrowWithNoTargetStaysPut()
+	{
+		Stealth_UI arrow = Add<Stealth_UI>("Stealth Arrow");
+		PlayerLoop.Run(0.2f, 0.1f);
+		Assert.Equal(new Vector3(0, 0, 1), arrow.transform.forward);
+		Assert.Empty(PlayerLoop.errors);
+	}
 }

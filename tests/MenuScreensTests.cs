@@ -503,7 +503,7 @@ public class MenuScreensTests : Host
 		ScreenFade fade = EpisodeMenuFade();
 		PlayerLoop.Frame(Step);
 		Assert.True(backdrop.enabled);
-		Assert.Same(lit, sign.material);
+		Assert.Same(lit, sign.sharedMaterial);
 		PlayerLoop.Run(0.5f);
 		Assert.InRange(title.color.a, 0.2f, 0.3f);
 		Assert.Equal(title.color.a, caption.material.color.a);
@@ -538,7 +538,7 @@ public class MenuScreensTests : Host
 		Assert.False(title.enabled);
 		Assert.False(caption.enabled);
 		Assert.False(backdrop.enabled);
-		Assert.Same(unlit, sign.material);
+		Assert.Same(unlit, sign.sharedMaterial);
 	}
 
 	static EpisodeClass Episode(string name, int levels)
@@ -1071,6 +1071,22 @@ public class MenuScreensTests : Host
 		PlayerLoop.Click(240, 160);
 		PlayerLoop.Frame(Step);
 		Assert.Contains(Playing(ninja.animation), new[] { "Hit 1", "Hit 2" });
+	}
+
+	[Fact]
+	public void TitleNinjaTauntEndsWithItsClip()
+	{
+		PlayerLoop.Resource("Audio/Speech/NinjaGuy/Taunt", PlayerLoop.Clip(2));
+		TouchNinjaGuy ninja = NinjaGuy();
+		PlayerLoop.Frame(Step);
+		for (int hit = 0; hit < 4; hit++)
+		{
+			PlayerLoop.Click(240, 160);
+			PlayerLoop.Run(1.5f);
+		}
+		Assert.Contains(Playing(ninja.animation), new[] { "Talking", "Talking 2" });
+		PlayerLoop.Run(1f);
+		Assert.Equal("Idle 01", Playing(ninja.animation));
 	}
 
 	Notification UnlockNotification()

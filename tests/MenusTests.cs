@@ -173,6 +173,19 @@ public class MenusTests : Host
 	}
 
 	[Fact]
+	public void PlayMovieEndsOnceItsSoundHasPlayed()
+	{
+		PlayMovie movie = Movie(null, false);
+		movie.desktopMovieSound.clip = PlayerLoop.Clip(3);
+		movie.desktopMovieSound.Play();
+		PlayerLoop.Run(2.75f, 0.25f);
+		Assert.False(movie.movieFinished);
+		PlayerLoop.Run(0.5f, 0.25f);
+		Assert.True(movie.movieFinished);
+		Assert.Equal("Main Menu", PlayerLoop.loadedLevel);
+	}
+
+	[Fact]
 	public void PlayMovieWaitsForItsTrackedObjectBeforeLoading()
 	{
 		PlayMovie movie = Movie(new MovieTexture(), true);

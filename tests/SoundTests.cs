@@ -235,6 +235,28 @@ public class SoundTests : Host
 	}
 
 	[Fact]
+	public void PauseMenuOnAnIPhoneResumesAtATouchOfResume()
+	{
+		ImmunityEngine.buildForDesktops = false;
+		ImmunityEngine.originalRuntimeSpeed = 0.95f;
+		PlayerLoop.Device(RuntimePlatform.IPhonePlayer, "iPhone3GS", 480, 320);
+		PauseMenuScript menu = PauseMenu();
+		PlayerLoop.Touches(PlayerLoop.Touch(0, 440, 300, TouchPhase.Began));
+		PlayerLoop.Frame(1 / 30f);
+		PlayerLoop.Touches();
+		PlayerLoop.Run(0.5f);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("Resume", PlayerLoop.shown);
+		PlayerLoop.Touches(PlayerLoop.Touch(1, 300, 70, TouchPhase.Began));
+		PlayerLoop.Frame(1 / 30f);
+		PlayerLoop.Touches();
+		PlayerLoop.Frame(1 / 30f);
+		Assert.Equal(0.95f, Time.timeScale);
+		Assert.False(menu.enabled || ImmunityEngine.pauseGame || ImmunityEngine.pauseScreenVisible);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
 	public void PauseMenuTextsAndSkinFollowTheLanguage()
 	{
 		ImmunityEngine.language = "Chinese";

@@ -136,6 +136,31 @@ public class SpawnTests : Host
 	}
 
 	[Fact]
+	public void EachGhoulOfAWaveKilledInTurnFadesThenGoesAndTheWaveEnds()
+	{
+		Level(Vector3.zero);
+		SpawnPoint graveyard = Graveyard("Graveyard", new Vector3(0, 0, 10), 3);
+		AI_Controller_Simple prefab = (AI_Controller_Simple)graveyard.enemiesToSpawn[0].GetComponent(typeof(AI_Controller_Simple));
+		prefab.canAttack = false;
+		foreach (GameObject grave in graveyard.spawnPoints) grave.transform.parent = graveyard.transform;
+		PlayerLoop.Run(3f, 0.1f);
+		AI_Controller_Simple[] ghouls = Ghouls();
+		Assert.Equal(3, ghouls.Length);
+		foreach (AI_Controller_Simple ghoul in ghouls)
+		{
+			Reciever(ghoul).transferDamage(10, player.transform, false, 0, 0);
+			PlayerLoop.Run(1f, 0.1f);
+			Assert.Equal(1, ghoul.deathMode);
+			Assert.InRange(ghoul.theMeshRenderer.material.color.a, 0.9f, 0.95f);
+			Assert.Equal(1f, prefab.deathMaterial.color.a);
+			PlayerLoop.Run(2.5f, 0.1f);
+		}
+		Assert.All(ghouls, ghoul => Assert.True(ghoul == null));
+		Assert.Null(GameObject.Find("Graveyard"));
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
 	public void GhoulKilledEarlyInABigWaveRisesAgainAtAGrave()
 	{
 		Level(Vector3.zero);

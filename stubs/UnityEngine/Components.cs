@@ -86,19 +86,30 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class AudioClip : Object { }
+	// The host gives a clip its length in seconds (PlayerLoop.Clip); a blank placeholder never ends.
+	public sealed class AudioClip : Object
+	{
+		public float length { get; internal set; } = float.PositiveInfinity;
+	}
 
+	// A playing source stops once its clip has played.
 	public sealed class AudioSource : Behaviour
 	{
 		bool playing;
+		float played;
 
 		public AudioClip clip { get; set; }
 		public bool isPlaying { get { return playing; } }
 		public float pitch { get; set; } = 1;
 		public float volume { get; set; } = 1;
 
-		public void Play() { playing = clip != null; }
+		public void Play() { playing = clip != null; played = 0; }
 		public void Stop() { playing = false; }
+
+		internal void Advance(float deltaTime)
+		{
+			if (playing && (clip == null || (played += deltaTime) >= clip.length)) playing = false;
+		}
 	}
 
 	public sealed class Camera : Behaviour
@@ -201,7 +212,8 @@ namespace UnityEngine
 
 	public sealed class GUILayer : Behaviour { }
 
-	// material gives the renderer its own copy of the shared material on first use, as Unity does.
+	// material gives the renderer its own copy of the shared material on first use, as Unity does;
+	// setting it sets the shared material, whose copy is made when it is next read.
 	public class Renderer : Component
 	{
 		Material shared;
@@ -217,7 +229,7 @@ namespace UnityEngine
 				if (!ownMaterial) { shared = sharedMaterial.Copy(); ownMaterial = true; }
 				return shared;
 			}
-			set { shared = value; ownMaterial = true; }
+			set { sharedMaterial = value; }
 		}
 	}
 
@@ -239,6 +251,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, object> properties = new Dictionary<string, object>();
+		internal bool instance;
 
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
@@ -275,6 +288,7 @@ namespace UnityEngine
 		{
 			Material m = (Material)MemberwiseClone();
 			m.properties = new Dictionary<string, object>(properties);
+			m.instance = true;
 			return m;
 		}
 	}

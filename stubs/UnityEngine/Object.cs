@@ -18,8 +18,10 @@ namespace UnityEngine
 			set { if (this is Component c && c.gameObject is GameObject go) go.objectName = value; else objectName = value; }
 		}
 
+		// Unity refuses to destroy an asset: here a material that is no renderer's (or Instantiate's) copy.
 		public static void Destroy(Object obj)
 		{
+			if (obj is Material m && !m.instance) return;
 			if (obj != null && !PlayerLoop.pendingDestroy.Contains(obj)) PlayerLoop.pendingDestroy.Add(obj);
 		}
 
@@ -258,7 +260,7 @@ namespace UnityEngine
 
 		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-		public void LookAt(Transform target) { LookAt(target.position); }
+		public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
 
 		public void LookAt(Vector3 worldPosition)
 		{

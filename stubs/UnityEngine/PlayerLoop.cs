@@ -63,6 +63,8 @@ namespace UnityEngine
 
 		public static void Resource(string path, Object asset) { Resources.table[path] = asset; }
 
+		public static AudioClip Clip(float length) { return new AudioClip { length = length }; }
+
 		// A prefab: an object outside the scene, to be cloned by Instantiate.
 		public static GameObject Prefab(string name) { return new GameObject(name, true); }
 
@@ -129,6 +131,9 @@ namespace UnityEngine
 				if (Alive(m)) Call(m, "OnGUI");
 			foreach (GameObject go in scene.ToArray())
 				if (go.activeInHierarchy && go.GetComponent(typeof(Animation)) is Animation a && a.enabled) a.Advance(Time.deltaTime);
+			// Sounds play on in real time, the game paused (timeScale 0) or not.
+			foreach (GameObject go in scene)
+				foreach (Component c in go.components) if (c is AudioSource s) s.Advance(deltaTime);
 			Input.pressed.Clear();
 			while (pendingDestroy.Count > 0)
 			{

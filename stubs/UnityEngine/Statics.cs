@@ -192,7 +192,8 @@ namespace UnityEngine
 	public sealed class GUILayoutOption { }
 
 	// Immediate mode GUI: nothing is drawn; the texts shown this frame are kept in PlayerLoop.shown,
-	// and a button answers a click of this frame inside its rectangle (GUI space: y down from the top).
+	// and a button answers a click of this frame inside its rectangle (GUI space: y down from the top),
+	// or on a touch build (iPhone, Android) a touch that begins inside it.
 	public static class GUI
 	{
 		static Vector2 group;
@@ -212,8 +213,13 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text)
 		{
 			PlayerLoop.shown.Add(text);
-			return Input.GetMouseButtonDown(0) && position.Contains(Input.mousePosition.x - group.x, Screen.height - Input.mousePosition.y - group.y);
+			bool touchBuild = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android;
+			foreach (Touch t in Input.touchList)
+				if (touchBuild && t.phase == TouchPhase.Began && Inside(position, t.position)) return true;
+			return Input.GetMouseButtonDown(0) && Inside(position, Input.mousePosition);
 		}
+
+		static bool Inside(Rect position, Vector3 screen) { return position.Contains(screen.x - group.x, Screen.height - screen.y - group.y); }
 	}
 
 	public static class GUILayout

@@ -138,7 +138,6 @@ public class PauseMenuScript : MonoBehaviour
         GUILayout.EndHorizontal();
         GUILayout.BeginVertical(new GUILayoutOption[]
         {});
-        if (this.buildForDesktops)
         {
             if (!this.restart && !this.mainmenu)
             {
