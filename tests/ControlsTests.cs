@@ -196,6 +196,19 @@ public class ControlsTests : Host, System.IDisposable
 	}
 
 	[Fact]
+	public void KunaiSwipeEndingWhileAnotherFingerStaysDownFreesTheButtons()
+	{
+		Level();
+		Touch(1, 240, 100, TouchPhase.Began);
+		PlayerLoop.Touches(PlayerLoop.Touch(0, 100, 90, TouchPhase.Began), PlayerLoop.Touch(1, 270, 120, TouchPhase.Ended));
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal(-1, controls.kunaiID);
+		PlayerLoop.Touches(PlayerLoop.Touch(0, 100, 90, TouchPhase.Stationary), PlayerLoop.Touch(2, 385, 45, TouchPhase.Began));
+		PlayerLoop.Frame(0.1f);
+		Assert.True(player.flags.attacking);
+	}
+
+	[Fact]
 	public void NinjaAsksForFocusAgainOnceHisWordsHaveEnded()
 	{
 		Level();
@@ -445,17 +458,22 @@ public class ControlsTests : Host, System.IDisposable
 	}
 
 	[Fact]
-	public void ButtonHandleTripleTapSavesItAndHoldsTheControlsForHalfASecond()
+	public void ButtonHandleTripleTapPutsItBackSavesItAndHoldsTheControlsForHalfASecond()
 	{
 		Level();
-		Handle();
+		PlayerPrefs.SetInt("UI_BUTTON_HANDLE_X", 500);
+		PlayerPrefs.SetInt("UI_BUTTON_HANDLE_Y", 100);
+		GUITexture handle = Handle();
 		for (int tap = 0; tap < 3; tap++)
 		{
-			Touch(0, 390, 15, TouchPhase.Began);
+			Touch(0, 450, 45, TouchPhase.Began);
 			Release();
 		}
 		Assert.True(controls.tempIgnore);
+		Assert.Equal(new Rect(380, 10, 40, 20), handle.pixelInset);
+		Assert.Equal(new Rect(360, 20, 50, 50), controls.attackButton.pixelInset);
 		Assert.Equal(380, PlayerPrefs.GetInt("UI_BUTTON_HANDLE_X"));
+		Assert.Equal(10, PlayerPrefs.GetInt("UI_BUTTON_HANDLE_Y"));
 		Touch(2, 385, 45, TouchPhase.Began);
 		Release();
 		Assert.False(player.flags.attacking);
@@ -557,6 +575,20 @@ public class ControlsTests : Host, System.IDisposable
 		Assert.Equal("", PlayerLoop.loadedLevel);
 		Assert.False(PlayerLoop.quit);
 		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void MenuHighlightInARowMovesRightToTheNextButtonAndLeftBack()
+	{
+		DesktopButtonControls highlight = Add<DesktopButtonControls>("Highlight");
+		highlight.buttons = new[] { Button("Back", 100, 40), Button("Play", 200, 40), Button("Next", 300, 40) };
+		highlight.buttonsAreVertical = false;
+		PlayerLoop.Axis("Horizontal", 1);
+		PlayerLoop.Run(0.3f, 0.1f);
+		Assert.Equal(1, highlight.currentButton);
+		PlayerLoop.Axis("Horizontal", -1);
+		PlayerLoop.Run(0.3f, 0.1f);
+		Assert.Equal(0, highlight.currentButton);
 	}
 
 	[Fact]

@@ -330,6 +330,7 @@ public class Controls : MonoBehaviour
 						kunaiEnd.y = 0.0f;
 						kunaiReady.x = 0.0f;
 						kunaiReady.y = 0.0f;
+						kunaiID = -1;
 					}
 				}
 			}

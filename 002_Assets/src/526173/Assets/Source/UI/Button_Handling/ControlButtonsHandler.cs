@@ -43,6 +43,7 @@ public class ControlButtonsHandler : MonoBehaviour {
 		// missing buttons or handler
 		if (attack == null || jump == null || special == null || handler == null) {
 			// destroy object
+			enabled = false;
 			Destroy(this.gameObject);
 			return;
 		}
@@ -243,6 +244,7 @@ public class ControlButtonsHandler : MonoBehaviour {
 	// Save Reset Locations
 	//-------------------------------------------------
 	public virtual void ResetLocations() {
+		ResetLocationsWithoutSave();
 		// (((X))) Save Locations in Player Prefs
 		if (PlayerPrefs.HasKey("UI_BUTTON_HANDLE_X")) {
 			PlayerPrefs.DeleteKey("UI_BUTTON_HANDLE_X");

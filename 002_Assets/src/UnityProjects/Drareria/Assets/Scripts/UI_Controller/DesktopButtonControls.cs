@@ -76,7 +76,7 @@ public class DesktopButtonControls : MonoBehaviour {
 						}
 					}
 				} else {
-					if (Input.GetAxis("Horizontal") > 0) {
+					if (Input.GetAxis("Horizontal") < 0) {
 						if (!(blockInput > 0)) {
 							if (currentButton > 0)
 								currentButton--;
@@ -89,7 +89,7 @@ public class DesktopButtonControls : MonoBehaviour {
 							Input.ResetInputAxes();
 						}
 					}
-					if (Input.GetAxis("Horizontal") < 0) {
+					if (Input.GetAxis("Horizontal") > 0) {
 						if (!(blockInput > 0)) {
 							blockInput = 0.25f;
 							
@@ -109,7 +109,8 @@ public class DesktopButtonControls : MonoBehaviour {
 				if ((Input.GetButtonUp("Fire1") && blockInput <= 0) || (Input.GetButtonUp("Fire2") && blockInput <= 0) || (Input.GetButtonUp("Fire3") && blockInput <= 0) || (Input.GetButtonUp("Jump") && blockInput <= 0) || (Input.GetKeyUp(KeyCode.Return) && !(blockInput > 0))) {
 					blockInput = 0.25f;
 					Input.ResetInputAxes();
-					buttonImage.gameObject.SendMessage("RemoteHit", string.Empty);
+					if (buttonImage != null)
+						buttonImage.gameObject.SendMessage("RemoteHit", string.Empty);
 					
 					if (!(selectClip == null)) {
 						audio.clip = selectClip;
