@@ -18,6 +18,7 @@ public class InterfaceTests : Host, System.IDisposable
 		ImmunityEngine.buildForAndroid = false;
 		ImmunityEngine.pauseGame = false;
 		ImmunityEngine.usingOlderDevice = false;
+		ImmunityEngine.debugiPad = false;
 		ImmunityEngine.count = 1;
 	}
 
@@ -245,6 +246,7 @@ public class InterfaceTests : Host, System.IDisposable
 	{
 		UI_Controller ui = Hud();
 		HiddenIPhoneHud(ui);
+		ui.specialButton = null;	// a level without the special button
 		InterfaceHider hider = Add<InterfaceHider>("Interface Hider");
 		PlayerLoop.Frame(0.1f);
 		Assert.False(ui.iphoneHudImage.enabled);
@@ -252,6 +254,30 @@ public class InterfaceTests : Host, System.IDisposable
 		PlayerLoop.Frame(0.1f);
 		AssertIPhoneHudShown(ui);
 		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void ControlsOpacitySetsTheButtonsAndTheHudTheBuildKeeps()
+	{
+		UI_Controller ui = Hud();
+		HiddenIPhoneHud(ui);
+		ImmunityEngine.debugiPad = true;	// an iPad without the HD build keeps the iPhone HUD
+		ui.setControlsUIOpacity(0.3f);
+		Assert.Equal(0.3f, ui.specialButton.color.a);
+		Assert.Equal(0.3f, ui.iphoneHudImage.color.a);
+		Assert.Equal(0.3f, ui.iphoneLivesAndCoinsShadow.material.color.a);
+
+		ImmunityEngine.buildForDesktops = true;
+		ui.iphoneFocusBar = ui.iphoneHealthBar = ui.iphoneHudImage = null;
+		ui.desktopFocusBar = Add<GUITexture>("Desktop Focus Bar");
+		ui.desktopHealthBar = Add<GUITexture>("Desktop Health Bar");
+		ui.desktopHudImage = Add<GUITexture>("Desktop HUD");
+		ui.desktopLivesAndCoins = Add<GUIText>("Desktop Lives And Coins");
+		ui.desktopLivesAndCoinsShadow = Add<GUIText>("Desktop Lives And Coins Shadow");
+		ui.setControlsUIOpacity(0.6f);
+		Assert.Equal(0.6f, ui.jumpButton.color.a);
+		Assert.Equal(0.6f, ui.desktopHudImage.color.a);
+		Assert.Equal(0.6f, ui.desktopLivesAndCoins.material.color.a);
 	}
 
 	[Fact]

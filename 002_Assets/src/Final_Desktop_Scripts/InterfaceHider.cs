@@ -147,7 +147,7 @@ public class InterfaceHider : MonoBehaviour
 			specialButton.gameObject.active = showSpecial;
 		
 		
-		if(jumpButton.gameObject.active == false && attackButton.gameObject.active == false && specialButton.gameObject.active == false)
+		if((jumpButton == null || jumpButton.gameObject.active == false) && (attackButton == null || attackButton.gameObject.active == false) && (specialButton == null || specialButton.gameObject.active == false))
 		{
 			int temp = 0;
 			Color tempColor = HandlerButton.color;

@@ -1109,7 +1109,7 @@ public class UI_Controller : MonoBehaviour
         newColor4.a = ahpha4;
         specialButton.color = newColor4;
 
-        if(currentDevice == "iPad" || ImmunityEngine.debugiPad)
+        if(ImmunityEngine.buildForHD && (currentDevice == "iPad" || ImmunityEngine.debugiPad))
         {
             float ahpha5 = theValue;
             Color newColor5 = ipadFocusBar.color;
@@ -1135,6 +1135,60 @@ public class UI_Controller : MonoBehaviour
             Color newColor9 = ipadLivesAndCoinsShadow.material.color;
             newColor9.a = ahpha9;
             ipadLivesAndCoinsShadow.material.color = newColor9;
+        }
+        else if (ImmunityEngine.buildForDesktops)
+        {
+            float ahpha5 = theValue;
+            Color newColor5 = desktopFocusBar.color;
+            newColor5.a = ahpha5;
+            desktopFocusBar.color = newColor5;
+            
+            float ahpha6 = theValue;
+            Color newColor6 = desktopHealthBar.color;
+            newColor6.a = ahpha6;
+            desktopHealthBar.color = newColor6;
+            
+            float ahpha7 = theValue;
+            Color newColor7 = desktopHudImage.color;
+            newColor7.a = ahpha7;
+            desktopHudImage.color = newColor7;
+            
+            float ahpha8 = theValue;
+            Color newColor8 = desktopLivesAndCoins.material.color;
+            newColor8.a = ahpha8;
+            desktopLivesAndCoins.material.color = newColor8;
+            
+            float ahpha9 = theValue;
+            Color newColor9 = desktopLivesAndCoinsShadow.material.color;
+            newColor9.a = ahpha9;
+            desktopLivesAndCoinsShadow.material.color = newColor9;
+        }
+        else if (ImmunityEngine.buildForAndroid)
+        {
+            float ahpha5 = theValue;
+            Color newColor5 = androidFocusBar.color;
+            newColor5.a = ahpha5;
+            androidFocusBar.color = newColor5;
+            
+            float ahpha6 = theValue;
+            Color newColor6 = androidHealthBar.color;
+            newColor6.a = ahpha6;
+            androidHealthBar.color = newColor6;
+            
+            float ahpha7 = theValue;
+            Color newColor7 = androidHudImage.color;
+            newColor7.a = ahpha7;
+            androidHudImage.color = newColor7;
+            
+            float ahpha8 = theValue;
+            Color newColor8 = androidLivesAndCoins.material.color;
+            newColor8.a = ahpha8;
+            androidLivesAndCoins.material.color = newColor8;
+            
+            float ahpha9 = theValue;
+            Color newColor9 = androidLivesAndCoinsShadow.material.color;
+            newColor9.a = ahpha9;
+            androidLivesAndCoinsShadow.material.color = newColor9;
         }
         else
         {
