@@ -160,6 +160,25 @@ public class DialogTests : Host
 	}
 
 	[Fact]
+	public void DialogScreenWaitsForTheUIsVoiceToSpeak()
+	{
+		Level();
+		Object.Destroy(ui.audio);
+		PlayerLoop.Frame(Step);
+		AudioClip welcome = new AudioClip();
+		PlayerLoop.Resource("Audio/Speech/Sensei/Welcome", welcome);
+		Page(Dialog("Sensei Talk"), 1, "Sensei", "Welcome, young ninja.", 0).screen.soundToLoad = "Audio/Speech/Sensei/Welcome";
+		UntilTheBubbleIsUp();
+		Assert.Equal("", ui.speechTextA.text);
+		AudioSource voice = (AudioSource)ui.gameObject.AddComponent(typeof(AudioSource));
+		PlayerLoop.Run(1.1f);
+		Assert.Equal("Welcome, young ninja.", ui.speechTextA.text);
+		Assert.Same(welcome, voice.clip);
+		Assert.True(voice.isPlaying);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
 	public void DialogWaitsForThePlayerToLand()
 	{
 		Level();

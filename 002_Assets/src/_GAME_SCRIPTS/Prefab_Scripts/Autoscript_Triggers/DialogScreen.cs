@@ -51,7 +51,7 @@ public class DialogScreen : UnityEngine.MonoBehaviour
 		}
 		//===========================================================================================================
 		//	Main Dialog Handling Section for this screen
-		if (references.uiController!=null || references.ui_audio!=null || references.dialogController!=null || references.actorName!=null || references.textLineA!=null || references.textLineB!=null || references.textLineC!=null || references.portrait!=null) {
+		if (references.uiController!=null && references.ui_audio!=null && references.dialogController!=null && references.actorName!=null && references.textLineA!=null && references.textLineB!=null && references.textLineC!=null && references.portrait!=null) {
 			if (references.dialogController.startAfterXSeconds<=0) {
 
 				// CREATE OBJECTS
