@@ -39,13 +39,14 @@ public class DazedUI : MonoBehaviour {
 			inset.height = desktopSizeY;
 			gui.pixelInset = inset;
 			timeForNextFrame = timeForNextFrame / 2;
+			timeLeft = timeForNextFrame;
 		}
 	}
 
 	void Update () {
 
 		if (timeLeft > 0) timeLeft -= Time.deltaTime;
-		else if (timeLeft < 0) {
+		else {
 			timeLeft = timeForNextFrame;
 			currentFrame ++;
 		}

@@ -46,6 +46,10 @@ public class UI_DestroyObjectTracker : MonoBehaviour
 
 	public virtual void UI_Link()
 	{
+		if (theExtraUIController == null)
+		{
+			return;
+		}
 		ExtraUISetup extraUISetup = null;
 		if (UI.use == UI_Bar_Choice.BAR_A)
 		{

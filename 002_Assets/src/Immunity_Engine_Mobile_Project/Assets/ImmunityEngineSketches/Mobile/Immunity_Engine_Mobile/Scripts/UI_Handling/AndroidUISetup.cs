@@ -64,7 +64,7 @@ using UnityEngine;
 				if (this.xRes != Screen.width || this.yRes != Screen.height) {
 					UnityEngine.Object.Destroy (this.gameObject);  //If it's an Android Build but the resolution is wrong abort
 					print (((UnityEngine.Object)this.gameObject).name + " - Wrong Android Resolution - Destroying ..");
-				} else {
+				} else if (this.uic != null) {
 					this.uic.androidFocusBar = this.androidFocusBar; // pass these Android textures to the uic refrence
 					this.uic.androidHealthBar = this.androidHealthBar;
 					this.uic.androidHudImage = this.androidHudImage;
