@@ -257,7 +257,7 @@ public class InterfaceTests : Host, System.IDisposable
 	}
 
 	[Fact]
-	public void ControlsOpacitySetsTheButtonsAndTheHudTheBuildKeeps()
+	public void ControlsOpacitySetsTheButtonsAndTheHudThatTheBuildKeeps()
 	{
 		UI_Controller ui = Hud();
 		HiddenIPhoneHud(ui);
@@ -267,17 +267,10 @@ public class InterfaceTests : Host, System.IDisposable
 		Assert.Equal(0.3f, ui.iphoneHudImage.color.a);
 		Assert.Equal(0.3f, ui.iphoneLivesAndCoinsShadow.material.color.a);
 
-		ImmunityEngine.buildForDesktops = true;
+		ImmunityEngine.buildForDesktops = true;	// the desktop build has no iPhone HUD
 		ui.iphoneFocusBar = ui.iphoneHealthBar = ui.iphoneHudImage = null;
-		ui.desktopFocusBar = Add<GUITexture>("Desktop Focus Bar");
-		ui.desktopHealthBar = Add<GUITexture>("Desktop Health Bar");
-		ui.desktopHudImage = Add<GUITexture>("Desktop HUD");
-		ui.desktopLivesAndCoins = Add<GUIText>("Desktop Lives And Coins");
-		ui.desktopLivesAndCoinsShadow = Add<GUIText>("Desktop Lives And Coins Shadow");
 		ui.setControlsUIOpacity(0.6f);
 		Assert.Equal(0.6f, ui.jumpButton.color.a);
-		Assert.Equal(0.6f, ui.desktopHudImage.color.a);
-		Assert.Equal(0.6f, ui.desktopLivesAndCoins.material.color.a);
 	}
 
 	[Fact]

@@ -1136,61 +1136,7 @@ public class UI_Controller : MonoBehaviour
             newColor9.a = ahpha9;
             ipadLivesAndCoinsShadow.material.color = newColor9;
         }
-        else if (ImmunityEngine.buildForDesktops)
-        {
-            float ahpha5 = theValue;
-            Color newColor5 = desktopFocusBar.color;
-            newColor5.a = ahpha5;
-            desktopFocusBar.color = newColor5;
-            
-            float ahpha6 = theValue;
-            Color newColor6 = desktopHealthBar.color;
-            newColor6.a = ahpha6;
-            desktopHealthBar.color = newColor6;
-            
-            float ahpha7 = theValue;
-            Color newColor7 = desktopHudImage.color;
-            newColor7.a = ahpha7;
-            desktopHudImage.color = newColor7;
-            
-            float ahpha8 = theValue;
-            Color newColor8 = desktopLivesAndCoins.material.color;
-            newColor8.a = ahpha8;
-            desktopLivesAndCoins.material.color = newColor8;
-            
-            float ahpha9 = theValue;
-            Color newColor9 = desktopLivesAndCoinsShadow.material.color;
-            newColor9.a = ahpha9;
-            desktopLivesAndCoinsShadow.material.color = newColor9;
-        }
-        else if (ImmunityEngine.buildForAndroid)
-        {
-            float ahpha5 = theValue;
-            Color newColor5 = androidFocusBar.color;
-            newColor5.a = ahpha5;
-            androidFocusBar.color = newColor5;
-            
-            float ahpha6 = theValue;
-            Color newColor6 = androidHealthBar.color;
-            newColor6.a = ahpha6;
-            androidHealthBar.color = newColor6;
-            
-            float ahpha7 = theValue;
-            Color newColor7 = androidHudImage.color;
-            newColor7.a = ahpha7;
-            androidHudImage.color = newColor7;
-            
-            float ahpha8 = theValue;
-            Color newColor8 = androidLivesAndCoins.material.color;
-            newColor8.a = ahpha8;
-            androidLivesAndCoins.material.color = newColor8;
-            
-            float ahpha9 = theValue;
-            Color newColor9 = androidLivesAndCoinsShadow.material.color;
-            newColor9.a = ahpha9;
-            androidLivesAndCoinsShadow.material.color = newColor9;
-        }
-        else
+        else if (!ImmunityEngine.buildForDesktops && !ImmunityEngine.buildForAndroid)
         {
             float ahpha5 = theValue;
             Color newColor5 = iphoneFocusBar.color;
