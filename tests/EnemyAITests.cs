@@ -354,6 +354,24 @@ public class EnemyAITests : Host
 	}
 
 	[Fact]
+	public void BillyWithNoHitOrFaintAnimationsAndNoBarsShakesOffHitsAndStillDropsWhatHeCarries()
+	{
+		new GameObject("Player");
+		AI_Controller_Follow billy = Billy(new Vector3(0, 0, 5));
+		billy.animations.hit = billy.animations.death = new AI_Controller_Follow_Animation_Setup[0];
+		billy.end.createTheseObjectsOnDestroy = new[] { new DS_ObjectCreation { createObject = PlayerLoop.Prefab("Billy's Hat") } };
+		PlayerLoop.Run(0.3f, 0.1f);
+		Assert.Empty(PlayerLoop.errors);
+		Reciever(billy).transferDamage(30, billy.transform, false, 0, 0);
+		Assert.False(billy.stats.isHit);
+		Reciever(billy).transferDamage(80, billy.transform, false, 0, 0);
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal("Dead", billy.state);
+		Assert.NotNull(GameObject.Find("Billy's Hat(Clone)"));
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
 	public void ScarePointSendsBillyRunningToItOnceItIsSwitchedOn()
 	{
 		Level();

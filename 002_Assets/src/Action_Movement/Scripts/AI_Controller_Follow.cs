@@ -54,6 +54,7 @@ public class AI_Controller_Follow : MonoBehaviour
 		if(followThisObject != string.Empty && GameObject.Find(followThisObject) != null)
 			follow = (Transform)GameObject.Find(followThisObject).GetComponent(typeof(Transform));
 			
+		if(GameObject.Find("The UI") != null)
 			references.theExtraUIController = (Extra_UI_Controller)GameObject.Find("The UI").GetComponent(typeof(Extra_UI_Controller));
 		
 		//other
@@ -162,6 +163,11 @@ public class AI_Controller_Follow : MonoBehaviour
 				
 			} //end of animation play check
 		} //end of can even be here check
+		else if(stats.deathEndFlag == false)
+		{
+			stats.deathEndFlag = true;
+			FinalFunction();
+		}
 	} //end of Dead 
 	
 	//ai1: Hit
@@ -245,7 +251,8 @@ public class AI_Controller_Follow : MonoBehaviour
 		
 	//step 2: update distance
 		//add proximity to player
-		proximity.distance = Vector3.Distance(transform.position, follow.position);
+		if(follow != null)
+			proximity.distance = Vector3.Distance(transform.position, follow.position);
 		if(proximity.distance <= proximity.margin)
 			proximity.inProximity = true;
 		else
@@ -415,10 +422,15 @@ public class AI_Controller_Follow : MonoBehaviour
 			
 			//do an animation
 			AI_Controller_Follow_Animation_Setup anime = AnimationRandomizer(animations.hit);
-			animations.currentAnimation = anime.name;
-			references.theAnimation.Play(anime.name);
-			references.theAnimation.wrapMode = WrapMode.ClampForever;
-			references.theAnimation[anime.name].speed = anime.speed;
+			if(anime != null)
+			{
+				animations.currentAnimation = anime.name;
+				references.theAnimation.Play(anime.name);
+				references.theAnimation.wrapMode = WrapMode.ClampForever;
+				references.theAnimation[anime.name].speed = anime.speed;
+			}
+			else
+				stats.isHit = false;
 			
 			//play hit sound
 			if(audioSetup.isActive == true && !(audioSetup.delay > 0))
