@@ -48,12 +48,11 @@ public class EnemiesTests : Host
 		FacePlayer free = Add<FacePlayer>("Free");
 		FacePlayer locked = Add<FacePlayer>("Locked");
 		locked.lockX = locked.lockY = locked.lockZ = true;
-		locked.lockY_Rotate = 0.5f;
+		locked.lockY_Rotate = 90;
+		locked.lockZ_Rotate = 10;
 		PlayerLoop.Frame(0.1f);
 		Assert.NotEqual(0f, free.transform.rotation.x);
-		Assert.Equal(0f, locked.transform.rotation.x);
-		Assert.Equal(0.5f, locked.transform.rotation.y);
-		Assert.Equal(0f, locked.transform.rotation.z);
+		Assert.Equal(new Vector3(0, 90, 10), locked.transform.eulerAngles);
 	}
 
 	[Fact]

@@ -922,6 +922,14 @@ public class EnemyAITests : Host
 		EnemySpeech.Play("Audio/Ghoul/Growl", 1, 1);
 		Assert.False(one.isPlaying);
 		Assert.Empty(PlayerLoop.errors);
+
+		PlayerLoop.Reset();
+		Add<AudioSource>("ES Channel 1");
+		Add<AudioSource>("ES Channel 2");
+		Add<EnemySpeech>("Enemy Speech");
+		PlayerLoop.Frame(0.1f);
+		Assert.Null(GameObject.Find("Enemy Speech"));
+		Assert.Empty(PlayerLoop.errors);
 	}
 
 	[Fact]

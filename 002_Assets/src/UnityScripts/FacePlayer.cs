@@ -13,19 +13,19 @@ public class FacePlayer : UnityEngine.MonoBehaviour {
     public void Update() {
         this.transform.LookAt(this.thePlayer);
         if (this.lockX) {
-            UnityEngine.Quaternion rotation = this.transform.rotation;
+            UnityEngine.Vector3 rotation = this.transform.eulerAngles;
             rotation.x = this.lockX_Rotate;
-            this.transform.rotation = rotation;
+            this.transform.eulerAngles = rotation;
         }
         if (this.lockY) {
-            UnityEngine.Quaternion rotation = this.transform.rotation;
+            UnityEngine.Vector3 rotation = this.transform.eulerAngles;
             rotation.y = this.lockY_Rotate;
-            this.transform.rotation = rotation;
+            this.transform.eulerAngles = rotation;
         }
         if (this.lockZ) {
-            UnityEngine.Quaternion rotation = this.transform.rotation;
+            UnityEngine.Vector3 rotation = this.transform.eulerAngles;
             rotation.z = this.lockZ_Rotate;
-            this.transform.rotation = rotation;
+            this.transform.eulerAngles = rotation;
         }
     }
 }

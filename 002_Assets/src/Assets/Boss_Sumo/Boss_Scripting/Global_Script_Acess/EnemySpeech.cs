@@ -41,9 +41,9 @@ public class EnemySpeech : MonoBehaviour
 
 	public virtual void Start()
 	{
-		channel1 = (AudioSource)GameObject.Find("ES Channel 1").GetComponent(typeof(AudioSource));
-		channel2 = (AudioSource)GameObject.Find("ES Channel 2").GetComponent(typeof(AudioSource));
-		channel3 = (AudioSource)GameObject.Find("ES Channel 3").GetComponent(typeof(AudioSource));
+		channel1 = (AudioSource)GameObject.Find("ES Channel 1")?.GetComponent(typeof(AudioSource));
+		channel2 = (AudioSource)GameObject.Find("ES Channel 2")?.GetComponent(typeof(AudioSource));
+		channel3 = (AudioSource)GameObject.Find("ES Channel 3")?.GetComponent(typeof(AudioSource));
 		if (GameObject.Find("ES Channel Boss") != null)
 		{
 			channelBoss = (AudioSource)GameObject.Find("ES Channel Boss").GetComponent(typeof(AudioSource));
@@ -73,6 +73,7 @@ public class EnemySpeech : MonoBehaviour
 			isActive = false;
 			print("ENEMYSPEECH.js - Destroying EnemySpeech Object because one or more audio channels were not found.");
 			Destroy(this.gameObject);
+			enabled = false;
 		}
 		if (Application.isEditor)
 		{
