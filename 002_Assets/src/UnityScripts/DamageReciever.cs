@@ -51,7 +51,7 @@ public class DamageReciever : UnityEngine.MonoBehaviour {
         if (UnityEngine.GameObject.Find("SpawnManager") != null) this.theSpawnManager = (SpawnManager)UnityEngine.GameObject.Find("SpawnManager").GetComponent(typeof(SpawnManager));
     }
     public void transferDamage(float theDamage, UnityEngine.Transform theTransform, bool isProjectile, float pushStrengh, float pushTime) {
-        if (!(this.hitDelay > 0)) if (!this.onlyActiveWithSpawnPoints || this.onlyActiveWithSpawnPoints && this.theSpawnManager != null && this.theSpawnManager.currentSpawnPoint != null) if (this.onlyActiveWithThisSpawnPoint == null || this.onlyActiveWithThisSpawnPoint != null && this.theSpawnManager.currentSpawnPoint == this.onlyActiveWithThisSpawnPoint) {
+        if (!(this.hitDelay > 0)) if (!this.onlyActiveWithSpawnPoints || this.onlyActiveWithSpawnPoints && this.theSpawnManager != null && this.theSpawnManager.currentSpawnPoint != null) if (this.onlyActiveWithThisSpawnPoint == null || this.onlyActiveWithThisSpawnPoint != null && this.theSpawnManager != null && this.theSpawnManager.currentSpawnPoint == this.onlyActiveWithThisSpawnPoint) {
             UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this.gameObject).name + " (DamageReciever): Transfer Damage Recieved");
             if (this.thePlayerController != null && !this.thePlayerController.flags.jumping) if (isProjectile && !this.ignoreProjectiles || !isProjectile && !this.ignoreMeleeDamage) {
                 this.thePlayerController.InflictDamage((int)theDamage, theTransform);

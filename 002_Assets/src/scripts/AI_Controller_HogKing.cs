@@ -414,7 +414,7 @@ public class AI_Controller_HogKing : MonoBehaviour
 							theAnimation.wrapMode 					= WrapMode.Loop;
 							theAnimation[ animationJump ].speed 	= 1.0f;
 							theAnimation[ animationJump ].wrapMode 	= WrapMode.ClampForever;
-							PlaySound( audioJump, 1.0f, 0.5f );
+							if( theAudio.clip != audioJump || !theAudio.isPlaying ) { PlaySound( audioJump, 1.0f, 0.5f ); }
 							if( targetInProximity ) { jumpCameraZone.ActivateCameraZone(); }
 						}
 						

@@ -23,7 +23,7 @@ public class HogKingEnemyBar : MonoBehaviour {
 	}
 
 	public void Update() {
-		if (hogKing != null) {
+		if (hogKing != null && extraUIController != null) {
 			if (extraBarToUse == barLetter.A) {
 				extraUIController.barA.isActive = true;
 				extraUIController.barA.barMode = barModeToUse;

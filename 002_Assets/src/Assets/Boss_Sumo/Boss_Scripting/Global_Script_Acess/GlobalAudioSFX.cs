@@ -65,6 +65,7 @@ public class GlobalAudioSFX : MonoBehaviour
 			{
 				SFXaudio.clip = staticAudioHit1;
 				SFXaudio.volume = staticHitPlayVolume;
+				SFXaudio.pitch = 1;
 				SFXaudio.Play();
 			}
 		}
@@ -74,6 +75,7 @@ public class GlobalAudioSFX : MonoBehaviour
 			{
 				SFXaudio.clip = staticAudioHit2;
 				SFXaudio.volume = staticHitPlayVolume;
+				SFXaudio.pitch = 1;
 				SFXaudio.Play();
 			}
 		}
@@ -81,6 +83,7 @@ public class GlobalAudioSFX : MonoBehaviour
 		{
 			SFXaudio.clip = staticAudioHit3;
 			SFXaudio.volume = staticHitPlayVolume;
+			SFXaudio.pitch = 1;
 			SFXaudio.Play();
 		}
 	}

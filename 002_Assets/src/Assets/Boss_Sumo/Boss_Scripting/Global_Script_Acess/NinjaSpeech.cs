@@ -73,6 +73,7 @@ public class NinjaSpeech : MonoBehaviour
 		{
 			theSource.Stop();
 			theSource.clip = theClip;
+			theSource.volume = theVolume;
 			theSource.Play();
 		}
 	}
@@ -83,6 +84,7 @@ public class NinjaSpeech : MonoBehaviour
 		{
 			theSource.Stop();
 			theSource.clip = (AudioClip)Resources.Load(theClip);
+			theSource.volume = theVolume;
 			theSource.Play();
 		}
 	}
