@@ -94,7 +94,7 @@ public class SpawnTests : Host
 		GameObject fog = new GameObject("Grave Fog"), bridge = new GameObject("Bridge"), gate = new GameObject("Gate");
 		bridge.active = false;
 		graveyard.activateTheseObjectsOnApproach = new[] { fog };
-		graveyard.activateTheseObjectsOnDestroy = new[] { bridge };
+		graveyard.activateTheseObjectsOnDestroy = new[] { null, bridge };
 		graveyard.destroyTheseObjectsOnDestroy = new[] { gate };
 		graveyard.createTheseObjectsOnDestroy = new[] { new DS_ObjectCreation { createObject = PlayerLoop.Prefab("Treasure") } };
 		Transform checkpoint = new GameObject("Checkpoint").transform;
@@ -132,6 +132,18 @@ public class SpawnTests : Host
 		Assert.Same(checkpoint, player.references.spawn);
 		Assert.Null(Manager().currentSpawnPoint);
 		Assert.True(coin.active && coinCollider.isActive);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void GraveyardWithNoWaveSizeKeepsRaisingGhoulsAndStays()
+	{
+		Level(Vector3.zero);
+		SpawnPoint graveyard = Graveyard("Graveyard", new Vector3(0, 0, 10), 0);
+		PlayerLoop.Run(3f, 0.1f);
+		Assert.True(graveyard != null);
+		Assert.Equal(graveyard.enemiesCreated, Ghouls().Length);
+		Assert.True(graveyard.enemiesCreated > 3);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

@@ -126,7 +126,7 @@ public class SpawnPoint : MonoBehaviour {
 			if (playerInRange && SpawnDelayCountdown <= 0 && SpawnManager.moreEnemiesNeeded && !ImmunityEngine.pauseGame && Time.time > 2) {
 				selectedEnemy = 0;
 				selectedSpawn = 0;
-				if (destroyPointWhenEnemiesReach - enemiesCreated >= 1 || destroyPointWhenEnemiesReach == 0) {
+				if ((destroyPointWhenEnemiesReach - enemiesCreated >= 1 || destroyPointWhenEnemiesReach == 0) && enemiesToSpawn.Length > 0 && spawnPoints.Length > 0) {
 					selectedEnemy = Random.Range(0, enemiesToSpawn.Length);
 					selectedSpawn = Random.Range(0, spawnPoints.Length);
 					if (spawnPoints[selectedSpawn] == null) FindNewSpawnLocation();
@@ -161,7 +161,7 @@ public class SpawnPoint : MonoBehaviour {
 				}
 			}
 			
-			if ((enemiesKilled >= destroyPointWhenEnemiesReach && !doNotDestroyThisSpawnPoint) || (spawnPoints.Length == 0 && !doNotDestroyThisSpawnPoint) || noSpawnPointsLeft ) {
+			if ((enemiesKilled >= destroyPointWhenEnemiesReach && destroyPointWhenEnemiesReach != 0 && !doNotDestroyThisSpawnPoint) || (spawnPoints.Length == 0 && !doNotDestroyThisSpawnPoint) || noSpawnPointsLeft ) {
 				
 				if (playNinjaGuyVictorySpeech) ninjaSpeech.defeatedEnemyWave = true;
 				
@@ -177,7 +177,7 @@ public class SpawnPoint : MonoBehaviour {
 				
 				if (activateTheseObjectsOnDestroy != null) {
 					foreach (GameObject go in activateTheseObjectsOnDestroy) {
-						go.SetActiveRecursively(true);
+						if (go != null) go.SetActiveRecursively(true);
 					}
 				}
 				
