@@ -249,6 +249,25 @@ public class EnemyAITests : Host
 		Assert.Empty(PlayerLoop.errors);
 	}
 
+	[Fact]
+	public void GhoulWithNoDazedStarsStillStandsDazedAfterItsWhirl()
+	{
+		Level();
+		AI_Controller_Simple prefab = Ghoul();
+		prefab.canAttack = false;
+		AI_Controller_Simple_SpecialAbilities special = prefab.special;
+		special.isActive = special.whirlwind.isUsable = special.whirlwind.getDazedAfter = special.dazed.isUsable = true;
+		special.whirlwind.duration = 0.5f;
+		special.whirlwind.dazeCount = 1;
+		special.dazed.dazeAnimation = "Dazed";
+		special = Spawn(prefab, new Vector3(0, 0, 10)).special;
+		PlayerLoop.Run(1f, 0.1f);
+		Assert.True(special.dazed.isActive && special.currentlyActive);
+		PlayerLoop.Run(1f, 0.1f);
+		Assert.False(special.dazed.isActive || special.currentlyActive);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
 	static AI_Controller_Follow_Animation_Setup Clip(string name)
 	{
 		return new AI_Controller_Follow_Animation_Setup { name = name, speed = 1 };
@@ -442,6 +461,36 @@ public class EnemyAITests : Host
 		Assert.Null(GameObject.Find("Minotaur(Clone)"));
 		Assert.Equal(health, player.playerStats.health);
 		Assert.Equal(53, player.playerStats.focus);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	// A level without its SpawnManager and "The UI": a ghoul and a minotaur still come on, and the minotaur, killed
+	// with no spawn point of its own, rises again at its respawn point.
+	[Fact]
+	public void EnemiesComeOnWithoutSpawnManagerOrUIAndAMinotaurRisesAgainAtItsRespawnPoint()
+	{
+		Level();
+		GameObject.Find("SpawnManager").active = false;
+		GameObject.Find("The UI").active = false;
+		AI_Controller_Simple ghoul = Spawn(Ghoul(), new Vector3(0, 0, 12));
+		GameObject prefab = PlayerLoop.Prefab("Minotaur");
+		prefab.AddComponent(typeof(CharacterController));
+		AI_Controller_Minotaur minotaur = (AI_Controller_Minotaur)prefab.AddComponent(typeof(AI_Controller_Minotaur));
+		minotaur.theAnimation = (Animation)prefab.AddComponent(typeof(Animation));
+		minotaur.theMeshRenderer = (Renderer)prefab.AddComponent(typeof(SkinnedMeshRenderer));
+		minotaur.standardMaterial = new Material();
+		minotaur.deathMaterial = new Material();
+		minotaur.autoRespawnLocation = Point("Minotaur Pen", new Vector3(0, 0, -20));
+		minotaur = Spawn(minotaur, new Vector3(0, 0, -12));
+		PlayerLoop.Run(1f, 0.1f);
+		Assert.Equal("Walk Ghoul 01", ghoul.currentAnimation);
+		Assert.Equal("Walk Ghoul 01", minotaur.currentAnimation);
+		Assert.True(ghoul.transform.position.z < 11 && minotaur.transform.position.z > -11);
+
+		minotaur.InflictDamage(5);
+		PlayerLoop.Run(3.5f, 0.1f);
+		Assert.Equal(5, minotaur.health);
+		Assert.InRange(minotaur.transform.position.z, -20f, -15f);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

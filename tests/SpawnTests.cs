@@ -426,6 +426,14 @@ public class SpawnTests : Host
 		Assert.Equal(1, PlayerLoop.unloadedAssets);
 		PlayerLoop.Run(2.2f, 0.1f);
 		Assert.Equal(2, Ghouls().Length);
+
+		// With no spawn point of its own, a killed ghoul rises again at the door it came from.
+		Reciever(ghouls[0]).transferDamage(10, player.transform, false, 0, 0);
+		PlayerLoop.Run(3.2f, 0.1f);
+		Assert.Equal(0, ghouls[0].deathMode);
+		Assert.Equal(5, ghouls[0].health);
+		Assert.InRange(ghouls[0].transform.position.z, 7f, 8f);
+		Assert.Equal(2, Ghouls().Length);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

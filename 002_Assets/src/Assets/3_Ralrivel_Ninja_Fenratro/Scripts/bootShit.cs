@@ -192,12 +192,24 @@ public class AI_Controller_Minotaur : MonoBehaviour
 		if( theTarget == null )
 		{
 			 theTarget = GameObject.Find( "Player" );
-			 theTargetTransform = GameObject.Find( "Player" ).transform;
-			 targetDamageReciever = ( DamageReciever )theTarget.GetComponent( typeof( DamageReciever ) );
+			if( theTarget != null )
+			{
+				 theTargetTransform = theTarget.transform;
+				 targetDamageReciever = ( DamageReciever )theTarget.GetComponent( typeof( DamageReciever ) );
+			}
 		}
-		 thePlayerController = ( PlayerController )GameObject.Find( "Player" ).GetComponent( typeof( PlayerController ) );
-		 theSpawnManager = ( SpawnManager )GameObject.Find( "SpawnManager" ).GetComponent( typeof( SpawnManager ) );
-		 theExtraUIController = ( Extra_UI_Controller )GameObject.Find( "The UI" ).GetComponent( typeof( Extra_UI_Controller ) );
+		if( GameObject.Find( "Player" ) != null )
+		{
+			 thePlayerController = ( PlayerController )GameObject.Find( "Player" ).GetComponent( typeof( PlayerController ) );
+		}
+		if( GameObject.Find( "SpawnManager" ) != null )
+		{
+			 theSpawnManager = ( SpawnManager )GameObject.Find( "SpawnManager" ).GetComponent( typeof( SpawnManager ) );
+		}
+		if( GameObject.Find( "The UI" ) != null )
+		{
+			 theExtraUIController = ( Extra_UI_Controller )GameObject.Find( "The UI" ).GetComponent( typeof( Extra_UI_Controller ) );
+		}
 		if( theSpawnManager != null )
 		{
 			 sceneDropOff = theSpawnManager.sceneDropOff;
@@ -431,6 +443,7 @@ public class AI_Controller_Minotaur : MonoBehaviour
 							UnityEngine.Object.Destroy( theShadow.material );
 						}
 						UnityEngine.Object.Destroy( gameObject );
+						return;
 					}
 					else
 					{
@@ -472,12 +485,16 @@ public class AI_Controller_Minotaur : MonoBehaviour
 			}
 			 theAnimation.CrossFade( animationIdle );
 			 theAnimation.wrapMode = WrapMode.Loop;
-			Transform spawnlocation = parentSpawnPoint.GetNewSpawnLocation();
+			Transform spawnlocation = null;
+			if( parentSpawnPoint != null )
+			{
+				 spawnlocation = parentSpawnPoint.GetNewSpawnLocation();
+			}
 			if( spawnlocation != null )
 			{
 				 autoRespawnLocation = spawnlocation;
 			}
-			if( parentSpawnPoint.creationPrefab != null )
+			if( parentSpawnPoint != null && parentSpawnPoint.creationPrefab != null )
 			{
 				GameObject body = ( GameObject ) UnityEngine.Object.Instantiate( parentSpawnPoint.creationPrefab, autoRespawnLocation.position, autoRespawnLocation.rotation );
 			}

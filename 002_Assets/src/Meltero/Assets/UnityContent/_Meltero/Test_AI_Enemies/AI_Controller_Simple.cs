@@ -230,12 +230,24 @@ public class AI_Controller_Simple : MonoBehaviour
 		if (this.theTarget == null)
 		{
 			this.theTarget = GameObject.Find("Player");
-			this.theTargetTransform = GameObject.Find("Player").transform;
-			this.targetDamageReciever = (DamageReciever)this.theTarget.GetComponent(typeof(DamageReciever));
+			if (this.theTarget != null)
+			{
+				this.theTargetTransform = this.theTarget.transform;
+				this.targetDamageReciever = (DamageReciever)this.theTarget.GetComponent(typeof(DamageReciever));
+			}
 		}
-		this.thePlayerController = (PlayerController)GameObject.Find("Player").GetComponent(typeof(PlayerController));
-		this.theSpawnManager = (SpawnManager)GameObject.Find("SpawnManager").GetComponent(typeof(SpawnManager));
-		this.theExtraUIController = (Extra_UI_Controller)GameObject.Find("The UI").GetComponent(typeof(Extra_UI_Controller));
+		if (GameObject.Find("Player") != null)
+		{
+			this.thePlayerController = (PlayerController)GameObject.Find("Player").GetComponent(typeof(PlayerController));
+		}
+		if (GameObject.Find("SpawnManager") != null)
+		{
+			this.theSpawnManager = (SpawnManager)GameObject.Find("SpawnManager").GetComponent(typeof(SpawnManager));
+		}
+		if (GameObject.Find("The UI") != null)
+		{
+			this.theExtraUIController = (Extra_UI_Controller)GameObject.Find("The UI").GetComponent(typeof(Extra_UI_Controller));
+		}
 		if (this.theSpawnManager != null)
 		{
 			this.sceneDropOff = this.theSpawnManager.sceneDropOff;
@@ -439,13 +451,14 @@ public class AI_Controller_Simple : MonoBehaviour
 						UnityEngine.Object.Destroy(this.theShadow.material);
 					}
 					UnityEngine.Object.Destroy(this.gameObject);
+					return;
 				}
 				else
 				{
 					this.parentSpawnPoint.enemiesCreated++;
 				}
 			}
-			if (this.theMeshRenderer.material != null && this.recreateControllerOnRespawn)
+			if (this.theMeshRenderer.material != null)
 			{
 				UnityEngine.Object.Destroy(this.theMeshRenderer.material);
 				this.theMeshRenderer.material = this.standardMaterial;
@@ -473,12 +486,16 @@ public class AI_Controller_Simple : MonoBehaviour
 			}
 			this.theAnimation.CrossFade(this.animationIdle);
 			this.theAnimation.wrapMode = WrapMode.Loop;
-			Transform newSpawnLocation = this.parentSpawnPoint.GetNewSpawnLocation();
+			Transform newSpawnLocation = null;
+			if (this.parentSpawnPoint != null)
+			{
+				newSpawnLocation = this.parentSpawnPoint.GetNewSpawnLocation();
+			}
 			if (newSpawnLocation != null)
 			{
 				this.autoRespawnLocation = newSpawnLocation;
 			}
-			if (this.parentSpawnPoint.creationPrefab != null)
+			if (this.parentSpawnPoint != null && this.parentSpawnPoint.creationPrefab != null)
 			{
 				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.parentSpawnPoint.creationPrefab, this.autoRespawnLocation.position, this.autoRespawnLocation.rotation);
 			}
@@ -840,7 +857,10 @@ public class AI_Controller_Simple : MonoBehaviour
 			if (this.special.dazed.countdown > 0)
 			{
 				this.special.dazed.countdown -= Time.deltaTime;
-				this.special.dazed.dazedSFX.SetActiveRecursively(true);
+				if (this.special.dazed.dazedSFX != null)
+				{
+					this.special.dazed.dazedSFX.SetActiveRecursively(true);
+				}
 				this.special.currentlyActive = true;
 				if (this.special.dazed.dazeAnimation != string.Empty && !this.isHit)
 				{
@@ -865,7 +885,10 @@ public class AI_Controller_Simple : MonoBehaviour
 			else
 			{
 				this.special.dazed.countdown = 0;
-				this.special.dazed.dazedSFX.SetActiveRecursively(false);
+				if (this.special.dazed.dazedSFX != null)
+				{
+					this.special.dazed.dazedSFX.SetActiveRecursively(false);
+				}
 				this.special.currentlyActive = false;
 				this.isHit = false;
 				this.isAttacking = false;
