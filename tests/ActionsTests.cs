@@ -352,15 +352,15 @@ public class ActionsTests : Host
 		traps.deActivateAtStart = traps.triggerValue = true;
 		breakables.triggerBreakables = new[] { wall, null };
 		breakables.deActivateAtStart = breakables.triggerValue = true;
-		GameObject plank = Hidden("Plank");
+		GameObject plank = Hidden("Plank"), rope = Hidden("Rope");
 		plank.transform.parent = new GameObject("Bridge").transform;
-		zone.activateTheseObjectsOnEnter = new[] { "Bridge", "Not In This Level" };
+		zone.activateTheseObjectsOnEnter = new[] { "Bridge", "Rope", "Not In This Level" };
 		PlayerLoop.Run(0.2f, 0.1f);
-		Assert.False(spikes.enabled || wall.enabled || plank.active);
+		Assert.False(spikes.enabled || wall.enabled || plank.active || rope.active);
 
 		joystick.position = new Vector2(1, 0);
 		PlayerLoop.Run(0.6f, 0.1f);
-		Assert.True(spikes.enabled && wall.enabled && plank.active);
+		Assert.True(spikes.enabled && wall.enabled && plank.active && rope.active);
 		Assert.Empty(PlayerLoop.errors);
 	}
 
@@ -503,8 +503,11 @@ public class ActionsTests : Host
 		trigger.activateTheseObjects = new[] { bridge };
 		trigger.FadeRendererBeforeDestroy = trigger.renderer;
 		trigger.triggered = true;
+		PlayerController player = Player(Vector3.zero);
+		trigger.setPlayerSpawnPoint = new GameObject("Shrine").transform;
 		PlayerLoop.Run(0.2f, 0.1f);
 		Assert.True(bridge.active);
+		Assert.Same(trigger.setPlayerSpawnPoint, player.references.spawn);
 		Assert.Equal(0.6f, trigger.renderer.material.color.a, 3);
 		PlayerLoop.Run(0.3f, 0.1f);
 		Assert.True(trigger != null);

@@ -25,8 +25,8 @@ public partial class DistanceTrigger : MonoBehaviour
 		if (theTarget==null) 
 		{
 			theTarget = (Transform)GameObject.Find ("Player").GetComponent(typeof(Transform));
-			thePlayer = (PlayerController)GameObject.Find ("Player").GetComponent(typeof(PlayerController));
 		}
+		if (GameObject.Find ("Player")!=null) {thePlayer = (PlayerController)GameObject.Find ("Player").GetComponent(typeof(PlayerController));}
 	}
 	
 	public virtual void Update ()

@@ -96,7 +96,7 @@ public class Arena_Timed_Battle : MonoBehaviour {
 		//Save Progress
 		if(currentArena != string.Empty){
 			string _kData = currentArena + saveCode;
-			if(_kData != string.Empty){
+			if(_kData != saveCode){
 				if(PlayerPrefs.HasKey(_kData)){
 					int _oldScore = PlayerPrefs.GetInt(_kData, kills);
 					if(_oldScore < kills){
