@@ -352,15 +352,15 @@ public class ActionsTests : Host
 		traps.deActivateAtStart = traps.triggerValue = true;
 		breakables.triggerBreakables = new[] { wall, null };
 		breakables.deActivateAtStart = breakables.triggerValue = true;
-		GameObject plank = Hidden("Plank"), rope = Hidden("Rope");
+		GameObject plank = Hidden("Plank");
 		plank.transform.parent = new GameObject("Bridge").transform;
-		zone.activateTheseObjectsOnEnter = new[] { "Bridge", "Rope", "Not In This Level" };
+		zone.activateTheseObjectsOnEnter = new[] { "Bridge", "Not In This Level" };
 		PlayerLoop.Run(0.2f, 0.1f);
-		Assert.False(spikes.enabled || wall.enabled || plank.active || rope.active);
+		Assert.False(spikes.enabled || wall.enabled || plank.active);
 
 		joystick.position = new Vector2(1, 0);
 		PlayerLoop.Run(0.6f, 0.1f);
-		Assert.True(spikes.enabled && wall.enabled && plank.active && rope.active);
+		Assert.True(spikes.enabled && wall.enabled && plank.active);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

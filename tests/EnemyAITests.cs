@@ -494,6 +494,16 @@ public class EnemyAITests : Host
 		Assert.Empty(PlayerLoop.errors);
 	}
 
+	[Fact]
+	public void GhoulInALevelWithoutThePlayerIsTakenAwayWithNoErrors()
+	{
+		Level().gameObject.active = false;
+		Spawn(Ghoul(), new Vector3(0, 0, 12));
+		PlayerLoop.Run(0.3f, 0.1f);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+		Assert.Empty(PlayerLoop.errors);
+	}
+
 	// The Hog King as the boss level holds him: his jumping mesh carries the animation, the dazed stars sit on him,
 	// and two camera zones (on "Camera"'s ZoomCamera) frame the fight and the jump.
 	static AI_Controller_HogKing HogKing(Vector3 at)

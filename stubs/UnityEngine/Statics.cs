@@ -114,12 +114,6 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return table.TryGetValue(path, out Object o) ? o : null; }
 
-		// Every loaded object of the type, inactive ones too: here the scene's GameObjects (Unity also lists loaded assets).
-		public static Object[] FindObjectsOfTypeAll(Type type)
-		{
-			return PlayerLoop.scene.FindAll(go => type.IsInstanceOfType(go)).ConvertAll(go => (Object)go).ToArray();
-		}
-
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			unloads++;

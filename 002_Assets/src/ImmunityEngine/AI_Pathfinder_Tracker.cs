@@ -108,9 +108,9 @@ public class AI_Pathfinder_Tracker : MonoBehaviour {
 			if(activateTheseObjectsOnEnter.Length > 0){
 				GameObject _obj;
 				foreach(string _theObject in activateTheseObjectsOnEnter){
-					foreach(Object _found in Resources.FindObjectsOfTypeAll(typeof(GameObject))){
-						_obj = (GameObject)_found;
-						if(_obj.name == _theObject) _obj.SetActiveRecursively(true);
+					if(GameObject.Find(_theObject) != null){
+						_obj = GameObject.Find(_theObject);
+						_obj.SetActiveRecursively(true);
 					}
 				}
 			}

@@ -295,6 +295,7 @@ public class AI_Controller_Minotaur : MonoBehaviour
 				UnityEngine.Object.Destroy( theShadow.material );
 			}
 			UnityEngine.Object.Destroy( gameObject );
+			 enabled = false;
 		}
 	}
 

@@ -324,6 +324,7 @@ public class AI_Controller_Simple : MonoBehaviour
 				UnityEngine.Object.Destroy(this.theShadow.material);
 			}
 			UnityEngine.Object.Destroy(this.gameObject);
+			this.enabled = false;
 		}
 		if (this.actions.createTheseObjectsOnStart.Length > 0)
 		{
