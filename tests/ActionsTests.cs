@@ -503,8 +503,11 @@ public class ActionsTests : Host
 		trigger.activateTheseObjects = new[] { bridge };
 		trigger.FadeRendererBeforeDestroy = trigger.renderer;
 		trigger.triggered = true;
+		PlayerController player = Player(Vector3.zero);
+		trigger.setPlayerSpawnPoint = new GameObject("Shrine").transform;
 		PlayerLoop.Run(0.2f, 0.1f);
 		Assert.True(bridge.active);
+		Assert.Same(trigger.setPlayerSpawnPoint, player.references.spawn);
 		Assert.Equal(0.6f, trigger.renderer.material.color.a, 3);
 		PlayerLoop.Run(0.3f, 0.1f);
 		Assert.True(trigger != null);
