@@ -330,10 +330,10 @@ public class AI_Controller_Minotaur : MonoBehaviour
 			 thePlayerController.playerStats.focus = thePlayerController.playerStats.focus + ( ninjaFocusBonus * 2 );
 		}
 		audioSetup.blockAudio = true;
-		OnDestroy();
+		StartDestroy();
 	}
 
-	public virtual void OnDestroy()
+	public virtual void StartDestroy()
 	{
 		if( debug )
 		{
@@ -618,7 +618,7 @@ public class AI_Controller_Minotaur : MonoBehaviour
 							{
 								 thePlayerController.playerStats.focus = thePlayerController.playerStats.focus + ( ninjaFocusBonus * 2 );
 							}
-							OnDestroy();
+							StartDestroy();
 						}
 					}
 					if( health > 0 && !dead )
@@ -678,7 +678,7 @@ public class AI_Controller_Minotaur : MonoBehaviour
 						if( !( theDistance < destroyProximity ) )
 						{
 							audioSetup.blockAudio = true;
-							OnDestroy();
+							StartDestroy();
 						}
 						if( !( theDistance > proximityMargin ) && !( theDistance <= attackpriximity ) )
 						{
@@ -850,7 +850,7 @@ public class AI_Controller_Minotaur : MonoBehaviour
 					}
 					if( !( transform.position.y >= sceneDropOff ) )
 					{
-						OnDestroy();
+						StartDestroy();
 					}
 				}
 			}
