@@ -151,7 +151,10 @@ public class SoundTests : Host
 		Application.LoadLevel("Dojo");
 		PlayerLoop.Frame(0);
 		PauseMenuScript menu = PauseMenu();
+		((PauseUpdateScript)menu.GetComponent(typeof(PauseUpdateScript))).pauseGui = null;
 		PlayerLoop.Run(3.5f);
+		PlayerLoop.Click(440, 300);
+		PlayerLoop.Frame(1 / 30f);
 		PlayerLoop.Button("Pause", true);
 		PlayerLoop.Button("Pause", false);
 		PlayerLoop.Frame(1 / 30f);
@@ -225,6 +228,11 @@ public class SoundTests : Host
 		PlayerLoop.Button("Pause", true);
 		PlayerLoop.Frame(1 / 30f);
 		PlayerLoop.Button("Pause", false);
+		Assert.True(menu.enabled);
+		PlayerLoop.Run(1.5f);
+		PlayerLoop.Button("Pause", true);
+		PlayerLoop.Frame(1 / 30f);
+		PlayerLoop.Button("Pause", false);
 		Assert.False(menu.enabled);
 		PlayerLoop.Frame(1 / 30f);
 		Assert.Equal(0.8f, button.color.r);
@@ -256,23 +264,25 @@ public class SoundTests : Host
 		Assert.Empty(PlayerLoop.errors);
 	}
 
-	[Fact]
-	public void PauseMenuTextsAndSkinFollowTheLanguage()
+	[Theory]
+	[InlineData("Chinese", "继续")]
+	[InlineData("Japanese", "再開")]
+	public void PauseMenuTextsAndSkinFollowTheLanguage(string language, string resume)
 	{
-		ImmunityEngine.language = "Chinese";
+		ImmunityEngine.language = language;
 		PauseMenuScript menu = PauseMenu();
-		PauseMenutexts chinese = menu.localizations.chinese;
-		chinese.allowThisLanguage = true;
-		chinese.resume = "继续";
-		chinese.guiLowRes = new GUISkin();
+		PauseMenutexts texts = language == "Chinese" ? menu.localizations.chinese : menu.localizations.japanese;
+		texts.allowThisLanguage = true;
+		texts.resume = resume;
+		texts.guiLowRes = new GUISkin();
 		PlayerLoop.Run(3.5f);
 		PlayerLoop.Key("escape", true);
 		PlayerLoop.Frame(1 / 30f);
 		PlayerLoop.Key("escape", false);
 		PlayerLoop.Frame(1 / 30f);
-		Assert.Contains("继续", PlayerLoop.shown);
+		Assert.Contains(resume, PlayerLoop.shown);
 		Assert.DoesNotContain("Resume", PlayerLoop.shown);
-		Assert.Same(chinese.guiLowRes, GUI.skin);
+		Assert.Same(texts.guiLowRes, GUI.skin);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

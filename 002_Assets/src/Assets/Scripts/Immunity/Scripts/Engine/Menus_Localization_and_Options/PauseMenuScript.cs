@@ -143,7 +143,7 @@ public class PauseMenuScript : MonoBehaviour
             {
                 this.maxSelected = 2;
                 GUI.SetNextControlName("2");
-                if (GUI.Button(new Rect(115f, (float)(195 + this.desktopSpace), (float)this.xButtonSize, (float)this.yButtonSize), this.texts.resume) || (UnityEngine.Input.GetButton("Pause") && this.escCooldown != 0f && this.blockInput <= 0f || (UnityEngine.Input.GetKey("escape") && !(this.escCooldown > 0f) && this.blockInput <= 0f || (this.selected == 2 && this.keyboardHit))))
+                if (GUI.Button(new Rect(115f, (float)(195 + this.desktopSpace), (float)this.xButtonSize, (float)this.yButtonSize), this.texts.resume) || (UnityEngine.Input.GetButton("Pause") && !(this.escCooldown > 0f) && this.blockInput <= 0f || (UnityEngine.Input.GetKey("escape") && !(this.escCooldown > 0f) && this.blockInput <= 0f || (this.selected == 2 && this.keyboardHit))))
                 {
                     this.blockInput = 0.5f;
                     this.keyboardHit = false;
@@ -270,7 +270,14 @@ public class PauseMenuScript : MonoBehaviour
                             }
                             else
                             {
-                                this.texts = this.localizations.english;
+                                if (ImmunityEngine.language.ToLower() == "japanese" && this.localizations.japanese.allowThisLanguage)
+                                {
+                                    this.texts = this.localizations.japanese;
+                                }
+                                else
+                                {
+                                    this.texts = this.localizations.english;
+                                }
                             }
                         }
                     }

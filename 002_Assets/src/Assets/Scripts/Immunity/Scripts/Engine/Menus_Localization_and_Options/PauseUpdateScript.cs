@@ -44,7 +44,7 @@ public class PauseUpdateScript : MonoBehaviour
             this.menuJustClosed = false;
             MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.gameObject.name, " - Pause Menu Just Closed - setting pauseGame to: "), this.wasImmunityEnginePaused));
         }
-        if (((UnityEngine.Input.GetKey("escape") && this.escCooldown <= 0f || (UnityEngine.Input.GetButtonUp("Pause") && this.escCooldown <= 0f || (UnityEngine.Input.GetMouseButtonDown(0) && this.pauseGui.HitTest(UnityEngine.Input.mousePosition))))) && !ImmunityEngine.pauseScreenVisible && !(this.escCooldown > 0f))
+        if (((UnityEngine.Input.GetKey("escape") && this.escCooldown <= 0f || (UnityEngine.Input.GetButtonUp("Pause") && this.escCooldown <= 0f || (UnityEngine.Input.GetMouseButtonDown(0) && this.pauseGui != null && this.pauseGui.HitTest(UnityEngine.Input.mousePosition))))) && !ImmunityEngine.pauseScreenVisible && !(this.escCooldown > 0f))
         {
             this.StartPauseScreen();
             this.escCooldown = 1f;
