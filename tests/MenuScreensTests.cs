@@ -649,7 +649,7 @@ public class MenuScreensTests : Host
 	}
 
 	// Episode 1 is at screen point (157, 160), episode 2 at (323, 160). The list scrolls between y -1 and 1;
-	// at or below 0 it picks episode 1, above it episode 2.
+	// scrolled to at or below 0 it picks episode 1, above it episode 2.
 	void EpisodeScreen()
 	{
 		sfx = Sfx();
@@ -720,7 +720,7 @@ public class MenuScreensTests : Host
 		ScreenController.currentScreen = 1;
 		ScreenController.selectedLevel = 2;
 		PlayerLoop.Run(0.2f);
-		Assert.Equal(1, ScreenController.selectedEpisode);
+		Assert.Equal(0, ScreenController.selectedEpisode);
 		PlayerLoop.Axis("Mouse ScrollWheel", -2);
 		PlayerLoop.Frame(Step);
 		PlayerLoop.Axis("Mouse ScrollWheel", 0);
@@ -744,6 +744,7 @@ public class MenuScreensTests : Host
 		two.episodeLocked = true;
 		two.episodeUnlockKeys = new[] { "EPISODE_1_DONE" };
 		ScreenController.currentScreen = 1;
+		ScreenController.selectedEpisode = 1;
 		ScreenController.selectedLevel = 3;
 		PlayerLoop.Run(0.2f);
 		Assert.Equal(1, ScreenController.selectedEpisode);
@@ -769,6 +770,7 @@ public class MenuScreensTests : Host
 	{
 		EpisodeScreen();
 		ScreenController.currentScreen = 1;
+		ScreenController.selectedEpisode = 1;
 		PlayerLoop.Run(0.2f);
 		PlayerLoop.Touches(PlayerLoop.Touch(0, 323, 160, TouchPhase.Stationary));
 		PlayerLoop.Run(0.3f);
@@ -789,6 +791,7 @@ public class MenuScreensTests : Host
 		PlayerLoop.Touches(PlayerLoop.Touch(0, 323, 160, TouchPhase.Began, 2));
 		PlayerLoop.Frame(Step);
 		Assert.Equal(2, ScreenController.currentScreen);
+		Assert.Equal(2, ScreenController.selectedEpisode);
 		Assert.False(ScreenController.fadeIn);
 	}
 
@@ -800,6 +803,7 @@ public class MenuScreensTests : Host
 		two.episodeLocked = true;
 		two.episodeUnlockKeys = new[] { "EPISODE_1_DONE", "SUMO_BEATEN" };
 		ScreenController.currentScreen = 1;
+		ScreenController.selectedEpisode = 1;
 		PlayerLoop.Run(0.2f);
 		Assert.True(two.episodeLocked);
 		Assert.True(two.lockIcon.active);

@@ -77,6 +77,14 @@ public class MenusTests : Host
 		PlayerLoop.Frame(0.1f);
 		Assert.Equal("Main Menu", PlayerLoop.loadedLevel);
 
+		ImmunityEngine.buildForDesktops = false;
+		ModifyPlayerPrefs mobile = Add<ModifyPlayerPrefs>("End Of Level");
+		mobile.changeLevelOnEndDesktopOverride = "Desktop Menu";
+		mobile.changeLevelOnEnd = "Level 2";
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal("Level 2", PlayerLoop.loadedLevel);
+
+		ImmunityEngine.buildForDesktops = true;
 		ModifyPlayerPrefs both = Add<ModifyPlayerPrefs>("End Of Level");
 		both.changeLevelOnEndDesktopOverride = "Desktop Menu";
 		both.changeLevelOnEnd = "Main Menu";

@@ -48,7 +48,7 @@ public class ModifyPlayerPrefs : MonoBehaviour {
 	}
 	
 	public void Update () {
-		if(changeLevelOnEndDesktopOverride != string.Empty && !Application.isEditor) {			
+		if(changeLevelOnEndDesktopOverride != string.Empty && ImmunityEngine.buildForDesktops && !Application.isEditor) {			
 			print(name + " - Loading Level (For Desktops): " + changeLevelOnEndDesktopOverride);
 			Application.LoadLevel(changeLevelOnEndDesktopOverride);		
 		}

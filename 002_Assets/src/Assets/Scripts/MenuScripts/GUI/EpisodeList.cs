@@ -59,6 +59,7 @@ public class EpisodeList : MonoBehaviour
 		{
 			Vector2 deltaPosition;
 			Vector3 localPosition;
+			float startY = theList.localPosition.y;
 			if ((ScreenController.currentScreen == thisScreen) && (ScreenController.fadeIn))
 			{
 				if (!(theList.localPosition.x <= closeValue))
@@ -147,11 +148,11 @@ public class EpisodeList : MonoBehaviour
 					localPosition.y = bottomScreen;
 					theList.localPosition = localPosition;
 				}
-				if (!(transform.localPosition.y > halfWay))
+				if ((theList.localPosition.y != startY) && !(transform.localPosition.y > halfWay))
 				{
 					episode1.SendMessage("RemoteHit", string.Empty);
 				}
-				else if (!(transform.localPosition.y <= halfWay))
+				else if ((theList.localPosition.y != startY) && !(transform.localPosition.y <= halfWay))
 				{
 					episode2.SendMessage("RemoteHit", string.Empty);
 				}
