@@ -191,6 +191,7 @@ public class TouchNinjaGuy : MonoBehaviour
             theSource.clip = null;
             Resources.UnloadUnusedAssets();
             theSource.clip = theClip;
+            theSource.volume = theVolume;
             theSource.pitch = thePitch;
             theSource.Play();
         }
@@ -202,6 +203,7 @@ public class TouchNinjaGuy : MonoBehaviour
         {
             theSource.Stop();
             theSource.clip = (AudioClip)Resources.Load(theClip);
+            theSource.volume = theVolume;
             theSource.pitch = thePitch;
             theSource.Play();
         }

@@ -231,9 +231,12 @@ public class ScreenFade : MonoBehaviour
         {
             foreach (GUITextureSetup guiObject in theGuiObjects)
             {
-                Color color = guiObject.theGuiTexture.color;
-                color.a = 0;
-                guiObject.theGuiTexture.color = color;
+                if (guiObject.theGuiTexture != null)
+                {
+                    Color color = guiObject.theGuiTexture.color;
+                    color.a = 0;
+                    guiObject.theGuiTexture.color = color;
+                }
             }
         }
 

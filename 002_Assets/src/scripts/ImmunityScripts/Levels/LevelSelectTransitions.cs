@@ -681,7 +681,7 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
             this.theRenderer.sharedMaterial.color = vec1;
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                float a2 = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
+                float a2 = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
                 UnityEngine.Color vec2 = this.shadowRenderer.sharedMaterial.color;
                 vec2.a = a2;
                 this.shadowRenderer.sharedMaterial.color = vec2;
@@ -771,7 +771,7 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
             this.theRenderer.sharedMaterial.color = vec1;
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                float a2 = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
+                float a2 = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
                 UnityEngine.Color vec2 = this.shadowRenderer.sharedMaterial.color;
                 vec2.a = a2;
                 this.shadowRenderer.sharedMaterial.color = vec2;
@@ -956,6 +956,7 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 }
             }
         }
+        this.doubleTapPlay = false;
         if (this.playButton.color.a > 0)
         {
             if (this.cooldown > 0)

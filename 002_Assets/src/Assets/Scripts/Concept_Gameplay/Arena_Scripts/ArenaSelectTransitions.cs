@@ -551,7 +551,7 @@ public class ArenaSelectTransitions : MonoBehaviour
 
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                float shadowAlpha = theRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
+                float shadowAlpha = this.shadowRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
                 Color shadowColor = this.shadowRenderer.sharedMaterial.color;
                 shadowColor.a = (float)shadowAlpha;
                 this.shadowRenderer.sharedMaterial.color = shadowColor;
@@ -674,7 +674,7 @@ public class ArenaSelectTransitions : MonoBehaviour
 
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                var shadowAlpha = theRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
+                var shadowAlpha = this.shadowRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
                 Color shadowColor = this.shadowRenderer.sharedMaterial.color;
                 shadowColor.a = (float)shadowAlpha;
                 this.shadowRenderer.sharedMaterial.color = shadowColor;
@@ -858,6 +858,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                         print("No Level was setup to be loaded");
                 }
             }
+        doubleTapPlay = false;
 
         if (this.playButton.color.a < 0.5f)
         {

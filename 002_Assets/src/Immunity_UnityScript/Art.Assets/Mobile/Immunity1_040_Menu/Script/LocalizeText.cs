@@ -52,7 +52,7 @@ public class LocalizeSimpleText : MonoBehaviour
 			{
 				GUIText component = (GUIText)this.GetComponent(typeof(GUIText));
 				component.text = this.texts.theString;
-				if (!(this.texts.androidOffsetsOnly))
+				if (!(this.texts.androidOffsetsOnly) || ImmunityEngine.buildForAndroid)
 				{
 					if (Screen.width >= 800)
 					{

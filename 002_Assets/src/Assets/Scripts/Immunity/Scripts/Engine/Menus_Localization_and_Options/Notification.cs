@@ -30,10 +30,13 @@ public class Notification : MonoBehaviour
 
     private bool playSound;
 
+    private float createdAt;
+
     private ImmunityEngine theImmunityEngine;
 
     public virtual void Start()
     {
+        this.createdAt = UnityEngine.Time.time;
         this.theGUI = (GUITexture)this.GetComponent(typeof(GUITexture));
         this.theSound = (AudioSource)this.GetComponent(typeof(AudioSource));
         this.theImmunityEngine = (ImmunityEngine)GameObject.Find("Engine").GetComponent(typeof(ImmunityEngine));
@@ -52,7 +55,7 @@ public class Notification : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!(UnityEngine.Time.time <= this.startAfterXsecs))
+        if (!(UnityEngine.Time.time - this.createdAt <= this.startAfterXsecs))
         {
             if (!this.playSound)
             {

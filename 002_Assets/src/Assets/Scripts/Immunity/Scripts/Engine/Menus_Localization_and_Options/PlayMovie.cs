@@ -30,7 +30,10 @@ public class PlayMovie : MonoBehaviour
 
     public virtual void Start()
     {
-        this.desktopMovieRenderer.material.mainTexture = this.theMovieTexture;
+        if (this.desktopMovieRenderer != null)
+        {
+            this.desktopMovieRenderer.material.mainTexture = this.theMovieTexture;
+        }
     }
 
     public virtual void Startup()
@@ -111,11 +114,11 @@ public class PlayMovie : MonoBehaviour
             desktopMovieTexture = (MovieTexture)this.desktopMovieRenderer.material.mainTexture;
             GUILayout.Label(this.guiString, new GUILayoutOption[]
             {});
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("RendererName: ", this.desktopMovieRenderer.name), "   AudioName: "), this.desktopMovieSound.name), new GUILayoutOption[]
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("RendererName: ", this.desktopMovieRenderer.name), "   AudioName: "), this.desktopMovieSound != null ? this.desktopMovieSound.name : string.Empty), new GUILayoutOption[]
             {});
             GUILayout.Label(RuntimeServices.op_Addition("Time: ", this.levelTime.ToString()), new GUILayoutOption[]
             {});
-            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.desktopMovieSound.name, " audio is playing = "), this.desktopMovieSound.isPlaying), new GUILayoutOption[]
+            GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.desktopMovieSound != null ? this.desktopMovieSound.name : string.Empty, " audio is playing = "), this.desktopMovieSound != null && this.desktopMovieSound.isPlaying), new GUILayoutOption[]
             {});
             GUILayout.Label(RuntimeServices.op_Addition("DesktopMovie Is Playing: ", desktopMovieTexture.isPlaying), new GUILayoutOption[]
             {});
