@@ -17,6 +17,7 @@ public class GraphicsTests : Host, System.IDisposable
 		ImmunityEngine.debugiPhone4 = false;
 		ImmunityEngine.debugiPad = false;
 		ImmunityEngine.alwaysTrue = true;
+		ImmunityEngine.currentiPhoneGeneration = "Unknown";
 		RenderSettings.fog = false;
 	}
 
@@ -52,6 +53,21 @@ public class GraphicsTests : Host, System.IDisposable
 		PlayerLoop.Frame(0.1f);
 		Assert.Same(Shader.Find("Diffuse"), material.shader);
 		Assert.Null(GameObject.Find("Water SD"));
+	}
+
+	[Fact]
+	public void ChangeShaderDependingOniPhoneSetsTheShaderOnTheChosenGenerations()
+	{
+		PlayerLoop.Device(RuntimePlatform.IPhonePlayer, "iPhone2,1", 480, 320);
+		Add<ImmunityEngine>("Engine");
+		ChangeShaderDependingOniPhone chosen = Add<ChangeShaderDependingOniPhone>("Water 3GS");
+		chosen.iPhone3gsDevice = true;
+		ChangeShaderDependingOniPhone other = Add<ChangeShaderDependingOniPhone>("Water 4");
+		other.iPhone4gDevice = true;
+		PlayerLoop.Frame(0.1f);
+		Assert.Same(Shader.Find("iPhone/Vertex Colored"), chosen.renderer.sharedMaterial.shader);
+		Assert.Equal(Grey, chosen.renderer.sharedMaterial.color);
+		Assert.Same(Shader.Find("Diffuse"), other.renderer.sharedMaterial.shader);
 	}
 
 	[Fact]
@@ -161,6 +177,21 @@ public class GraphicsTests : Host, System.IDisposable
 		hdBuild.deleteGameObjectOnEnd = true;
 		PlayerLoop.Frame(0.1f);
 		Assert.Null(GameObject.Find("SD Art 2"));
+
+		// the screen tells the resolution: an iPad's rules and its per-resolution flag apply, a Retina rule does not
+		PlayerLoop.Device(RuntimePlatform.IPhonePlayer, "iPad2,1", 1024, 768);
+		DeleteDependingOnDevice iPadArt = Add<DeleteDependingOnDevice>("iPad Art");
+		iPadArt.deleteAllIpad1024 = iPadArt.deleteGameObjectOnEnd = true;
+		DeleteDependingOnDevice tablet = Add<DeleteDependingOnDevice>("Tablet Rule");
+		tablet.theResolution = deviceResolutions.iPad_1024;
+		tablet.unknownDelete = tablet.deleteGameObjectOnEnd = true;
+		DeleteDependingOnDevice retina = Add<DeleteDependingOnDevice>("Retina Rule");
+		retina.theResolution = deviceResolutions.Retina_960;
+		retina.unknownDelete = retina.deleteGameObjectOnEnd = true;
+		PlayerLoop.Frame(0.1f);
+		Assert.Null(GameObject.Find("iPad Art"));
+		Assert.Null(GameObject.Find("Tablet Rule"));
+		Assert.NotNull(GameObject.Find("Retina Rule"));
 	}
 
 	[Fact]
@@ -204,8 +235,10 @@ public class GraphicsTests : Host, System.IDisposable
 		ImmunityEngine.buildForAndroid = true;
 		Add<DeleteOnDevicesSimple>("Kept On Android");
 		Add<DeleteOnDevicesSimple>("Not On Android").destroyOnAndroid = true;
+		Add<DeleteOnDevicesSimple>("Desktop Only").destroyOnDesktop = true;
 		PlayerLoop.Frame(0.1f);
 		Assert.NotNull(GameObject.Find("Kept On Android"));
+		Assert.NotNull(GameObject.Find("Desktop Only"));
 		Assert.Null(GameObject.Find("Not On Android"));
 	}
 

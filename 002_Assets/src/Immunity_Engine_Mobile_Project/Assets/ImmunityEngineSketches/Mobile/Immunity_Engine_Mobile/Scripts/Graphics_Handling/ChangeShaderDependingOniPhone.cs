@@ -50,8 +50,15 @@ using UnityEngine;
 		{
 			ReplaceFor = System.String.Empty;
 			currentArchitecture = System.String.Empty;
-			currentiPhoneGeneration = System.String.Empty;
+			currentiPhoneGeneration = ImmunityEngine.currentiPhoneGeneration;
 			if (this.allBuildsHD && ImmunityEngine.buildForHD) {
+				setupMaterial ();
+			}
+			if ((this.iPhone2gDevice && currentiPhoneGeneration == "iPhone") || (this.iPhone3gDevice && currentiPhoneGeneration == "iPhone3G")
+				|| (this.iPhone3gsDevice && currentiPhoneGeneration == "iPhone3GS") || (this.iPhone4gDevice && currentiPhoneGeneration == "iPhone4")
+				|| (this.iPod1gDevice && currentiPhoneGeneration == "iPod1") || (this.iPod2gDevice && currentiPhoneGeneration == "iPod2")
+				|| (this.iPod3gDevice && currentiPhoneGeneration == "iPod3") || (this.iPod4gDevice && currentiPhoneGeneration == "iPod4")
+				|| (this.unknownDevice && currentiPhoneGeneration == "Unknown")) {
 				setupMaterial ();
 			}
 			if (this.debug) {

@@ -168,6 +168,12 @@ using UnityEngine;
 					deviceResolution = deviceResolutions.Desktop;
 				} else if (Application.isEditor) {
 					deviceResolution = deviceResolutions.Editor;
+				} else if (Screen.width == 480 && Screen.height == 320) {
+					deviceResolution = deviceResolutions.iPhone_480;
+				} else if (Screen.width == 960 && Screen.height == 640) {
+					deviceResolution = deviceResolutions.Retina_960;
+				} else if (Screen.width == 1024 && Screen.height == 768) {
+					deviceResolution = deviceResolutions.iPad_1024;
 				} else {
 					deviceResolution = deviceResolutions.Unknown;
 				}

@@ -79,8 +79,8 @@ using UnityEngine;
 		}
 		public virtual void  Checks ()
 		{
-			if (!Application.isEditor || (Application.isEditor && ImmunityEngine.buildForDesktops)) {
-				if (this.destroyOnDesktop || (Application.isEditor && ImmunityEngine.buildForDesktops)) {
+			if (ImmunityEngine.buildForDesktops) {
+				if (this.destroyOnDesktop) {
 					if ((!this.ignoreInEditor && Application.isEditor) || !Application.isEditor) {
 						this.DeleteRenderers ();
 						UnityEngine.Object.Destroy (this.gameObject);
