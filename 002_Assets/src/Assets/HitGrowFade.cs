@@ -102,7 +102,7 @@ public partial class HitGrowFade : MonoBehaviour
 		
 		if (!(timeLeft > 0) && destroyWhenTimeRunsOut)
 		{
-			if (waitForOpacityToHitZero) {if (!(theRenderer.material.color.a > 0))
+			if (waitForOpacityToHitZero) {if (!(theRenderer.material.color.a > 0) || (invertOpacity && !(theRenderer.material.color.a < 1)))
 			{
 				Object.Destroy (theRenderer.material);
 				Object.Destroy (gameObject);

@@ -15,8 +15,8 @@ public partial class MoveObject : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		if (moveFind != string.Empty) {move = GameObject.Find (moveFind).transform;}
-		if (toFind != string.Empty) {to = GameObject.Find (toFind).transform;}
+		if (moveFind != string.Empty && GameObject.Find (moveFind) != null) {move = GameObject.Find (moveFind).transform;}
+		if (toFind != string.Empty && GameObject.Find (toFind) != null) {to = GameObject.Find (toFind).transform;}
 		if (move!=null && to != null) {move.transform.position = to.transform.position;}
 		
 		if (destroyThisObjectOnStart) {Object.Destroy (gameObject);}
