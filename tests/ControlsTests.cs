@@ -547,9 +547,9 @@ public class ControlsTests : Host, System.IDisposable
 	{
 		Add<Camera>("Main Camera").gameObject.tag = "MainCamera";
 		GUITexture play = Button("Play", 200, 200), options = Button("Options", 200, 140), quit = Button("Quit", 200, 80);
-		((be)play.gameObject.AddComponent(typeof(be))).loadThisLevel = "Level 1";
-		((be)options.gameObject.AddComponent(typeof(be))).screenToLoad = 3;
-		((be)quit.gameObject.AddComponent(typeof(be))).quitGame = true;
+		((MainMenuButton)play.gameObject.AddComponent(typeof(MainMenuButton))).loadThisLevel = "Level 1";
+		((MainMenuButton)options.gameObject.AddComponent(typeof(MainMenuButton))).screenToLoad = 3;
+		((MainMenuButton)quit.gameObject.AddComponent(typeof(MainMenuButton))).quitGame = true;
 		DesktopButtonControls highlight = Add<DesktopButtonControls>("Highlight");
 		highlight.buttons = new[] { play, options, quit };
 		highlight.moveClip = new AudioClip();

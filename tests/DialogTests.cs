@@ -560,7 +560,7 @@ public class DialogTests : Host
 		PlayerLoop.Frame(Step);
 		Add<ImmunityEngine>("Engine");
 		Add<Camera>("Main Camera").gameObject.tag = "MainCamera";
-		be arenas = Add<be>("Arenas Button");
+		MainMenuButton arenas = Add<MainMenuButton>("Arenas Button");
 		arenas.screenToLoad = 3;
 		arenas.guiTexture.pixelInset = new Rect(0, 0, 480, 320);
 		ScreenController.currentScreen = 1;

@@ -889,9 +889,9 @@ public class MenuScreensTests : Host
 		Assert.Same(nothing, button.guiTexture.texture);
 	}
 
-	static be MenuButton(string name, float x, float y)
+	static MainMenuButton MenuButton(string name, float x, float y)
 	{
-		be button = Add<be>(name);
+		MainMenuButton button = Add<MainMenuButton>(name);
 		Place(button.guiTexture, x, y, 100, 40);
 		button.theSound = new AudioClip();
 		return button;
@@ -902,7 +902,7 @@ public class MenuScreensTests : Host
 	{
 		MainCamera();
 		AudioSource sound = Sfx();
-		be arenas = MenuButton("Arenas Button", 240, 160);
+		MainMenuButton arenas = MenuButton("Arenas Button", 240, 160);
 		arenas.screenToLoad = 3;
 		ScreenController.currentScreen = 1;
 		PlayerLoop.Run(1.9f);
@@ -932,10 +932,10 @@ public class MenuScreensTests : Host
 	{
 		MainCamera();
 		Sfx();
-		be quit = MenuButton("Quit Button", 240, 60);
+		MainMenuButton quit = MenuButton("Quit Button", 240, 60);
 		quit.quitGame = true;
 		Alpha(quit.guiTexture, 0);
-		be play = MenuButton("Play Button", 240, 160);
+		MainMenuButton play = MenuButton("Play Button", 240, 160);
 		play.loadThisLevel = "Bamboo Forest";
 		PlayerLoop.Run(2.1f);
 		quit.gameObject.SendMessage("RemoteHit", null);
@@ -952,7 +952,7 @@ public class MenuScreensTests : Host
 	{
 		MainCamera();
 		Sfx();
-		be play = MenuButton("Play Button", 240, 160);
+		MainMenuButton play = MenuButton("Play Button", 240, 160);
 		play.loadThisLevel = "Bamboo Forest";
 		PlayerLoop.Run(2.1f);
 		Alpha(play.guiTexture, 0.3f);

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 [Serializable]
 [RequireComponent(typeof(GUITexture))]
-public class be : MonoBehaviour
+public class MainMenuButton : MonoBehaviour
 {
 	public float buttonVisibility = 0.4f;
 
