@@ -82,10 +82,9 @@ public partial class DistanceTrigger : MonoBehaviour
 		}
 		if (destroyTheseObjects.Length >0)
 		{
-			GameObject[] toDestroy = this.destroyTheseObjects;
-			for (int d = 0;d < toDestroy.Length;++d)
+			for (int d = 0;d < destroyTheseObjects.Length;++d)
 			{
-				GameObject destroyObj = (GameObject)toDestroy[d];
+				GameObject destroyObj = destroyTheseObjects[d];
 				if (destroyObj != null)
 				{
 					Object.Destroy (destroyObj);
@@ -97,7 +96,7 @@ public partial class DistanceTrigger : MonoBehaviour
 			GameObject[] toActivate = activateTheseObjects;
 			for (int a = 0;a < toActivate.Length;++a)
 			{
-				GameObject activateObj = (GameObject)toActivate[a];
+				GameObject activateObj = toActivate[a];
 				if (activateObj != null)
 				{
 					activateObj.SetActiveRecursively (true);

@@ -24,7 +24,7 @@ public partial class HitGrowFade : MonoBehaviour
 	public virtual void Start ()
 	{
 		theObject = transform;
-		theRenderer = (Renderer) renderer;
+		theRenderer = renderer;
 		thisPos = gameObject.transform;
 		if (invertOpacity)
 		{

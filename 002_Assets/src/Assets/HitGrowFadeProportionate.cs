@@ -29,7 +29,7 @@ public partial class HitGrowFadeProportionate : MonoBehaviour
 	public virtual void Start ()
 	{
 		theObject = transform;
-		theRenderer = (Renderer) renderer;
+		theRenderer = renderer;
 		thisPos = gameObject.transform;
 		thePlayer = (Transform)GameObject.Find ("Player").GetComponent(typeof(Transform));
 		if (invertOpacity)
