@@ -54,17 +54,15 @@ public class AnimationSetup : MonoBehaviour
                 {
                     check = 0.5f;
                     int i = 0;
-                    var _source = setup;
-                    int _len = (int) _source.Length;
-                    for (i = 0; i < _len; i++)
+                    for (i = 0; i < setup.Length; i++)
                     {
-                        if (_source[i].whenTimerReaches < timer && !_source[i].triggered)
+                        if (setup[i].whenTimerReaches < timer && !setup[i].triggered)
                         {
-                            _source[i].triggered = true;
-                            theAnimation.Play(_source[i].animationToPlay);
-                            theAnimation.wrapMode = _source[i].loopStyle;
-                            theAnimation[_source[i].animationToPlay].speed = _source[i].animationSpeed;
-                            if (_source[i].deleteComponentOnThisTrigger) UnityEngine.Object.Destroy(this);
+                            setup[i].triggered = true;
+                            theAnimation.Play(setup[i].animationToPlay);
+                            theAnimation.wrapMode = setup[i].loopStyle;
+                            theAnimation[setup[i].animationToPlay].speed = setup[i].animationSpeed;
+                            if (setup[i].deleteComponentOnThisTrigger) UnityEngine.Object.Destroy(this);
                         }
                     }
                 }
