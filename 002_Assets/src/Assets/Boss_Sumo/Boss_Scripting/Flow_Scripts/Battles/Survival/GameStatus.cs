@@ -13,7 +13,7 @@ public class Arena_Timed_Battle_Victory : MonoBehaviour
 
 	public GUITexture theBlack;
 
-	private Arena_Timed_Battle arenaSurvivalBattle;
+	private Arena_Timed_Battle arenaTimedBattle;
 
 	public bool continuousPause = true;
 
@@ -29,7 +29,7 @@ public class Arena_Timed_Battle_Victory : MonoBehaviour
 
 	public virtual void Start()
 	{
-		arenaSurvivalBattle = (Arena_Timed_Battle)GameObject.Find("Arena Setup/Arena Timed Battle").GetComponent(typeof(Arena_Timed_Battle));
+		arenaTimedBattle = (Arena_Timed_Battle)GameObject.Find("Arena Setup/Arena Timed Battle").GetComponent(typeof(Arena_Timed_Battle));
 		gameObject.transform.localPosition = new Vector3(0.5f, 0.5f, 1000);
 		Color blackColor = theBlack.color;
 		blackColor.a = 0;
@@ -44,7 +44,7 @@ public class Arena_Timed_Battle_Victory : MonoBehaviour
 		Color killColor = killCount.material.color;
 		killColor.a = 0;
 		killCount.material.color = killColor;
-		killCount.text = "Kills: " + arenaSurvivalBattle.kills.ToString();
+		killCount.text = "Kills: " + arenaTimedBattle.kills.ToString();
 		guiSetup.cacheWidth = (int)guiSetup.theWidth;
 		guiSetup.cacheHeight = (int)guiSetup.theHeight;
 		guiSetup.theWidth = 0;
@@ -247,15 +247,15 @@ public class Arena_Timed_Battle_Victory : MonoBehaviour
 				{
 					continue;
 				}
-				Transform transform = this.transform;
+				Transform location = this.transform;
 				if (createTheseObjectsOnDestroy[i].createLocation != null)
 				{
-					transform = createTheseObjectsOnDestroy[i].createLocation;
+					location = createTheseObjectsOnDestroy[i].createLocation;
 				}
-				GameObject gameObject = (GameObject)Instantiate(createTheseObjectsOnDestroy[i].createObject, transform.position, transform.rotation);
+				GameObject createdObject = (GameObject)Instantiate(createTheseObjectsOnDestroy[i].createObject, location.position, location.rotation);
 				if (debug)
 				{
-					print(this.gameObject.name + ": GameStatusUI.js - Created Object: " + gameObject.name);
+					print(this.gameObject.name + ": GameStatusUI.js - Created Object: " + createdObject.name);
 				}
 			}
 		}
@@ -275,14 +275,14 @@ public class Arena_Timed_Battle_Victory : MonoBehaviour
 				{
 					print(this.gameObject.name + ": GameStatusUI.js - Finding Object By Name ..");
 				}
-				GameObject gameObject = GameObject.Find(destroyTheseObjectsOnBlack[i].objectNameToFind);
-				if (gameObject != null)
+				GameObject foundObject = GameObject.Find(destroyTheseObjectsOnBlack[i].objectNameToFind);
+				if (foundObject != null)
 				{
 					if (debug)
 					{
-						print(this.gameObject.name + ": GameStatusUI.js - Deleted Object: " + gameObject.name);
+						print(this.gameObject.name + ": GameStatusUI.js - Deleted Object: " + foundObject.name);
 					}
-					Destroy(gameObject);
+					Destroy(foundObject);
 				}
 			}
 			if (destroyTheseObjectsOnBlack[i].objectToDelete != null)
@@ -301,20 +301,20 @@ public class Arena_Timed_Battle_Victory : MonoBehaviour
 			{
 				print(this.gameObject.name + ": GameStatusUI.js - Destroy Objects By Tag ..");
 			}
-			GameObject[] array = GameObject.FindGameObjectsWithTag(destroyTheseObjectsOnBlack[i].DestroyObjectsByTag);
-			if (Extensions.get_length(array) <= 0)
+			GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag(destroyTheseObjectsOnBlack[i].DestroyObjectsByTag);
+			if (Extensions.get_length(taggedObjects) <= 0)
 			{
 				continue;
 			}
-			for (int j = 0; j < Extensions.get_length(array); j++)
+			for (int j = 0; j < Extensions.get_length(taggedObjects); j++)
 			{
-				if (array[j].gameObject != null)
+				if (taggedObjects[j].gameObject != null)
 				{
 					if (debug)
 					{
-						print(this.gameObject.name + ": GameStatusUI.js - Deleted 'Tagged' Object: " + array[j].name);
+						print(this.gameObject.name + ": GameStatusUI.js - Deleted 'Tagged' Object: " + taggedObjects[j].name);
 					}
-					Destroy(array[j].gameObject);
+					Destroy(taggedObjects[j].gameObject);
 				}
 			}
 		}
