@@ -71,14 +71,14 @@ public class AI_Controller_Follow : MonoBehaviour
 			//record the active animation
 			animations.largestWeight = 0;
 			
-			foreach(AnimationState state in references.theAnimation) 
+			foreach(AnimationState animationState in references.theAnimation) 
 			{
-				if(state != null) //make sure the animation actually exists
+				if(animationState != null) //make sure the animation actually exists
 				{
-					if(state.weight > animations.largestWeight)
+					if(animationState.weight > animations.largestWeight)
 					{
-						animations.largestWeight = state.weight;
-						animations.animState = state;
+						animations.largestWeight = animationState.weight;
+						animations.animState = animationState;
 					}
 				}
 			} //end of foreach
