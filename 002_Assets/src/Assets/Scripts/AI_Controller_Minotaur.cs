@@ -143,18 +143,15 @@ public class AI_Controller_Minotaur : MonoBehaviour
 			 theController.stepOffset = controllerSetup.stepOffsetRC;
 			float x = controllerSetup.centerRC.x;
 			Vector3 center = theController.center;
-			float x_1 = x;
-			 center.x = x_1;
+			 center.x = x;
 			 theController.center = center;
 			float y = controllerSetup.centerRC.y;
 			Vector3 center_1 = theController.center;
-			float y_1 = y;
-			 center_1.y = y_1;
+			 center_1.y = y;
 			 theController.center = center_1;
 			float z = controllerSetup.centerRC.z;
 			Vector3 center_2 = theController.center;
-			float z_1 = z;
-			 center_2.z = z_1;
+			 center_2.z = z;
 			 theController.center = center_2;
 
 			 theController.detectCollisions = false;
@@ -241,18 +238,13 @@ public class AI_Controller_Minotaur : MonoBehaviour
 		{
 			float newScale = UnityEngine.Random.Range( transform.localScale.x / randomSpawnFactor, transform.localScale.x);
 			Vector3 localScale = transform.localScale;
-			float newScale_1 = newScale;
-			 localScale.x = newScale_1;
+			 localScale.x = newScale;
 			 transform.localScale = localScale;
-			float x_2 = newScale;
 			Vector3 localScale_1 = transform.localScale;
-			float y = x_2;
-			 localScale_1.y = y;
+			 localScale_1.y = newScale;
 			 transform.localScale = localScale_1;
-			float x_3 = newScale;
 			Vector3 localScale_2 = transform.localScale;
-			float z = x_3;
-			 localScale_2.z = z;
+			 localScale_2.z = newScale;
 			 transform.localScale = localScale_2;
 		}
 		if( audioSetup.isActive )
@@ -307,18 +299,15 @@ public class AI_Controller_Minotaur : MonoBehaviour
 			GameObject corpse = ( GameObject ) UnityEngine.Object.Instantiate( theCorpse, transform.position, transform.rotation );
 			float localScaleX = transform.localScale.x;
 			Vector3 localScale = corpse.transform.localScale;
-			float localScaleX_1 = localScaleX;
-			 localScale.x = localScaleX_1;
+			 localScale.x = localScaleX;
 			 corpse.transform.localScale = localScale;
 			float localScaleY = transform.localScale.y;
 			Vector3 localScale_1 = corpse.transform.localScale;
-			float localScaleY_1 = localScaleY;
-			 localScale_1.y = localScaleY_1;
+			 localScale_1.y = localScaleY;
 			 corpse.transform.localScale = localScale_1;
 			float localScaleZ = transform.localScale.z;
 			Vector3 localScale_2 = corpse.transform.localScale;
-			float localScaleZ_1 = localScaleZ;
-			 localScale_2.z = localScaleZ_1;
+			 localScale_2.z = localScaleZ;
 			 corpse.transform.localScale = localScale_2;
 		}
 		if( !ImmunityEngine.usingOlderDevice && theTarget.name == "Player" )
@@ -364,16 +353,14 @@ public class AI_Controller_Minotaur : MonoBehaviour
 				 theMeshRenderer.material = deathMaterial;
 				float a = 1f;
 				Color color = theMeshRenderer.material.color;
-				float a_1 = a;
-				 color.a = a_1;
+				 color.a = a;
 				 theMeshRenderer.material.color = color;
 			}
 			if( theShadow != null )
 			{
-				float a_2 = 1f;
+				float shadowAlpha = 1f;
 				Color color_1 = theShadow.material.color;
-				float a_3 = a_2;
-				 color_1.a = a_3;
+				 color_1.a = shadowAlpha;
 				 theShadow.material.color = color_1;
 			}
 			if( thisDamageReciever != null )
@@ -458,19 +445,17 @@ public class AI_Controller_Minotaur : MonoBehaviour
 				{
 					UnityEngine.Object.Destroy( theMeshRenderer.material );
 					 theMeshRenderer.material = standardMaterial;
-					float b = 1f;
+					float a = 1f;
 					Color color = theMeshRenderer.material.color;
-					float b_1 = b;
-					 color.a = b_1;
+					 color.a = a;
 					 theMeshRenderer.material.color = color;
 				}
 			}
 			if( theShadow != null )
 			{
-				float c = 1f;
+				float shadowAlpha = 1f;
 				Color color_1 = theShadow.material.color;
-				float c_1 = c;
-				 color_1.a = c_1;
+				 color_1.a = shadowAlpha;
 				 theShadow.material.color = color_1;
 			}
 			if( thisDamageReciever != null )
@@ -596,18 +581,15 @@ public class AI_Controller_Minotaur : MonoBehaviour
 								GameObject corpse = ( GameObject ) UnityEngine.Object.Instantiate( theCorpse, transform.position, transform.rotation );
 								float localScaleX = transform.localScale.x;
 								Vector3 localScale = corpse.transform.localScale;
-								float localScaleX_1 = localScaleX;
-								 localScale.x = localScaleX_1;
+								 localScale.x = localScaleX;
 								 corpse.transform.localScale = localScale;
 								float localScaleY = transform.localScale.y;
 								Vector3 localScale_1 = corpse.transform.localScale;
-								float localScaleY_1 = localScaleY;
-								 localScale_1.y = localScaleY_1;
+								 localScale_1.y = localScaleY;
 								 corpse.transform.localScale = localScale_1;
 								float localScaleZ = transform.localScale.z;
 								Vector3 localScale_2 = corpse.transform.localScale;
-								float localScaleZ_1 = localScaleZ;
-								 localScale_2.z = localScaleZ_1;
+								 localScale_2.z = localScaleZ;
 								 corpse.transform.localScale = localScale_2;
 							}
 							if( !ImmunityEngine.usingOlderDevice )
@@ -659,15 +641,13 @@ public class AI_Controller_Minotaur : MonoBehaviour
 						{
 							 movementUpdateCounter = movementUpdate;
 							transform.LookAt( theTargetTransform );
-							int x_1 = 0;
+							int x = 0;
 							Quaternion rotation = transform.rotation;
-							float x_2 = x_1;
-							 rotation.x = x_2;
+							 rotation.x = x;
 							 transform.rotation = rotation;
 							int z = 0;
 							Quaternion rotation_1 = transform.rotation;
-							float z_1 = z;
-							 rotation_1.z = z_1;
+							 rotation_1.z = z;
 							 transform.rotation = rotation_1;
 						}
 						else
@@ -738,10 +718,9 @@ public class AI_Controller_Minotaur : MonoBehaviour
 								if( theEnemies.Length >= 2 )
 								{
 									int i = 0;
-									GameObject[] enemies = theEnemies;
-									for( int len = enemies.Length; i < len; i++ )
+									for( i = 0; i < theEnemies.Length; i++ )
 									{
-										GameObject e = enemies[ i ];
+										GameObject e = theEnemies[ i ];
 										if( e != null )
 										{
 											if( e != gameObject )
@@ -751,8 +730,7 @@ public class AI_Controller_Minotaur : MonoBehaviour
 												{
 													float y = transform.rotation.y * -1f;
 													Quaternion rotation = transform.rotation;
-													float y_1 = y;
-													 rotation.y = y_1;
+													 rotation.y = y;
 													 transform.rotation = rotation;
 												}
 											}
@@ -864,18 +842,16 @@ public class AI_Controller_Minotaur : MonoBehaviour
 				{
 					float a = theMeshRenderer.material.color.a - deadOpacityMultiplyer;
 					Color color = theMeshRenderer.material.color;
-					float a_1 = a;
-					 color.a = a_1;
+					 color.a = a;
 					 theMeshRenderer.material.color = color;
 				}
 				if( theShadow != null )
 				{
 					if( !RuntimeServices.EqualityOperator( theShadow.material.color.a, null ) )
 					{
-						float a_2 = theShadow.material.color.a - 0.015f;
+						float shadowAlpha = theShadow.material.color.a - 0.015f;
 						Color color_1 = theShadow.material.color;
-						float a_3 = a_2;
-						 color_1.a = a_3;
+						 color_1.a = shadowAlpha;
 						 theShadow.material.color = color_1;
 					}
 				}
@@ -886,10 +862,9 @@ public class AI_Controller_Minotaur : MonoBehaviour
 			}
 			if( !( deadFadeCount > 0 ) )
 			{
-				int a_4 = 1;
+				int a = 1;
 				Color color_2 = theMeshRenderer.material.color;
-				float a_5 = a_4;
-				 color_2.a = a_5;
+				 color_2.a = a;
 				 theMeshRenderer.material.color = color_2;
 				 deathMode = 2;
 				Respawn();
