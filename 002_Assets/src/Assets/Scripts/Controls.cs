@@ -17,7 +17,7 @@ public class Controls : MonoBehaviour
 	public static bool reset;
 
 	[NonSerialized]
-	private static Controls[] df;
+	private static Controls[] joysticks;
 
 	[NonSerialized]
 	private static bool enumeratedJoysticks;
@@ -165,10 +165,10 @@ public class Controls : MonoBehaviour
 		{
 			attackNormalTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
 			attackRolloverTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
-			jumpNormalTexture = ((Texture)((UnityEngine.Object)Resources.Load("UI/DesktopUI/DesktopBlank")));
-			jumpRolloverTexture = ((Texture)((UnityEngine.Object)Resources.Load("UI/DesktopUI/DesktopBlank")));
-			kunaiNormalTexture = ((Texture)((UnityEngine.Object)Resources.Load("UI/DesktopUI/DesktopBlank")));
-			kunaiRolloverTexture = ((Texture)((UnityEngine.Object)Resources.Load("UI/DesktopUI/DesktopBlank")));
+			jumpNormalTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
+			jumpRolloverTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
+			kunaiNormalTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
+			kunaiRolloverTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
 			specialNormalTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
 			specialRolloverTexture = (Texture)Resources.Load("UI/DesktopUI/DesktopBlank");
 		}
@@ -190,7 +190,7 @@ public class Controls : MonoBehaviour
 
 	public virtual void Disable()
 	{
-		((Component)this).gameObject.active = false;
+		gameObject.active = false;
 		enumeratedJoysticks = false;
 	}
 
@@ -241,14 +241,14 @@ public class Controls : MonoBehaviour
 						{
 							if (kunaiStart.x == 0.0f)
 							{
-								float x = touch.position.x - (float)(gui.pixelInset.width / 2.0f);
+								float x = touch.position.x - (gui.pixelInset.width / 2.0f);
 								Rect pixelInset = gui.pixelInset;
 								pixelInset.x = x;
-								x = (gui.pixelInset = pixelInset).x;
-								float y = touch.position.y - (float)(gui.pixelInset.height / 2.0f);
+								gui.pixelInset = pixelInset;
+								float y = touch.position.y - (gui.pixelInset.height / 2.0f);
 								Rect pixelInset2 = gui.pixelInset;
 								pixelInset2.y = y;
-								y = (gui.pixelInset = pixelInset2).y;
+								gui.pixelInset = pixelInset2;
 								SetupJoystickConstraints();
 								joystickIsMoving = true;
 							}
@@ -271,15 +271,15 @@ public class Controls : MonoBehaviour
 					}
 					if (touch.phase == TouchPhase.Moved && touch.fingerId == kunaiID)
 					{
-						float num = kunaiAccuracy;
+						float aimRange = kunaiAccuracy;
 						if (Screen.width > 480)
 						{
-							num = kunaiAccuracy * 2f;
+							aimRange = kunaiAccuracy * 2f;
 						}
-						kunaiEnd.x = Mathf.Clamp(touch.position.x, kunaiStart.x - num, kunaiStart.x + num);
-						kunaiEnd.y = Mathf.Clamp(touch.position.y, kunaiStart.y - num, kunaiStart.y + num);
-						kunaiReady.x = (kunaiEnd.x - kunaiStart.x) / num;
-						kunaiReady.y = (kunaiEnd.y - kunaiStart.y) / num;
+						kunaiEnd.x = Mathf.Clamp(touch.position.x, kunaiStart.x - aimRange, kunaiStart.x + aimRange);
+						kunaiEnd.y = Mathf.Clamp(touch.position.y, kunaiStart.y - aimRange, kunaiStart.y + aimRange);
+						kunaiReady.x = (kunaiEnd.x - kunaiStart.x) / aimRange;
+						kunaiReady.y = (kunaiEnd.y - kunaiStart.y) / aimRange;
 						if (Application.isEditor)
 						{
 							print("Start: " + kunaiStart + "      End: " + kunaiEnd + "      kunaiReady: " + kunaiReady.normalized);
@@ -298,22 +298,19 @@ public class Controls : MonoBehaviour
 									Debug.DrawLine(ray.origin, hitInfo.point);
 									print("we hit: " + hitInfo.point);
 								}
-								((Component)thePlayerController).transform.LookAt(hitInfo.point);
-								int x2 = 0;
-								Quaternion rotation = ((Component)thePlayerController).transform.rotation;
-								rotation.x = x2;
-								((Component)thePlayerController).transform.rotation = rotation;
-								int z = 0;
-								Quaternion rotation2 = ((Component)thePlayerController).transform.rotation;
-								rotation2.z = z;
-								((Component)thePlayerController).transform.rotation = rotation2;
+								thePlayerController.transform.LookAt(hitInfo.point);
+								Quaternion rotation = thePlayerController.transform.rotation;
+								rotation.x = 0;
+								thePlayerController.transform.rotation = rotation;
+								Quaternion rotation2 = thePlayerController.transform.rotation;
+								rotation2.z = 0;
+								thePlayerController.transform.rotation = rotation2;
 							}
 							else
 							{
-								Vector3 zero = new Vector3(0f, 0f, 0f);
-								zero = cameraTransform.TransformDirection(new Vector3(kunaiReady.normalized.x, 0, kunaiReady.normalized.y));
-								zero.y = 0.0f;
-								((Component)character).transform.forward = zero;
+								Vector3 throwDirection = cameraTransform.TransformDirection(new Vector3(kunaiReady.normalized.x, 0, kunaiReady.normalized.y));
+								throwDirection.y = 0.0f;
+								character.transform.forward = throwDirection;
 							}
 							kunaiButton.texture = kunaiRolloverTexture;
 							kunaiRolloverCooldown = kunaiRolloverCooldownDelay;
@@ -357,47 +354,47 @@ public class Controls : MonoBehaviour
 				float a = gui.color.a + Time.deltaTime / 1f;
 				Color color = gui.color;
 				color.a = a;
-				Color color2 = gui.color = color;
+				gui.color = color;
 			}
 		}
 		else if (!(gui.color.a <= 0.0))
 		{
-			float a2 = gui.color.a - Time.deltaTime / 1f;
-			Color color3 = gui.color;
-			color3.a = a2;
-			Color color4 = gui.color = color3;
+			float a = gui.color.a - Time.deltaTime / 1f;
+			Color color = gui.color;
+			color.a = a;
+			gui.color = color;
 		}
 		if (!(kunaiStart.x <= 0.0))
 		{
-			float x = kunaiStart.x - (float)(kunaiStartUI.pixelInset.width / 2.0f);
+			float x = kunaiStart.x - (kunaiStartUI.pixelInset.width / 2.0f);
 			Rect pixelInset = kunaiStartUI.pixelInset;
 			pixelInset.x = x;
-			x = (kunaiStartUI.pixelInset = pixelInset).x;
-			float y = kunaiStart.y - (float)(kunaiStartUI.pixelInset.height / 2.0f);
+			kunaiStartUI.pixelInset = pixelInset;
+			float y = kunaiStart.y - (kunaiStartUI.pixelInset.height / 2.0f);
 			Rect pixelInset2 = kunaiStartUI.pixelInset;
 			pixelInset2.y = y;
-			y = (kunaiStartUI.pixelInset = pixelInset2).y;
-			float x2 = kunaiEnd.x - (float)(kunaiEndUI.pixelInset.width / 2.0f);
+			kunaiStartUI.pixelInset = pixelInset2;
+			float x2 = kunaiEnd.x - (kunaiEndUI.pixelInset.width / 2.0f);
 			Rect pixelInset3 = kunaiEndUI.pixelInset;
 			pixelInset3.x = x2;
-			x2 = (kunaiEndUI.pixelInset = pixelInset3).x;
-			float y2 = kunaiEnd.y - (float)(kunaiEndUI.pixelInset.height / 2.0f);
+			kunaiEndUI.pixelInset = pixelInset3;
+			float y2 = kunaiEnd.y - (kunaiEndUI.pixelInset.height / 2.0f);
 			Rect pixelInset4 = kunaiEndUI.pixelInset;
 			pixelInset4.y = y2;
-			y2 = (kunaiEndUI.pixelInset = pixelInset4).y;
+			kunaiEndUI.pixelInset = pixelInset4;
 			if (!((double)kunaiStartUI.color.a >= 0.25))
 			{
 				float a = kunaiStartUI.color.a + Time.deltaTime;
 				Color color = kunaiStartUI.color;
 				color.a = a;
-				Color color2 = kunaiStartUI.color = color;
+				kunaiStartUI.color = color;
 			}
 			if (!((double)kunaiEndUI.color.a >= 0.25))
 			{
-				float a2 = kunaiEndUI.color.a + Time.deltaTime;
-				Color color3 = kunaiEndUI.color;
-				color3.a = a2;
-				Color color4 = kunaiEndUI.color = color3;
+				float a = kunaiEndUI.color.a + Time.deltaTime;
+				Color color = kunaiEndUI.color;
+				color.a = a;
+				kunaiEndUI.color = color;
 			}
 			if (!((double)vl.lineColor.a >= 0.25))
 			{
@@ -423,17 +420,17 @@ public class Controls : MonoBehaviour
 		{
 			if (!(kunaiStartUI.color.a <= 0.0))
 			{
-				float a3 = kunaiStartUI.color.a - Time.deltaTime;
-				Color color5 = kunaiStartUI.color;
-				color5.a = a3;
-				Color color6 = kunaiStartUI.color = color5;
+				float a = kunaiStartUI.color.a - Time.deltaTime;
+				Color color = kunaiStartUI.color;
+				color.a = a;
+				kunaiStartUI.color = color;
 			}
 			if (!(kunaiEndUI.color.a <= 0.0))
 			{
-				float a4 = kunaiEndUI.color.a - Time.deltaTime;
-				Color color7 = kunaiEndUI.color;
-				color7.a = a4;
-				Color color8 = kunaiEndUI.color = color7;
+				float a = kunaiEndUI.color.a - Time.deltaTime;
+				Color color = kunaiEndUI.color;
+				color.a = a;
+				kunaiEndUI.color = color;
 			}
 			if (!(vl.lineColor.a <= 0.0))
 			{
@@ -486,31 +483,27 @@ public class Controls : MonoBehaviour
 				}
 				if (thePlayerController.playerStats.focus >= focusCostKunai)
 				{
-					float a = 0.35f;
 					Color color = kunaiButton.color;
-					color.a = a;
-					Color color2 = kunaiButton.color = color;
+					color.a = 0.35f;
+					kunaiButton.color = color;
 				}
 				else
 				{
-					float a2 = 0.1f;
-					Color color3 = kunaiButton.color;
-					color3.a = a2;
-					Color color4 = kunaiButton.color = color3;
+					Color color = kunaiButton.color;
+					color.a = 0.1f;
+					kunaiButton.color = color;
 				}
 				if (thePlayerController.playerStats.focus >= focusCostSpecial)
 				{
-					float a3 = 0.35f;
-					Color color5 = specialButton.color;
-					color5.a = a3;
-					Color color6 = specialButton.color = color5;
+					Color color = specialButton.color;
+					color.a = 0.35f;
+					specialButton.color = color;
 				}
 				else
 				{
-					float a4 = 0.1f;
-					Color color7 = specialButton.color;
-					color7.a = a4;
-					Color color8 = specialButton.color = color7;
+					Color color = specialButton.color;
+					color.a = 0.1f;
+					specialButton.color = color;
 				}
 				if (taplockCount > 0.0f)
 				{
@@ -540,14 +533,12 @@ public class Controls : MonoBehaviour
 					thePlayerController.flags.jumpAttacking = false;
 					thePlayerController.flags.jumpAttackFlag = false;
 					thePlayerController.references.jumpEnemy = null;
-					int x = 0;
-					Quaternion rotation = ((Component)thePlayerController).transform.rotation;
-					rotation.x = x;
-					((Component)thePlayerController).transform.rotation = rotation;
-					int z = 0;
-					Quaternion rotation2 = ((Component)thePlayerController).transform.rotation;
-					rotation2.z = z;
-					((Component)thePlayerController).transform.rotation = rotation2;
+					Quaternion rotation = thePlayerController.transform.rotation;
+					rotation.x = 0;
+					thePlayerController.transform.rotation = rotation;
+					Quaternion rotation2 = thePlayerController.transform.rotation;
+					rotation2.z = 0;
+					thePlayerController.transform.rotation = rotation2;
 				}
 				if (!(kunaiRolloverCooldown <= 0.0))
 				{
@@ -597,10 +588,10 @@ public class Controls : MonoBehaviour
 							{
 								Rect pixelInset = gui.pixelInset;
 								pixelInset.x = Mathf.Clamp(guiTouchPos.x, guiBoundary.min.x, guiBoundary.max.x);
-								Rect pixelInset2 = gui.pixelInset = pixelInset;
+								gui.pixelInset = pixelInset;
 								Rect pixelInset3 = gui.pixelInset;
 								pixelInset3.y = Mathf.Clamp(guiTouchPos.y, guiBoundary.min.y, guiBoundary.max.y);
-								Rect pixelInset4 = gui.pixelInset = pixelInset3;
+								gui.pixelInset = pixelInset3;
 								tapCount = touch.tapCount;
 							}
 							if (touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended)
@@ -610,16 +601,16 @@ public class Controls : MonoBehaviour
 						}
 						if (joystickIsMoving)
 						{
-							position.x = (float)(gui.pixelInset.x + guiTouchOffset.x - guiCenter.x) / guiTouchOffset.x;
-							position.y = (float)(gui.pixelInset.y + guiTouchOffset.y - guiCenter.y) / guiTouchOffset.y;
+							position.x = (gui.pixelInset.x + guiTouchOffset.x - guiCenter.x) / guiTouchOffset.x;
+							position.y = (gui.pixelInset.y + guiTouchOffset.y - guiCenter.y) / guiTouchOffset.y;
 						}
-						float num = Mathf.Abs(position.x);
-						float num2 = Mathf.Abs(position.y);
-						if (!(num >= deadZone.x))
+						float absoluteX = Mathf.Abs(position.x);
+						float absoluteY = Mathf.Abs(position.y);
+						if (!(absoluteX >= deadZone.x))
 						{
 							position.x = 0;
 						}
-						if (!(num2 >= deadZone.y))
+						if (!(absoluteY >= deadZone.y))
 						{
 							position.y = 0;
 						}
@@ -640,11 +631,11 @@ public class Controls : MonoBehaviour
 	public virtual void TouchButtonTest()
 	{
 		bool flag = true;
-		if (((Component)jumpButton).gameObject.active && jumpButton.HitTest(touch.position) && !thePlayerController.flags.moveAttacking && !ImmunityEngine.buildForDesktops && !thePlayerController.flags.jumpAttacking && !thePlayerController.flags.specialAttacking)
+		if (jumpButton.gameObject.active && jumpButton.HitTest(touch.position) && !thePlayerController.flags.moveAttacking && !ImmunityEngine.buildForDesktops && !thePlayerController.flags.jumpAttacking && !thePlayerController.flags.specialAttacking)
 		{
 			startJump = true;
 		}
-		else if (((Component)attackButton).gameObject.active && attackButton.HitTest(touch.position) && tempMoveIgnoreCounter == 0.0 && !thePlayerController.flags.attacking)
+		else if (attackButton.gameObject.active && attackButton.HitTest(touch.position) && tempMoveIgnoreCounter == 0.0 && !thePlayerController.flags.attacking)
 		{
 			attackButton.texture = attackRolloverTexture;
 			attackRolloverCooldown = attackRolloverCooldownDelay;
@@ -680,7 +671,7 @@ public class Controls : MonoBehaviour
 				}
 			}
 		}
-		else if (((Component)kunaiButton).gameObject.active && kunaiButton.HitTest(touch.position))
+		else if (kunaiButton.gameObject.active && kunaiButton.HitTest(touch.position))
 		{
 			if (playerKunai.kunaiDelay <= 0.0 && !thePlayerController.flags.kunaiAttacking && !thePlayerController.flags.jumping && !thePlayerController.flags.falling && !thePlayerController.flags.startedFalling && !thePlayerController.flags.attacking && !thePlayerController.flags.moveAttacking && !playerKunai.isThrowingKunai)
 			{
@@ -700,7 +691,7 @@ public class Controls : MonoBehaviour
 				}
 			}
 		}
-		else if (((Component)specialButton).gameObject.active && specialButton.HitTest(touch.position) && !thePlayerController.flags.kunaiAttacking && !thePlayerController.flags.jumping && !thePlayerController.flags.falling && !thePlayerController.flags.startedFalling && !thePlayerController.flags.attacking && !thePlayerController.flags.moveAttacking && !playerKunai.isThrowingKunai && !thePlayerController.flags.specialAttacking)
+		else if (specialButton.gameObject.active && specialButton.HitTest(touch.position) && !thePlayerController.flags.kunaiAttacking && !thePlayerController.flags.jumping && !thePlayerController.flags.falling && !thePlayerController.flags.startedFalling && !thePlayerController.flags.attacking && !thePlayerController.flags.moveAttacking && !playerKunai.isThrowingKunai && !thePlayerController.flags.specialAttacking)
 		{
 			if (!(thePlayerController.playerStats.focus <= focusCostSpecial))
 			{
@@ -722,11 +713,11 @@ public class Controls : MonoBehaviour
 	public virtual void DesktopButtonTest()
 	{
 		bool flag = true;
-		if (((Component)jumpButton).gameObject.active && Input.GetButton("Jump") && !thePlayerController.flags.moveAttacking && !thePlayerController.flags.jumpAttacking && !thePlayerController.flags.specialAttacking)
+		if (jumpButton.gameObject.active && Input.GetButton("Jump") && !thePlayerController.flags.moveAttacking && !thePlayerController.flags.jumpAttacking && !thePlayerController.flags.specialAttacking)
 		{
 			startJump = true;
 		}
-		else if (((Component)attackButton).gameObject.active && Input.GetButton("Fire1") && tempMoveIgnoreCounter == 0.0 && !thePlayerController.flags.attacking)
+		else if (attackButton.gameObject.active && Input.GetButton("Fire1") && tempMoveIgnoreCounter == 0.0 && !thePlayerController.flags.attacking)
 		{
 			attackButton.texture = attackRolloverTexture;
 			attackRolloverCooldown = attackRolloverCooldownDelay;
@@ -762,7 +753,7 @@ public class Controls : MonoBehaviour
 				}
 			}
 		}
-		else if (((Component)kunaiButton).gameObject.active && Input.GetButton("Fire2"))
+		else if (kunaiButton.gameObject.active && Input.GetButton("Fire2"))
 		{
 			if (playerKunai.kunaiDelay <= 0.0 && !thePlayerController.flags.kunaiAttacking && !thePlayerController.flags.jumping && !thePlayerController.flags.falling && !thePlayerController.flags.startedFalling && !thePlayerController.flags.attacking && !thePlayerController.flags.moveAttacking && !playerKunai.isThrowingKunai)
 			{
@@ -782,7 +773,7 @@ public class Controls : MonoBehaviour
 				}
 			}
 		}
-		else if (((Component)specialButton).gameObject.active && Input.GetButton("Fire3") && !thePlayerController.flags.kunaiAttacking && !thePlayerController.flags.jumping && !thePlayerController.flags.falling && !thePlayerController.flags.startedFalling && !thePlayerController.flags.attacking && !thePlayerController.flags.moveAttacking && !playerKunai.isThrowingKunai && !thePlayerController.flags.specialAttacking)
+		else if (specialButton.gameObject.active && Input.GetButton("Fire3") && !thePlayerController.flags.kunaiAttacking && !thePlayerController.flags.jumping && !thePlayerController.flags.falling && !thePlayerController.flags.startedFalling && !thePlayerController.flags.attacking && !thePlayerController.flags.moveAttacking && !playerKunai.isThrowingKunai && !thePlayerController.flags.specialAttacking)
 		{
 			if (!(thePlayerController.playerStats.focus <= focusCostSpecial))
 			{
@@ -801,21 +792,21 @@ public class Controls : MonoBehaviour
 		}
 		if (ImmunityEngine.buildForDesktops)
 		{
-			Color color = attackButton.color;
-			color.a = 0f;
-			attackButton.color = color;
-			Color color2 = jumpButton.color;
-			color2.a = 0f;
-			jumpButton.color = color2;
-			Color color3 = kunaiButton.color;
-			color3.a = 0f;
-			kunaiButton.color = color3;
-			Color color4 = specialButton.color;
-			color4.a = 0f;
-			specialButton.color = color4;
-			Color color5 = gui.color;
-			color5.a = 0f;
-			gui.color = color5;
+			Color attackColor = attackButton.color;
+			attackColor.a = 0f;
+			attackButton.color = attackColor;
+			Color jumpColor = jumpButton.color;
+			jumpColor.a = 0f;
+			jumpButton.color = jumpColor;
+			Color kunaiColor = kunaiButton.color;
+			kunaiColor.a = 0f;
+			kunaiButton.color = kunaiColor;
+			Color specialColor = specialButton.color;
+			specialColor.a = 0f;
+			specialButton.color = specialColor;
+			Color joystickColor = gui.color;
+			joystickColor.a = 0f;
+			gui.color = joystickColor;
 		}
 	}
 
