@@ -183,18 +183,18 @@ public class ArenaSelectTransitions : MonoBehaviour
                 if (this.isLocked)
                     if (theLock.sharedMaterial.color.a < 1)
                     {
-                        float newAlpha1 = theLock.sharedMaterial.color.a + Time.deltaTime * 1;
+                        float newAlpha = theLock.sharedMaterial.color.a + Time.deltaTime * 1;
                         Color theNewColor = theLock.sharedMaterial.color;
-                        theNewColor.a = newAlpha1;
+                        theNewColor.a = newAlpha;
                         theLock.sharedMaterial.color = theNewColor;
                     }
 
                 if (!this.isLocked)
                     if (theLock.sharedMaterial.color.a > 0)
                     {
-                        float newAlpha1 = theLock.sharedMaterial.color.a - Time.deltaTime * 1;
+                        float newAlpha = theLock.sharedMaterial.color.a - Time.deltaTime * 1;
                         Color theNewColor = theLock.sharedMaterial.color;
-                        theNewColor.a = newAlpha1;
+                        theNewColor.a = newAlpha;
                         theLock.sharedMaterial.color = theNewColor;
                     }
 
@@ -202,9 +202,9 @@ public class ArenaSelectTransitions : MonoBehaviour
                 {
                     if (playButton.color.a > 0.15f)
                     {
-                        float newAlpha2 = playButton.color.a - Time.deltaTime * 0.5f;
+                        float newAlpha = playButton.color.a - Time.deltaTime * 0.5f;
                         Color theNewColor = playButton.color;
-                        theNewColor.a = newAlpha2;
+                        theNewColor.a = newAlpha;
                         playButton.color = theNewColor;
                     }
                 }
@@ -212,9 +212,9 @@ public class ArenaSelectTransitions : MonoBehaviour
                 {
                     if (playButton.color.a < 0.5f)
                     {
-                        float newAlpha2 = playButton.color.a + Time.deltaTime * 0.5f;
+                        float newAlpha = playButton.color.a + Time.deltaTime * 0.5f;
                         Color theNewColor = playButton.color;
-                        theNewColor.a = newAlpha2;
+                        theNewColor.a = newAlpha;
                         playButton.color = theNewColor;
                     }
                 }
@@ -239,36 +239,36 @@ public class ArenaSelectTransitions : MonoBehaviour
                     if (this.hasLevelBefore)
                         if (leftArrow.color.a < 0.5f)
                         {
-                            float newAlpha1 = leftArrow.color.a + Time.deltaTime * 0.5f;
+                            float newAlpha = leftArrow.color.a + Time.deltaTime * 0.5f;
                             Color theNewColor = leftArrow.color;
-                            theNewColor.a = newAlpha1;
+                            theNewColor.a = newAlpha;
                             leftArrow.color = theNewColor;
                         }
 
                     if (!this.hasLevelBefore)
                         if (leftArrow.color.a > 0)
                         {
-                            float newAlpha1 = leftArrow.color.a - Time.deltaTime * 0.5f;
+                            float newAlpha = leftArrow.color.a - Time.deltaTime * 0.5f;
                             Color theNewColor = leftArrow.color;
-                            theNewColor.a = newAlpha1;
+                            theNewColor.a = newAlpha;
                             leftArrow.color = theNewColor;
                         }
 
                     if (this.hasLevelAfter)
                         if (rightArrow.color.a < 0.5f)
                         {
-                            float newAlpha1 = rightArrow.color.a + Time.deltaTime * 0.5f;
+                            float newAlpha = rightArrow.color.a + Time.deltaTime * 0.5f;
                             Color theNewColor = rightArrow.color;
-                            theNewColor.a = newAlpha1;
+                            theNewColor.a = newAlpha;
                             rightArrow.color = theNewColor;
                         }
 
                     if (!this.hasLevelAfter)
                         if (rightArrow.color.a > 0)
                         {
-                            float newAlpha1 = rightArrow.color.a - Time.deltaTime * 0.5f;
+                            float newAlpha = rightArrow.color.a - Time.deltaTime * 0.5f;
                             Color theNewColor = rightArrow.color;
-                            theNewColor.a = newAlpha1;
+                            theNewColor.a = newAlpha;
                             rightArrow.color = theNewColor;
                         }
                 }
@@ -277,9 +277,9 @@ public class ArenaSelectTransitions : MonoBehaviour
             {
                 if (theLock.sharedMaterial.color.a > 0)
                 {
-                    int newAlpha1 = 0;
+                    int newAlpha = 0;
                     Color theNewColor = theLock.sharedMaterial.color;
-                    theNewColor.a = newAlpha1;
+                    theNewColor.a = newAlpha;
                     theLock.sharedMaterial.color = theNewColor;
                 }
 
@@ -464,7 +464,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                 {
                     float newAlpha = theRenderer.sharedMaterial.color.a - Time.deltaTime * 1.25f;
                     Color renderColor = theRenderer.sharedMaterial.color;
-                    renderColor.a = (float)newAlpha;
+                    renderColor.a = newAlpha;
                     theRenderer.sharedMaterial.color = renderColor;
 
                     if (this.shadowRenderer.sharedMaterial.color.a > 0)
@@ -472,7 +472,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                         newAlpha = this.shadowRenderer.sharedMaterial.color.a;
                         newAlpha -= Time.deltaTime * 1.25f;
                         Color shadowColor = this.shadowRenderer.sharedMaterial.color;
-                        shadowColor.a = (float)newAlpha;
+                        shadowColor.a = newAlpha;
                         this.shadowRenderer.sharedMaterial.color = shadowColor;
                     }
                 }
@@ -514,7 +514,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                 float newAlpha = this.shadowRenderer.sharedMaterial.color.a;
                 newAlpha -= Time.deltaTime * 1.25f;
                 Color shadowColor = this.shadowRenderer.sharedMaterial.color;
-                shadowColor.a = (float)newAlpha;
+                shadowColor.a = newAlpha;
                 this.shadowRenderer.sharedMaterial.color = shadowColor;
             }
 
@@ -522,7 +522,7 @@ public class ArenaSelectTransitions : MonoBehaviour
             {
                 float newAlpha = theRenderer.sharedMaterial.color.a - Time.deltaTime * 1.25f;
                 Color renderColor = theRenderer.sharedMaterial.color;
-                renderColor.a = (float)newAlpha;
+                renderColor.a = newAlpha;
                 theRenderer.sharedMaterial.color = renderColor;
             }
 
@@ -546,14 +546,14 @@ public class ArenaSelectTransitions : MonoBehaviour
         {
             float newAlpha = theRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
             Color renderColor = theRenderer.sharedMaterial.color;
-            renderColor.a = (float)newAlpha;
+            renderColor.a = newAlpha;
             theRenderer.sharedMaterial.color = renderColor;
 
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
                 float shadowAlpha = this.shadowRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
                 Color shadowColor = this.shadowRenderer.sharedMaterial.color;
-                shadowColor.a = (float)shadowAlpha;
+                shadowColor.a = shadowAlpha;
                 this.shadowRenderer.sharedMaterial.color = shadowColor;
             }
         }
@@ -588,7 +588,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                 {
                     float newAlpha = theRenderer.sharedMaterial.color.a - Time.deltaTime * 1.25f;
                     Color renderColor = theRenderer.sharedMaterial.color;
-                    renderColor.a = (float)newAlpha;
+                    renderColor.a = newAlpha;
                     theRenderer.sharedMaterial.color = renderColor;
 
                     if (this.shadowRenderer.sharedMaterial.color.a > 0)
@@ -596,7 +596,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                         float shadowAlpha = this.shadowRenderer.sharedMaterial.color.a;
                         shadowAlpha -= Time.deltaTime * 1.25f;
                         Color shadowColor = this.shadowRenderer.sharedMaterial.color;
-                        shadowColor.a = (float)shadowAlpha;
+                        shadowColor.a = shadowAlpha;
                         this.shadowRenderer.sharedMaterial.color = shadowColor;
                     }
                 }
@@ -638,7 +638,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                 float newAlpha = this.shadowRenderer.sharedMaterial.color.a;
                 newAlpha -= Time.deltaTime * 1.25f;
                 Color shadowColor = this.shadowRenderer.sharedMaterial.color;
-                shadowColor.a = (float)newAlpha;
+                shadowColor.a = newAlpha;
                 this.shadowRenderer.sharedMaterial.color = shadowColor;
             }
 
@@ -646,7 +646,7 @@ public class ArenaSelectTransitions : MonoBehaviour
             {
                 float newAlpha = theRenderer.sharedMaterial.color.a - Time.deltaTime * 1.25f;
                 Color renderColor = theRenderer.sharedMaterial.color;
-                renderColor.a = (float)newAlpha;
+                renderColor.a = newAlpha;
                 theRenderer.sharedMaterial.color = renderColor;
             }
 
@@ -655,7 +655,7 @@ public class ArenaSelectTransitions : MonoBehaviour
                 {
                     float newAlpha = arenaKillCount.material.color.a - Time.deltaTime * 1f;
                     Color newColor = arenaKillCount.material.color;
-                    newColor.a = (float)newAlpha;
+                    newColor.a = newAlpha;
                     arenaKillCount.material.color = newColor;
                 }
 		}
@@ -669,14 +669,14 @@ public class ArenaSelectTransitions : MonoBehaviour
         {
             float newAlpha = theRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
             Color renderColor = theRenderer.sharedMaterial.color;
-            renderColor.a = (float)newAlpha;
+            renderColor.a = newAlpha;
             theRenderer.sharedMaterial.color = renderColor;
 
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
                 var shadowAlpha = this.shadowRenderer.sharedMaterial.color.a + Time.deltaTime * 1.25f;
                 Color shadowColor = this.shadowRenderer.sharedMaterial.color;
-                shadowColor.a = (float)shadowAlpha;
+                shadowColor.a = shadowAlpha;
                 this.shadowRenderer.sharedMaterial.color = shadowColor;
             }
         }
