@@ -5,7 +5,7 @@ public class AttackButton : MonoBehaviour {
  	private GUITexture gui;
 	public Texture normalTexture;
 	public Texture rolloverTexture;
-	private PlayerController animecontroller;
+	private PlayerController playerController;
 	private int attackRolloverCooldown = 0;
 	private int attackRolloverCooldownDelay = 15;
 	public bool isAttacking = false;
@@ -13,35 +13,35 @@ public class AttackButton : MonoBehaviour {
 	
 	void Start () {
 		gui = (GUITexture)GetComponent(typeof(GUITexture));
-		animecontroller = (PlayerController)GameObject.Find("Player").GetComponent(typeof(PlayerController));
-		animecontroller.flags.attacking = false;
-		animecontroller.flags.moveAttacking = false;
-		animecontroller.flags.kunaiAttacking = false;
+		playerController = (PlayerController)GameObject.Find("Player").GetComponent(typeof(PlayerController));
+		playerController.flags.attacking = false;
+		playerController.flags.moveAttacking = false;
+		playerController.flags.kunaiAttacking = false;
 	}
 	
 	void Update () {
  		if (attackRolloverCooldown > 0) attackRolloverCooldown --;
-		else if (!animecontroller.flags.attacking && !animecontroller.flags.moveAttacking) {
+		else if (!playerController.flags.attacking && !playerController.flags.moveAttacking) {
 			gameObject.guiTexture.texture = normalTexture;
 			isAttacking = false;
 			isMoveAttacking = false;
 		}
-		if (Input.touchCount > 0 && !animecontroller.flags.kunaiAttacking && !animecontroller.flags.jumping && !animecontroller.flags.attacking && !animecontroller.flags.moveAttacking) {
+		if (Input.touchCount > 0 && !playerController.flags.kunaiAttacking && !playerController.flags.jumping && !playerController.flags.attacking && !playerController.flags.moveAttacking) {
 			var touchCount = Input.touchCount;
 			for (var i = 0; i < touchCount; i ++) {
 				var touch = Input.GetTouch(i);
 				if (touch.phase == TouchPhase.Began && guiTexture.HitTest(touch.position)) {
 					gameObject.guiTexture.texture = rolloverTexture;
             		attackRolloverCooldown = attackRolloverCooldownDelay;
-					if (animecontroller.flags.idle == true) {
+					if (playerController.flags.idle == true) {
 						isAttacking = true;
-						animecontroller.flags.attacking = true;
-						animecontroller.flags.moveAttacking = false;
+						playerController.flags.attacking = true;
+						playerController.flags.moveAttacking = false;
 					}
-					if (animecontroller.animationNames.currentAnimation == animecontroller.animationNames.animationRun) {
+					if (playerController.animationNames.currentAnimation == playerController.animationNames.animationRun) {
 						isMoveAttacking = true;
-						animecontroller.flags.moveAttacking = true;
-						animecontroller.flags.attacking = false;
+						playerController.flags.moveAttacking = true;
+						playerController.flags.attacking = false;
 					}
 				} 
 			}
