@@ -18,8 +18,7 @@ public class SplashSequencer : MonoBehaviour{
 		if( initialDelay <= 0.0f && thePrefabs.Length > 0 ){
 			if( !waitForDeletion && currentObject < thePrefabs.Length ){
 				if( debug ) print(gameObject.name +" - Splash Sequencer - Creating Object: "+ currentObject);
-				GameObject newInstance = (GameObject)Instantiate(thePrefabs[currentObject]);
-				trackObject = newInstance;
+				trackObject = (GameObject)Instantiate(thePrefabs[currentObject]);
 				waitForDeletion = true;
 				currentObject += 1;
 			}

@@ -57,8 +57,7 @@ public class PauseUpdateScript : MonoBehaviour
         {
             if (!(this.pauseGui.color.a < this.buttonVisibility) && !ImmunityEngine.pauseScreenVisible)
             {
-                int touchCount = UnityEngine.Input.touchCount;
-                if (touchCount >= 1 && ScreenController.fadeIn)
+                if (UnityEngine.Input.touchCount >= 1 && ScreenController.fadeIn)
                 {
                     Touch theTouch = UnityEngine.Input.GetTouch(0);
                     if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Began && this.pauseGui.HitTest(theTouch.position))
