@@ -31,7 +31,7 @@ public class MainMenuButton : MonoBehaviour
 
 	public bool remoteHit;
 
-	private GUILayer test;
+	private GUILayer cameraGuiLayer;
 
 	public virtual void RemoteHit()
 	{
@@ -41,7 +41,7 @@ public class MainMenuButton : MonoBehaviour
 	public virtual void Start()
 	{
 		gui = (GUITexture) GetComponent(typeof(GUITexture));
-		test = (GUILayer) Camera.main.GetComponent(typeof(GUILayer));
+		cameraGuiLayer = (GUILayer) Camera.main.GetComponent(typeof(GUILayer));
 	}
 
 	public virtual void Update()
