@@ -274,11 +274,11 @@ public class AI_Controller_Simple : MonoBehaviour
 		this.bumpUpdate += UnityEngine.Random.Range((float)0, 0.25f);
 		if (this.useRandomSpawnScale)
 		{
-			float num = UnityEngine.Random.Range(this.transform.localScale.x / this.randomSpawnFactor, this.transform.localScale.x);
+			float spawnScale = UnityEngine.Random.Range(this.transform.localScale.x / this.randomSpawnFactor, this.transform.localScale.x);
 			Vector3 localScale = this.transform.localScale;
-			localScale.x = num;
-			localScale.y = num;
-			localScale.z = num;
+			localScale.x = spawnScale;
+			localScale.y = spawnScale;
+			localScale.z = spawnScale;
 			this.transform.localScale = localScale;
 		}
 		if (this.audioSetup.isActive && this.audioSetup.delay <= 0 && !(Time.time <= 2))
@@ -337,12 +337,12 @@ public class AI_Controller_Simple : MonoBehaviour
 		this.killSwitch = true;
 		if (this.theCorpse != null)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.theCorpse, this.transform.position, this.transform.rotation);
-			Vector3 corpseScale = gameObject.transform.localScale;
+			GameObject corpse = (GameObject)UnityEngine.Object.Instantiate(this.theCorpse, this.transform.position, this.transform.rotation);
+			Vector3 corpseScale = corpse.transform.localScale;
 			corpseScale.x = this.transform.localScale.x;
 			corpseScale.y = this.transform.localScale.y;
 			corpseScale.z = this.transform.localScale.z;
-			gameObject.transform.localScale = corpseScale;
+			corpse.transform.localScale = corpseScale;
 		}
 		if (!ImmunityEngine.usingOlderDevice && this.theTarget.name == "Player")
 		{
@@ -383,16 +383,14 @@ public class AI_Controller_Simple : MonoBehaviour
 				UnityEngine.Object.Destroy(this.theMeshRenderer.material);
 				this.theMeshRenderer.material = this.deathMaterial;
 				this.setupShaders(true);
-				int a = 1;
 				Color color_ = this.theMeshRenderer.material.color;
-				color_.a = a;
+				color_.a = 1;
 				this.theMeshRenderer.material.color = color_;
 			}
 			if (this.theShadow != null)
 			{
-				int a = 1;
 				Color color_ = this.theShadow.material.color;
-				color_.a = a;
+				color_.a = 1;
 				this.theShadow.material.color = color_;
 			}
 			if (this.thisDamageReciever != null)
@@ -464,16 +462,14 @@ public class AI_Controller_Simple : MonoBehaviour
 				UnityEngine.Object.Destroy(this.theMeshRenderer.material);
 				this.theMeshRenderer.material = this.standardMaterial;
 				this.setupShaders(false);
-				int a = 1;
 				Color color_ = this.theMeshRenderer.material.color;
-				color_.a = a;
+				color_.a = 1;
 				this.theMeshRenderer.material.color = color_;
 			}
 			if (this.theShadow != null)
 			{
-				int a = 1;
 				Color color_ = this.theShadow.material.color;
-				color_.a = a;
+				color_.a = 1;
 				this.theShadow.material.color = color_;
 			}
 			if (this.thisDamageReciever != null)
@@ -498,7 +494,7 @@ public class AI_Controller_Simple : MonoBehaviour
 			}
 			if (this.parentSpawnPoint != null && this.parentSpawnPoint.creationPrefab != null)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.parentSpawnPoint.creationPrefab, this.autoRespawnLocation.position, this.autoRespawnLocation.rotation);
+				GameObject creationThing = (GameObject)UnityEngine.Object.Instantiate(this.parentSpawnPoint.creationPrefab, this.autoRespawnLocation.position, this.autoRespawnLocation.rotation);
 			}
 			this.theEnemy.position = this.autoRespawnLocation.position;
 			this.health = this.respawnHealth;
@@ -624,12 +620,12 @@ public class AI_Controller_Simple : MonoBehaviour
 					this.killSwitch = true;
 					if (this.theCorpse != null)
 					{
-						GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.theCorpse, this.transform.position, this.transform.rotation);
-						Vector3 corpseScale = gameObject.transform.localScale;
+						GameObject corpse = (GameObject)UnityEngine.Object.Instantiate(this.theCorpse, this.transform.position, this.transform.rotation);
+						Vector3 corpseScale = corpse.transform.localScale;
 						corpseScale.x = this.transform.localScale.x;
 						corpseScale.y = this.transform.localScale.y;
 						corpseScale.z = this.transform.localScale.z;
-						gameObject.transform.localScale = corpseScale;
+						corpse.transform.localScale = corpseScale;
 					}
 					if (!ImmunityEngine.usingOlderDevice)
 					{
@@ -668,7 +664,7 @@ public class AI_Controller_Simple : MonoBehaviour
 							UnityRuntimeServices.Update(enumerator, animationState);
 						}
 					}
-					if (this.animState != null && this.animState.name != (string)null)
+					if (this.animState != null && this.animState.name != null)
 					{
 						this.currentAnimation = this.animState.name;
 					}
@@ -677,13 +673,11 @@ public class AI_Controller_Simple : MonoBehaviour
 				{
 					this.movementUpdateCounter = this.movementUpdate;
 					this.transform.LookAt(this.theTargetTransform);
-					int a = 0;
 					Quaternion quaternion_ = this.transform.rotation;
-					quaternion_.x = a;
+					quaternion_.x = 0;
 					this.transform.rotation = quaternion_;
-					int a2 = 0;
 					Quaternion quaternion_2 = this.transform.rotation;
-					quaternion_2.z = a2;
+					quaternion_2.z = 0;
 					this.transform.rotation = quaternion_2;
 				}
 				else
@@ -740,13 +734,11 @@ public class AI_Controller_Simple : MonoBehaviour
 					if (!RuntimeServices.EqualityOperator(this.theEnemies, null) && this.theEnemies.Length >= 2)
 					{
 						int i = 0;
-						GameObject[] array = this.theEnemies;
-						int length = array.Length;
-						while (i < length)
+						while (i < this.theEnemies.Length)
 						{
-							if (array[i] != null && array[i] != this.gameObject)
+							if (this.theEnemies[i] != null && this.theEnemies[i] != this.gameObject)
 							{
-								this.bumpDistance = Vector3.Distance(this.transform.position, array[i].transform.position);
+								this.bumpDistance = Vector3.Distance(this.transform.position, this.theEnemies[i].transform.position);
 								if (!(this.bumpDistance > this.bumpProximity))
 								{
 									float a = this.transform.rotation.y * -1;
@@ -845,9 +837,8 @@ public class AI_Controller_Simple : MonoBehaviour
 			}
 			if (this.deadFadeCount <= 0)
 			{
-				int a = 1;
 				Color color_ = this.theMeshRenderer.material.color;
-				color_.a = a;
+				color_.a = 1;
 				this.theMeshRenderer.material.color = color_;
 				this.deathMode = 2;
 				this.Respawn();
@@ -974,19 +965,19 @@ public class AI_Controller_Simple : MonoBehaviour
 	{
 		if (this.audioSetup.isActive && !this.audioSetup.blockAudio && this.audioSetup.enemySpeech != null && !RuntimeServices.EqualityOperator(theLibrary, null) && theLibrary.Length > 0 && this.audioSetup.delay <= 0)
 		{
-			int num = (int)UnityEngine.Random.Range(1, theLibrary.Length + 0.4f) - 1;
+			int soundIndex = (int)UnityEngine.Random.Range(1, theLibrary.Length + 0.4f) - 1;
 			if (this.debug)
 			{
-				print((((this.gameObject.name + "PlayAISound randomSelect: " + num) + " path: ") + theLibrary[num].soundPath));
+				print((((this.gameObject.name + "PlayAISound randomSelect: " + soundIndex) + " path: ") + theLibrary[soundIndex].soundPath));
 			}
-			this.audioSetup.delay = theLibrary[num].delay;
+			this.audioSetup.delay = theLibrary[soundIndex].delay;
 			if (!this.audioSetup.useBossChannel)
 			{
-				EnemySpeech.Play(theLibrary[num].soundPath, theLibrary[num].volume, theLibrary[num].pitch);
+				EnemySpeech.Play(theLibrary[soundIndex].soundPath, theLibrary[soundIndex].volume, theLibrary[soundIndex].pitch);
 			}
 			else
 			{
-				EnemySpeech.BossPlay(theLibrary[num].soundPath, theLibrary[num].volume, theLibrary[num].pitch);
+				EnemySpeech.BossPlay(theLibrary[soundIndex].soundPath, theLibrary[soundIndex].volume, theLibrary[soundIndex].pitch);
 			}
 		}
 	}
@@ -995,20 +986,20 @@ public class AI_Controller_Simple : MonoBehaviour
 	{
 		if (this.audioSetup.useAudioTemplate != null)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.audioSetup.useAudioTemplate);
-			if ((AudioSetup)gameObject.GetComponent(typeof(AudioSetup)) == null)
+			GameObject templateObject = (GameObject)UnityEngine.Object.Instantiate(this.audioSetup.useAudioTemplate);
+			if ((AudioSetup)templateObject.GetComponent(typeof(AudioSetup)) == null)
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(templateObject);
 			}
 			else
 			{
-				AudioSetup audioSetup = (AudioSetup)gameObject.GetComponent(typeof(AudioSetup));
-				this.audioSetup.isActive = audioSetup.audioSetup.isActive;
-				this.audioSetup.spawned = audioSetup.audioSetup.spawned;
-				this.audioSetup.attacking = audioSetup.audioSetup.attacking;
-				this.audioSetup.gettingHit = audioSetup.audioSetup.gettingHit;
-				this.audioSetup.death = audioSetup.audioSetup.death;
-				UnityEngine.Object.Destroy(gameObject);
+				AudioSetup templateSetup = (AudioSetup)templateObject.GetComponent(typeof(AudioSetup));
+				this.audioSetup.isActive = templateSetup.audioSetup.isActive;
+				this.audioSetup.spawned = templateSetup.audioSetup.spawned;
+				this.audioSetup.attacking = templateSetup.audioSetup.attacking;
+				this.audioSetup.gettingHit = templateSetup.audioSetup.gettingHit;
+				this.audioSetup.death = templateSetup.audioSetup.death;
+				UnityEngine.Object.Destroy(templateObject);
 			}
 		}
 	}
@@ -1055,12 +1046,12 @@ public class AI_Controller_Simple : MonoBehaviour
 			{
 				if (createTheseObjects[i].createObject != null)
 				{
-					Transform transform = this.transform;
+					Transform theCreateLocation = this.transform;
 					if (createTheseObjects[i].createLocation != null)
 					{
-						transform = createTheseObjects[i].createLocation;
+						theCreateLocation = createTheseObjects[i].createLocation;
 					}
-					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(createTheseObjects[i].createObject, transform.position, transform.rotation);
+					GameObject createdObject = (GameObject)UnityEngine.Object.Instantiate(createTheseObjects[i].createObject, theCreateLocation.position, theCreateLocation.rotation);
 				}
 			}
 		}
@@ -1080,82 +1071,66 @@ public class AI_Controller_Simple : MonoBehaviour
 				{
 					this.theMeshRenderer.sharedMaterial.shader = Shader.Find(this.useThisShaderInstead);
 				}
-				float a = 1f;
 				Color color_ = this.theMeshRenderer.sharedMaterial.color;
-				color_.a = a;
+				color_.a = 1f;
 				this.theMeshRenderer.sharedMaterial.color = color_;
-				int a2 = 1;
 				Color color_2 = this.theMeshRenderer.sharedMaterial.color;
-				color_2.r = a2;
+				color_2.r = 1;
 				this.theMeshRenderer.sharedMaterial.color = color_2;
-				int a3 = 1;
 				Color color_3 = this.theMeshRenderer.sharedMaterial.color;
-				color_3.g = a3;
+				color_3.g = 1;
 				this.theMeshRenderer.sharedMaterial.color = color_3;
-				int a4 = 1;
 				Color color_4 = this.theMeshRenderer.sharedMaterial.color;
-				color_4.b = a4;
+				color_4.b = 1;
 				this.theMeshRenderer.sharedMaterial.color = color_4;
 			}
 			else
 			{
 				this.theMeshRenderer.sharedMaterial.shader = Shader.Find("iPhone/Vertex Colored");
-				float a = 1f;
 				Color color_ = this.theMeshRenderer.sharedMaterial.color;
-				color_.a = a;
+				color_.a = 1f;
 				this.theMeshRenderer.sharedMaterial.color = color_;
-				float a2 = 0.5f;
 				Color color_2 = this.theMeshRenderer.sharedMaterial.color;
-				color_2.r = a2;
+				color_2.r = 0.5f;
 				this.theMeshRenderer.sharedMaterial.color = color_2;
-				float a3 = 0.5f;
 				Color color_3 = this.theMeshRenderer.sharedMaterial.color;
-				color_3.g = a3;
+				color_3.g = 0.5f;
 				this.theMeshRenderer.sharedMaterial.color = color_3;
-				float a4 = 0.5f;
 				Color color_4 = this.theMeshRenderer.sharedMaterial.color;
-				color_4.b = a4;
+				color_4.b = 0.5f;
 				this.theMeshRenderer.sharedMaterial.color = color_4;
 			}
 		}
 		else if (ImmunityEngine.buildForDesktops)
 		{
 			this.theMeshRenderer.sharedMaterial.shader = Shader.Find("Transparent/Diffuse");
-			float a = 1f;
 			Color color_ = this.theMeshRenderer.sharedMaterial.color;
-			color_.a = a;
+			color_.a = 1f;
 			this.theMeshRenderer.sharedMaterial.color = color_;
-			int a2 = 1;
 			Color color_2 = this.theMeshRenderer.sharedMaterial.color;
-			color_2.r = a2;
+			color_2.r = 1;
 			this.theMeshRenderer.sharedMaterial.color = color_2;
-			int a3 = 1;
 			Color color_3 = this.theMeshRenderer.sharedMaterial.color;
-			color_3.g = a3;
+			color_3.g = 1;
 			this.theMeshRenderer.sharedMaterial.color = color_3;
-			int a4 = 1;
 			Color color_4 = this.theMeshRenderer.sharedMaterial.color;
-			color_4.b = a4;
+			color_4.b = 1;
 			this.theMeshRenderer.sharedMaterial.color = color_4;
 		}
 		else
 		{
 			this.theMeshRenderer.sharedMaterial.shader = Shader.Find("iPhone/Transparent/Vertex Color");
-			float a = 1f;
 			Color color_ = this.theMeshRenderer.sharedMaterial.color;
-			color_.a = a;
+			color_.a = 1f;
 			this.theMeshRenderer.sharedMaterial.color = color_;
-			float a2 = 0.5f;
 			Color color_2 = this.theMeshRenderer.sharedMaterial.color;
-			color_2.r = a2;
+			color_2.r = 0.5f;
 			this.theMeshRenderer.sharedMaterial.color = color_2;
-			float a3 = 0.5f;
 			Color color_3 = this.theMeshRenderer.sharedMaterial.color;
-			color_3.g = a3;
+			color_3.g = 0.5f;
 			this.theMeshRenderer.sharedMaterial.color = color_3;
-			float a4 = 0.5f;
 			Color color_4 = this.theMeshRenderer.sharedMaterial.color;
-			color_4.b = a4;
+			color_4.b = 0.5f;
 			this.theMeshRenderer.sharedMaterial.color = color_4;
 		}
 	}
