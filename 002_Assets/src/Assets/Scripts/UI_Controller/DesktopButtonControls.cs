@@ -24,9 +24,9 @@ public class DesktopButtonControls : MonoBehaviour {
 			
 			GUITexture buttonImage = buttons[currentButton];
 			if (buttonImage != null) {
-				float val = (float)((Mathf.Cos(Time.time) >= 0) ? Mathf.Cos(Time.time) : (Mathf.Cos(Time.time) * -1)) / 2;
+				float highlightAlpha = ((Mathf.Cos(Time.time) >= 0) ? Mathf.Cos(Time.time) : (Mathf.Cos(Time.time) * -1)) / 2;
 				Color highlightColor = guiTexture.color;
-				highlightColor.a = val;
+				highlightColor.a = highlightAlpha;
 				guiTexture.color = highlightColor;
 				Rect widthInset = guiTexture.pixelInset;
 				widthInset.width = buttonImage.pixelInset.height;

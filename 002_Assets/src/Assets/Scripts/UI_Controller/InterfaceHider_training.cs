@@ -112,25 +112,20 @@ public class InterfaceHider_training : MonoBehaviour {
 
 	public void ForceShowUI() {
 		if (ui.iphoneHudImage != null && ui.iphoneFocusBar != null) {
-			float focusAlpha = 0.5f;
 			Color focusColor = ui.iphoneFocusBar.color;
-			focusColor.a = focusAlpha;
+			focusColor.a = 0.5f;
 			ui.iphoneFocusBar.color = focusColor;
-			float healthAlpha = 0.5f;
 			Color healthColor = ui.iphoneHealthBar.color;
-			healthColor.a = healthAlpha;
+			healthColor.a = 0.5f;
 			ui.iphoneHealthBar.color = healthColor;
-			float hudAlpha = 0.5f;
 			Color hudColor = ui.iphoneHudImage.color;
-			hudColor.a = hudAlpha;
+			hudColor.a = 0.5f;
 			ui.iphoneHudImage.color = hudColor;
-			int textAlpha = 1;
 			Color textColor = ui.iphoneLivesAndCoins.material.color;
-			textColor.a = textAlpha;
+			textColor.a = 1;
 			ui.iphoneLivesAndCoins.material.color = textColor;
-			int shadowAlpha = 1;
 			Color shadowColor = ui.iphoneLivesAndCoinsShadow.material.color;
-			shadowColor.a = shadowAlpha;
+			shadowColor.a = 1;
 			ui.iphoneLivesAndCoinsShadow.material.color = shadowColor;
 			ui.iphoneFocusBar.enabled = true;
 			ui.iphoneHealthBar.enabled = true;
@@ -140,25 +135,20 @@ public class InterfaceHider_training : MonoBehaviour {
 		}
 
 		if (ui.retinaHudImage != null && ui.retinaFocusBar != null) {
-			float focusAlpha = 0.5f;
 			Color focusColor = ui.retinaFocusBar.color;
-			focusColor.a = focusAlpha;
+			focusColor.a = 0.5f;
 			ui.retinaFocusBar.color = focusColor;
-			float healthAlpha = 0.5f;
 			Color healthColor = ui.retinaHealthBar.color;
-			healthColor.a = healthAlpha;
+			healthColor.a = 0.5f;
 			ui.retinaHealthBar.color = healthColor;
-			float hudAlpha = 0.5f;
 			Color hudColor = ui.retinaHudImage.color;
-			hudColor.a = hudAlpha;
+			hudColor.a = 0.5f;
 			ui.retinaHudImage.color = hudColor;
-			int textAlpha = 1;
 			Color textColor = ui.retinaLivesAndCoins.material.color;
-			textColor.a = textAlpha;
+			textColor.a = 1;
 			ui.retinaLivesAndCoins.material.color = textColor;
-			int shadowAlpha = 1;
 			Color shadowColor = ui.retinaLivesAndCoinsShadow.material.color;
-			shadowColor.a = shadowAlpha;
+			shadowColor.a = 1;
 			ui.retinaLivesAndCoinsShadow.material.color = shadowColor;
 			ui.retinaFocusBar.enabled = true;
 			ui.retinaHealthBar.enabled = true;
@@ -168,25 +158,20 @@ public class InterfaceHider_training : MonoBehaviour {
 		}
 
 		if (ui.ipadHudImage != null && ui.ipadFocusBar != null) {
-			float focusAlpha = 0.5f;
 			Color focusColor = ui.ipadFocusBar.color;
-			focusColor.a = focusAlpha;
+			focusColor.a = 0.5f;
 			ui.ipadFocusBar.color = focusColor;
-			float healthAlpha = 0.5f;
 			Color healthColor = ui.ipadHealthBar.color;
-			healthColor.a = healthAlpha;
+			healthColor.a = 0.5f;
 			ui.ipadHealthBar.color = healthColor;
-			float hudAlpha = 0.5f;
 			Color hudColor = ui.ipadHudImage.color;
-			hudColor.a = hudAlpha;
+			hudColor.a = 0.5f;
 			ui.ipadHudImage.color = hudColor;
-			int textAlpha = 1;
 			Color textColor = ui.ipadLivesAndCoins.material.color;
-			textColor.a = textAlpha;
+			textColor.a = 1;
 			ui.ipadLivesAndCoins.material.color = textColor;
-			int shadowAlpha = 1;
 			Color shadowColor = ui.ipadLivesAndCoinsShadow.material.color;
-			shadowColor.a = shadowAlpha;
+			shadowColor.a = 1;
 			ui.ipadLivesAndCoinsShadow.material.color = shadowColor;
 			ui.ipadFocusBar.enabled = true;
 			ui.ipadHealthBar.enabled = true;
@@ -196,25 +181,20 @@ public class InterfaceHider_training : MonoBehaviour {
 		}
 
 		if (ui.desktopHudImage != null && ui.desktopFocusBar != null) {
-			float focusAlpha = 0.5f;
 			Color focusColor = ui.desktopFocusBar.color;
-			focusColor.a = focusAlpha;
+			focusColor.a = 0.5f;
 			ui.desktopFocusBar.color = focusColor;
-			float healthAlpha = 0.5f;
 			Color healthColor = ui.desktopHealthBar.color;
-			healthColor.a = healthAlpha;
+			healthColor.a = 0.5f;
 			ui.desktopHealthBar.color = healthColor;
-			float hudAlpha = 0.5f;
 			Color hudColor = ui.desktopHudImage.color;
-			hudColor.a = hudAlpha;
+			hudColor.a = 0.5f;
 			ui.desktopHudImage.color = hudColor;
-			int textAlpha = 1;
 			Color textColor = ui.desktopLivesAndCoins.material.color;
-			textColor.a = textAlpha;
+			textColor.a = 1;
 			ui.desktopLivesAndCoins.material.color = textColor;
-			int shadowAlpha = 1;
 			Color shadowColor = ui.desktopLivesAndCoinsShadow.material.color;
-			shadowColor.a = shadowAlpha;
+			shadowColor.a = 1;
 			ui.desktopLivesAndCoinsShadow.material.color = shadowColor;
 			ui.desktopFocusBar.enabled = true;
 			ui.desktopHealthBar.enabled = true;

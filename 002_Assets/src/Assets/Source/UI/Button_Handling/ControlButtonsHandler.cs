@@ -270,14 +270,12 @@ public class ControlButtonsHandler : MonoBehaviour {
 		
 		// (((X))) Load Locations in Player Prefs
 		if (PlayerPrefs.HasKey("UI_BUTTON_HANDLE_X")) {
-			int x = PlayerPrefs.GetInt("UI_BUTTON_HANDLE_X");
-			inset.x = x;
+			inset.x = PlayerPrefs.GetInt("UI_BUTTON_HANDLE_X");
 		}
 						
 		// (((Y))) Load Locations in Player Prefs
 		if (PlayerPrefs.HasKey("UI_BUTTON_HANDLE_Y")) {
-			int y = PlayerPrefs.GetInt("UI_BUTTON_HANDLE_Y");
-			inset.y = y;
+			inset.y = PlayerPrefs.GetInt("UI_BUTTON_HANDLE_Y");
 		}
 		
 		// keep within the right edge of the screen
