@@ -352,17 +352,17 @@ public class SpawnPoint : MonoBehaviour {
 	}
 	
 	void FindNewSpawnLocation() {
-		var hasSpawnpoints = -1;
-		var incr = 0;
+		var firstSpawnIndex = -1;
+		var spawnIndex = 0;
 		if (spawnPoints.Length > 0) {
 			foreach (GameObject go in spawnPoints) {
-				if (hasSpawnpoints == -1 && go != null) {
-					hasSpawnpoints = incr;
-					selectedSpawn = incr;
+				if (firstSpawnIndex == -1 && go != null) {
+					firstSpawnIndex = spawnIndex;
+					selectedSpawn = spawnIndex;
 				}
-				incr ++;
+				spawnIndex ++;
 			}
-			if (hasSpawnpoints == -1) {
+			if (firstSpawnIndex == -1) {
 				noSpawnPointsLeft = true;
 				print(gameObject.name + " - No Spawn Points Left");
 			}
