@@ -42,8 +42,8 @@ public class DebugCreateEnemies : MonoBehaviour {
 				if (enemyToCreate != null && createLocation != null && (enemyCount < maxEnemiesAtATime)) {
 					GameObject newEnemy = (GameObject)Instantiate(enemyToCreate, createLocation.position, createLocation.rotation);
 					if (newEnemy.GetComponent<AI_Controller_Simple>() != null) {
-						AI_Controller_Simple newCurrentProps = newEnemy.GetComponent<AI_Controller_Simple>();
-						newCurrentProps.autoRespawnLocation = createLocation;
+						AI_Controller_Simple newEnemyAI = newEnemy.GetComponent<AI_Controller_Simple>();
+						newEnemyAI.autoRespawnLocation = createLocation;
 					}
 					enemiesCreated += 1;
 					garbageCleanup -= 1;

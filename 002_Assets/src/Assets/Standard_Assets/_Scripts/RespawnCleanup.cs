@@ -9,8 +9,7 @@ public class RespawnCleanup : MonoBehaviour {
 		if (destroyTheseObjects.Length > 0) {
 			for (int i = 0; i < destroyTheseObjects.Length; i++) {
 				if (GameObject.Find(destroyTheseObjects[i]) != null) {
-					GameObject tempGameObject = GameObject.Find(destroyTheseObjects[i]);
-					Destroy(tempGameObject);
+					Destroy(GameObject.Find(destroyTheseObjects[i]));
 				}
 			}
 		}
@@ -23,7 +22,7 @@ public class RespawnCleanup : MonoBehaviour {
 				if (GameObject.Find(createTheseObjects[j].findGameObjectLocation) != null)
 					tempTransform = GameObject.Find(createTheseObjects[j].findGameObjectLocation).transform;
 
-				GameObject tempRespawn1 = (GameObject)Instantiate(createTheseObjects[j].createObject, tempTransform.position, tempTransform.rotation); 					
+				GameObject createdObject = (GameObject)Instantiate(createTheseObjects[j].createObject, tempTransform.position, tempTransform.rotation); 					
 			}
 		}
 		Destroy(gameObject);

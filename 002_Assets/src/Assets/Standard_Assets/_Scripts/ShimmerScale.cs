@@ -41,20 +41,20 @@ public class ShimmerScale : MonoBehaviour {
 
 		if (growing == false) {
 			if (theObject.localScale.x > minScale) {
-		        float scale2 = theObject.localScale.x  - (growSpeed * Time.deltaTime);
-		        Vector3 tempScale2 = theObject.localScale;
-		        tempScale2.x = scale2;
-		        theObject.localScale = tempScale2;
+		        float scale = theObject.localScale.x  - (growSpeed * Time.deltaTime);
+		        Vector3 tempScale = theObject.localScale;
+		        tempScale.x = scale;
+		        theObject.localScale = tempScale;
 				
-				scale2 = theObject.localScale.y - (growSpeed * Time.deltaTime);
-		        tempScale2 = theObject.localScale;
-		        tempScale2.y = scale2;
-		        theObject.localScale = tempScale2;
+				scale = theObject.localScale.y - (growSpeed * Time.deltaTime);
+		        tempScale = theObject.localScale;
+		        tempScale.y = scale;
+		        theObject.localScale = tempScale;
 				
-				scale2 = theObject.localScale.z - (growSpeed * Time.deltaTime);
-		        tempScale2 = theObject.localScale;
-		        tempScale2.z = scale2;
-		        theObject.localScale = tempScale2;
+				scale = theObject.localScale.z - (growSpeed * Time.deltaTime);
+		        tempScale = theObject.localScale;
+		        tempScale.z = scale;
+		        theObject.localScale = tempScale;
 		        return;
 		    }
 			

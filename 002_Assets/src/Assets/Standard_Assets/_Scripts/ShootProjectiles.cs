@@ -17,9 +17,9 @@ public class ShootProjectiles : MonoBehaviour {
 		
 			if (projectilePrefab != null)
 				if (useThisDirectionForProjectile == null) {
-					GameObject tempPrefab = (GameObject)Instantiate(projectilePrefab, gameObject.transform.position, gameObject.transform.rotation);
+					GameObject projectile = (GameObject)Instantiate(projectilePrefab, gameObject.transform.position, gameObject.transform.rotation);
 				} else {
-					GameObject tempPrefab = (GameObject)Instantiate(projectilePrefab, gameObject.transform.position, useThisDirectionForProjectile.rotation);
+					GameObject projectile = (GameObject)Instantiate(projectilePrefab, gameObject.transform.position, useThisDirectionForProjectile.rotation);
 			}
 		}
 	}

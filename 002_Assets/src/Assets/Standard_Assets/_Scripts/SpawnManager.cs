@@ -119,7 +119,7 @@ public class SpawnManager : MonoBehaviour {
 				if (GameObject.Find(createTheseObjectsOnRespawn[k].findGameObjectLocation) != null)
 					tempTransform = GameObject.Find(createTheseObjectsOnRespawn[k].findGameObjectLocation).transform;
 
-				GameObject tempRespawn1 = (GameObject)Instantiate(createTheseObjectsOnRespawn[k].createObject, tempTransform.position, tempTransform.rotation); 					
+				GameObject createdObject = (GameObject)Instantiate(createTheseObjectsOnRespawn[k].createObject, tempTransform.position, tempTransform.rotation); 					
 			}
 		}
 
