@@ -27,18 +27,16 @@ public class Collectable_COIN_ActivateObjects : MonoBehaviour
             if (deactivatedCoins.Length > 0)
             {
                 int i = 0;
-                var _source = deactivatedCoins;
-                int _len = (int) _source.Length;
-                for (i = 0; i < _len; i++)
+                for (i = 0; i < deactivatedCoins.Length; i++)
                 {
-                    if (_source[i].GetComponent(typeof(CoinCollider)) as CoinCollider != null)
+                    if (deactivatedCoins[i].GetComponent(typeof(CoinCollider)) as CoinCollider != null)
                     {
                         if (deactivateAllCoinsAtStart)
                         {
-                            var theCoinCollider = _source[i].GetComponent(typeof(CoinCollider)) as CoinCollider;
+                            var theCoinCollider = deactivatedCoins[i].GetComponent(typeof(CoinCollider)) as CoinCollider;
                             theCoinCollider.isActive = false;
                         }
-                        if (disableGameObjectsAtStart && justStarted) _source[i].gameObject.SetActiveRecursively(false);
+                        if (disableGameObjectsAtStart && justStarted) deactivatedCoins[i].gameObject.SetActiveRecursively(false);
                     }
                 }
             }

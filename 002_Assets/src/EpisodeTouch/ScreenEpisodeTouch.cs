@@ -80,13 +80,12 @@ public class TouchEpisode : MonoBehaviour
         if (episodeLocked && episodeUnlockKeys.Length > 0)
         {
             int foundKeys = 0;
-            string[] keys = episodeUnlockKeys;
-            for (int i = 0; i < keys.Length; i++)
+            for (int i = 0; i < episodeUnlockKeys.Length; i++)
             {
-                if (PlayerPrefs.HasKey(keys[i]))
+                if (PlayerPrefs.HasKey(episodeUnlockKeys[i]))
                     foundKeys++;
                 else
-                    print("Level '" + gameObject.name + "' couldn't find key: " + keys[i]);
+                    print("Level '" + gameObject.name + "' couldn't find key: " + episodeUnlockKeys[i]);
             }
             if (foundKeys == episodeUnlockKeys.Length)
                 episodeLocked = false;
