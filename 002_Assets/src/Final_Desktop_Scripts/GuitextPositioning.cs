@@ -75,10 +75,8 @@ public class GuitextPositioning : MonoBehaviour
 		
 		if(isActive == true)
 		{
-			int tempX = 0;
-			gui.pixelOffset = new Vector2(tempX, gui.pixelOffset.y);
-			int tempY = 0;
-			gui.pixelOffset = new Vector2(gui.pixelOffset.x, tempY);
+			gui.pixelOffset = new Vector2(0, gui.pixelOffset.y);
+			gui.pixelOffset = new Vector2(gui.pixelOffset.x, 0);
 			
 			this.Placement();
 		}

@@ -149,16 +149,14 @@ public class InterfaceHider : MonoBehaviour
 		
 		if((jumpButton == null || jumpButton.gameObject.active == false) && (attackButton == null || attackButton.gameObject.active == false) && (specialButton == null || specialButton.gameObject.active == false))
 		{
-			int temp = 0;
 			Color tempColor = HandlerButton.color;
-			tempColor.a = temp;
+			tempColor.a = 0;
 			HandlerButton.color = tempColor;
 		}
 		else
 		{
-			float temp = 0.15f;
 			Color tempColor = HandlerButton.color;
-			tempColor.a = temp;
+			tempColor.a = 0.15f;
 			HandlerButton.color = tempColor;
 		}
 	}
@@ -167,26 +165,21 @@ public class InterfaceHider : MonoBehaviour
 	{
 		if(ui.iphoneHudImage != null && ui.iphoneFocusBar != null)
 		{
-			float temp = 0.5f;
 			Color tempColor = ui.iphoneFocusBar.color;
-			tempColor.a = temp;
+			tempColor.a = 0.5f;
 			ui.iphoneFocusBar.color = tempColor;
-			float temp2 = 0.5f;
 			tempColor = ui.iphoneHealthBar.color;
-			tempColor.a = temp2;
+			tempColor.a = 0.5f;
 			ui.iphoneHealthBar.color = tempColor;
-			float temp3 = 0.5f;
 			tempColor = ui.iphoneHudImage.color;
-			tempColor.a = temp3;
+			tempColor.a = 0.5f;
 			ui.iphoneHudImage.color = tempColor;
 			
-			int temp4 = 1;
 			tempColor = ui.iphoneLivesAndCoins.material.color;
-			tempColor.a = temp4;
+			tempColor.a = 1;
 			ui.iphoneLivesAndCoins.material.color = tempColor;
-			int temp5 = 1;
 			tempColor = ui.iphoneLivesAndCoinsShadow.material.color;
-			tempColor.a = temp5;
+			tempColor.a = 1;
 			ui.iphoneLivesAndCoinsShadow.material.color = tempColor;
 			
 			ui.iphoneFocusBar.enabled = true;
@@ -199,26 +192,21 @@ public class InterfaceHider : MonoBehaviour
 		
 		if(ui.retinaHudImage != null && ui.retinaFocusBar != null)
 		{
-			float temp = 0.5f;
 			Color tempColor = ui.retinaFocusBar.color;
-			tempColor.a = temp;
+			tempColor.a = 0.5f;
 			ui.retinaFocusBar.color = tempColor;
-			float temp2 = 0.5f;
 			tempColor = ui.retinaHealthBar.color;
-			tempColor.a = temp2;
+			tempColor.a = 0.5f;
 			ui.retinaHealthBar.color = tempColor;
-			float temp3 = 0.5f;
 			tempColor = ui.retinaHudImage.color;
-			tempColor.a = temp3;
+			tempColor.a = 0.5f;
 			ui.retinaHudImage.color = tempColor;
 			
-			int temp4 = 1;
 			tempColor = ui.retinaLivesAndCoins.material.color;
-			tempColor.a = temp4;
+			tempColor.a = 1;
 			ui.retinaLivesAndCoins.material.color = tempColor;
-			int temp5 = 1;
 			tempColor = ui.retinaLivesAndCoinsShadow.material.color;
-			tempColor.a = temp5;
+			tempColor.a = 1;
 			ui.retinaLivesAndCoinsShadow.material.color = tempColor;
 			
 			ui.retinaFocusBar.enabled = true;
@@ -231,26 +219,21 @@ public class InterfaceHider : MonoBehaviour
 		
 		if(ui.ipadHudImage != null && ui.ipadFocusBar != null)
 		{
-			float temp = 0.5f;
 			Color tempColor = ui.ipadFocusBar.color;
-			tempColor.a = temp;
+			tempColor.a = 0.5f;
 			ui.ipadFocusBar.color = tempColor;
-			float temp2 = 0.5f;
 			tempColor = ui.ipadHealthBar.color;
-			tempColor.a = temp2;
+			tempColor.a = 0.5f;
 			ui.ipadHealthBar.color = tempColor;
-			float temp3 = 0.5f;
 			tempColor = ui.ipadHudImage.color;
-			tempColor.a = temp3;
+			tempColor.a = 0.5f;
 			ui.ipadHudImage.color = tempColor;
 			
-			int temp4 = 1;
 			tempColor = ui.ipadLivesAndCoins.material.color;
-			tempColor.a = temp4;
+			tempColor.a = 1;
 			ui.ipadLivesAndCoins.material.color = tempColor;
-			int temp5 = 1;
 			tempColor = ui.ipadLivesAndCoinsShadow.material.color;
-			tempColor.a = temp5;
+			tempColor.a = 1;
 			ui.ipadLivesAndCoinsShadow.material.color = tempColor;
 
 			ui.ipadFocusBar.enabled = true;
@@ -263,26 +246,21 @@ public class InterfaceHider : MonoBehaviour
 		
 		if(ui.desktopHudImage != null && ui.desktopFocusBar != null)
 		{
-			float temp = 0.5f;
 			Color tempColor = ui.desktopFocusBar.color;
-			tempColor.a = temp;
+			tempColor.a = 0.5f;
 			ui.desktopFocusBar.color = tempColor;
-			float temp2 = 0.5f;
 			tempColor = ui.desktopHealthBar.color;
-			tempColor.a = temp2;
+			tempColor.a = 0.5f;
 			ui.desktopHealthBar.color = tempColor;
-			float temp3 = 0.5f;
 			tempColor = ui.desktopHudImage.color;
-			tempColor.a = temp3;
+			tempColor.a = 0.5f;
 			ui.desktopHudImage.color = tempColor;
 			
-			int temp4 = 1;
 			tempColor = ui.desktopLivesAndCoins.material.color;
-			tempColor.a = temp4;
+			tempColor.a = 1;
 			ui.desktopLivesAndCoins.material.color = tempColor;
-			int temp5 = 1;
 			tempColor = ui.desktopLivesAndCoinsShadow.material.color;
-			tempColor.a = temp5;
+			tempColor.a = 1;
 			ui.desktopLivesAndCoinsShadow.material.color = tempColor;
 		
 			ui.desktopFocusBar.enabled = true;

@@ -25,9 +25,8 @@ public class PlayerStatusIndicator : MonoBehaviour
 	void Start ()
 	{
 		gui = (GUITexture)GetComponent(typeof(GUITexture));
-		int temp = 0;
 		Color tempColor = gui.color;
-		tempColor.a = temp;
+		tempColor.a = 0;
 		gui.color = tempColor;
 		
 		playerController = (PlayerController)GameObject.Find("Player").GetComponent(typeof(PlayerController));
@@ -72,14 +71,12 @@ public class PlayerStatusIndicator : MonoBehaviour
 		}
 		else
 		{
-			float temp = 0.15f;
 			Color tempColor = guiBackground.color;
-			tempColor.a = temp;
+			tempColor.a = 0.15f;
 			guiBackground.color = tempColor;
 			
-			int temp2 = 0;
 			tempColor = gui.color;
-			tempColor.a = temp2;
+			tempColor.a = 0;
 			gui.color = tempColor;
 		}
 	}
