@@ -95,20 +95,20 @@ public class Arena_Timed_Battle : MonoBehaviour {
 	public void SaveArenaStats(){
 		//Save Progress
 		if(currentArena != string.Empty){
-			string _kData = currentArena + saveCode;
-			if(_kData != saveCode){
-				if(PlayerPrefs.HasKey(_kData)){
-					int _oldScore = PlayerPrefs.GetInt(_kData, kills);
+			string scoreKey = currentArena + saveCode;
+			if(scoreKey != saveCode){
+				if(PlayerPrefs.HasKey(scoreKey)){
+					int _oldScore = PlayerPrefs.GetInt(scoreKey, kills);
 					if(_oldScore < kills){
 						scoreBeaten = true;
-						PlayerPrefs.DeleteKey(_kData);
-						PlayerPrefs.SetInt(_kData, kills);
-						print(gameObject.name + " - Deleting and then saving " + _kData + " with value: " + kills);
+						PlayerPrefs.DeleteKey(scoreKey);
+						PlayerPrefs.SetInt(scoreKey, kills);
+						print(gameObject.name + " - Deleting and then saving " + scoreKey + " with value: " + kills);
 					}
 				}else{
 					scoreBeaten = true;
-					PlayerPrefs.SetInt(_kData, kills);
-					print(gameObject.name + " - Setting " + _kData + " with value: " + kills);
+					PlayerPrefs.SetInt(scoreKey, kills);
+					print(gameObject.name + " - Setting " + scoreKey + " with value: " + kills);
 				}
 			}else{
 				print(gameObject.name + " - ARENA_KEY value not set");
