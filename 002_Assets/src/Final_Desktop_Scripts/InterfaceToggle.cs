@@ -15,12 +15,12 @@ public class InterfaceToggle : MonoBehaviour
 	
 	void Start ()
 	{
-		InterfaceHider temp = (InterfaceHider)GameObject.Find("Interface Hider").GetComponent(typeof(InterfaceHider));
-		temp.showJump = jumpButton;
-		temp.showAttack = attackButton;
-		temp.showKunai = kunaiButton;
-		temp.showSpecial = specialButton;
-		temp.forceShowUI = forceShowUI;
+		InterfaceHider interfaceHider = (InterfaceHider)GameObject.Find("Interface Hider").GetComponent(typeof(InterfaceHider));
+		interfaceHider.showJump = jumpButton;
+		interfaceHider.showAttack = attackButton;
+		interfaceHider.showKunai = kunaiButton;
+		interfaceHider.showSpecial = specialButton;
+		interfaceHider.forceShowUI = forceShowUI;
 		
 		Destroy(gameObject);
 	}

@@ -107,9 +107,9 @@ public class AI_Pathfinder_Tracker : MonoBehaviour {
 			//Activate any objects that is entered into this tracker.
 			if(activateTheseObjectsOnEnter.Length > 0){
 				GameObject _obj;
-				foreach(string _theObject in activateTheseObjectsOnEnter){
-					if(GameObject.Find(_theObject) != null){
-						_obj = GameObject.Find(_theObject);
+				foreach(string objectName in activateTheseObjectsOnEnter){
+					if(GameObject.Find(objectName) != null){
+						_obj = GameObject.Find(objectName);
 						_obj.SetActiveRecursively(true);
 					}
 				}

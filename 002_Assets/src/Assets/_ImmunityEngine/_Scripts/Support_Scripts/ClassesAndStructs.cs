@@ -209,7 +209,7 @@ public class ImmunityClasses : MonoBehaviour
                     if (actions.create[i].createLocation != null) instancePosition = actions.create[i].createLocation;
                     if (GameObject.Find(actions.create[i].findGameObjectLocation)) instancePosition = GameObject.Find(actions.create[i].findGameObjectLocation).transform;
 
-                    GameObject bla = (GameObject)Instantiate(actions.create[i].createObject, instancePosition.position, instancePosition.rotation);
+                    GameObject created = (GameObject)Instantiate(actions.create[i].createObject, instancePosition.position, instancePosition.rotation);
                 }
 
             }

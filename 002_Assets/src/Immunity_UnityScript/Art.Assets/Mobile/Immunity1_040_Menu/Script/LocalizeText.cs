@@ -127,7 +127,7 @@ public class LocalizeSimpleText : MonoBehaviour
 				component.material = this.texts.newFont.material;
 			}
 		}
-		this.localizations = (LocalizeSimpleLocalizations)null;
+		this.localizations = null;
 		Resources.UnloadUnusedAssets();
 	}
 	
