@@ -96,34 +96,28 @@ public class UI_Controller : MonoBehaviour
         blockSkip = true;
         
         //Start speech bubble UI with alpha off...
-        float ahpha = 0;
         Color newColor = speechBackground.color;
-        newColor.a = ahpha;
+        newColor.a = 0;
         speechBackground.color = newColor;
         
-        float ahpha2 = 0;
         Color newColor2 = speechPortrait.color;
-        newColor2.a = ahpha2;
+        newColor2.a = 0;
         speechPortrait.color = newColor2;
         
-        float ahpha3 = 0;
         Color newColor3 = speechActorName.material.color;
-        newColor3.a = ahpha3;
+        newColor3.a = 0;
         speechActorName.material.color = newColor3;
         
-        float ahpha4 = 0;
         Color newColor4 = speechTextA.material.color;
-        newColor4.a = ahpha4;
+        newColor4.a = 0;
         speechTextA.material.color = newColor4;
         
-        float ahpha5 = 0;
         Color newColor5 = speechTextB.material.color;
-        newColor5.a = ahpha5;
+        newColor5.a = 0;
         speechTextB.material.color = newColor5;
         
-        float ahpha6 = 0;
         Color newColor6 = speechTextC.material.color;
-        newColor6.a = ahpha6;
+        newColor6.a = 0;
         speechTextC.material.color = newColor6;
         
         speechBackground.enabled = false;
@@ -136,9 +130,8 @@ public class UI_Controller : MonoBehaviour
         originalXposition = (int) speechPortrait.pixelInset.x;
         
         //Start Skip Dialog width alpha off...
-        int ahpha7 = 0;
         Color newColor7 = skipDialogButton.color;
-        newColor7.a = ahpha7;
+        newColor7.a = 0;
         skipDialogButton.color = newColor7;
 
         if(ImmunityEngine.buildForHD && (currentDevice == "iPad" || ImmunityEngine.debugiPad))
@@ -312,163 +305,134 @@ public class UI_Controller : MonoBehaviour
                 opacityFadeout -= opacitySpeed * Time.deltaTime;
                 
                 //Controls UI...
-                float ahpha = opacityFadeout;
                 Color newColor = attackButton.color;
-                newColor.a = ahpha;
+                newColor.a = opacityFadeout;
                 attackButton.color = newColor;
                 
-                float ahpha2 = opacityFadeout;
                 Color newColor2 = jumpButton.color;
-                newColor2.a = ahpha2;
+                newColor2.a = opacityFadeout;
                 jumpButton.color = newColor2;
                 
-                float ahpha3 = opacityFadeout;
                 Color newColor3 = kunaiButton.color;
-                newColor3.a = ahpha3;
+                newColor3.a = opacityFadeout;
                 kunaiButton.color = newColor3;
                 
-                float ahpha4 = opacityFadeout;
                 Color newColor4 = specialButton.color;
-                newColor4.a = ahpha4;
+                newColor4.a = opacityFadeout;
                 specialButton.color = newColor4;
 
                 //Desktop UI...
                 if(desktopNinjaStarBG != null)
                 if(opacityFadeout <= 0.4f)
                 {
-                    float ahpha5 = opacityFadeout;
                     Color newColor5 = desktopNinjaStarBG.color;
-                    newColor5.a = ahpha5;
+                    newColor5.a = opacityFadeout;
                     desktopNinjaStarBG.color = newColor5;
 
-                    int ahpha6 = 0;
                     Color newColor6 = desktopNinjaStar.color;
-                    newColor6.a = ahpha6;
+                    newColor6.a = 0;
                     desktopNinjaStar.color = newColor6;
 
-                    float ahpha7 = opacityFadeout;
                     Color newColor7 = desktopSpecialAttackBG.color;
-                    newColor7.a = ahpha7;
+                    newColor7.a = opacityFadeout;
                     desktopSpecialAttackBG.color = newColor7;
 
-                    int ahpha8 = 0;
                     Color newColor8 = desktopSpecialAttack.color;
-                    newColor8.a = ahpha8;
+                    newColor8.a = 0;
                     desktopSpecialAttack.color = newColor8;
                 }
 
                 //Game UI...
                 if(ImmunityEngine.buildForHD && (currentDevice == "iPad" || ImmunityEngine.debugiPad))
                 {
-                    float ahpha9 = opacityFadeout;
                     Color newColor9 = ipadFocusBar.color;
-                    newColor9.a = ahpha9;
+                    newColor9.a = opacityFadeout;
                     ipadFocusBar.color = newColor9;
             
-                    float ahpha10 = opacityFadeout;
                     Color newColor10 = ipadHealthBar.color;
-                    newColor10.a = ahpha10;
+                    newColor10.a = opacityFadeout;
                     ipadHealthBar.color = newColor10;
             
-                    float ahpha11 = opacityFadeout;
                     Color newColor11 = ipadHudImage.color;
-                    newColor11.a = ahpha11;
+                    newColor11.a = opacityFadeout;
                     ipadHudImage.color = newColor11;
             
-                    float ahpha12 = opacityFadeout;
                     Color newColor12 = ipadLivesAndCoins.material.color;
-                    newColor12.a = ahpha12;
+                    newColor12.a = opacityFadeout;
                     ipadLivesAndCoins.material.color = newColor12;
             
-                    float ahpha13 = opacityFadeout;
                     Color newColor13 = ipadLivesAndCoinsShadow.material.color;
-                    newColor13.a = ahpha13;
+                    newColor13.a = opacityFadeout;
                     ipadLivesAndCoinsShadow.material.color = newColor13;
                 }
                 else if (ImmunityEngine.buildForDesktops)
                 {
-                    float ahpha9 = opacityFadeout;
                     Color newColor9 = desktopFocusBar.color;
-                    newColor9.a = ahpha9;
+                    newColor9.a = opacityFadeout;
                     desktopFocusBar.color = newColor9;
             
-                    float ahpha10 = opacityFadeout;
                     Color newColor10 = desktopHealthBar.color;
-                    newColor10.a = ahpha10;
+                    newColor10.a = opacityFadeout;
                     desktopHealthBar.color = newColor10;
             
-                    float ahpha11 = opacityFadeout;
                     Color newColor11 = desktopHudImage.color;
-                    newColor11.a = ahpha11;
+                    newColor11.a = opacityFadeout;
                     desktopHudImage.color = newColor11;
             
-                    float ahpha12 = opacityFadeout;
                     Color newColor12 = desktopLivesAndCoins.material.color;
-                    newColor12.a = ahpha12;
+                    newColor12.a = opacityFadeout;
                     desktopLivesAndCoins.material.color = newColor12;
             
-                    float ahpha13 = opacityFadeout;
                     Color newColor13 = desktopLivesAndCoinsShadow.material.color;
-                    newColor13.a = ahpha13;
+                    newColor13.a = opacityFadeout;
                     desktopLivesAndCoinsShadow.material.color = newColor13;
                 }
                 else if (ImmunityEngine.buildForAndroid)
                 {
-                    float ahpha9 = opacityFadeout;
                     Color newColor9 = androidFocusBar.color;
-                    newColor9.a = ahpha9;
+                    newColor9.a = opacityFadeout;
                     androidFocusBar.color = newColor9;
             
-                    float ahpha10 = opacityFadeout;
                     Color newColor10 = androidHealthBar.color;
-                    newColor10.a = ahpha10;
+                    newColor10.a = opacityFadeout;
                     androidHealthBar.color = newColor10;
             
-                    float ahpha11 = opacityFadeout;
                     Color newColor11 = androidHudImage.color;
-                    newColor11.a = ahpha11;
+                    newColor11.a = opacityFadeout;
                     androidHudImage.color = newColor11;
                     
-                    float ahpha12 = opacityFadeout;
                     Color newColor12 = androidJoystickRing.color;
-                    newColor12.a = ahpha12;
+                    newColor12.a = opacityFadeout;
                     androidJoystickRing.color = newColor12;
                     
-                    float ahpha13 = opacityFadeout;
                     Color newColor13 = androidLivesAndCoins.material.color;
-                    newColor13.a = ahpha13;
+                    newColor13.a = opacityFadeout;
                     androidLivesAndCoins.material.color = newColor13;
                     
-                    float ahpha14 = opacityFadeout;
                     Color newColor14 = androidLivesAndCoinsShadow.material.color;
-                    newColor14.a = ahpha14;
+                    newColor14.a = opacityFadeout;
                     androidLivesAndCoinsShadow.material.color = newColor14;
                 }
                 else
                 {
-                    float ahpha9 = opacityFadeout;
                     Color newColor9 = iphoneFocusBar.color;
-                    newColor9.a = ahpha9;
+                    newColor9.a = opacityFadeout;
                     iphoneFocusBar.color = newColor9;
             
-                    float ahpha10 = opacityFadeout;
                     Color newColor10 = iphoneHealthBar.color;
-                    newColor10.a = ahpha10;
+                    newColor10.a = opacityFadeout;
                     iphoneHealthBar.color = newColor10;
             
-                    float ahpha11 = opacityFadeout;
                     Color newColor11 = iphoneHudImage.color;
-                    newColor11.a = ahpha11;
+                    newColor11.a = opacityFadeout;
                     iphoneHudImage.color = newColor11;
             
-                    float ahpha12 = opacityFadeout;
                     Color newColor12 = iphoneLivesAndCoins.material.color;
-                    newColor12.a = ahpha12;
+                    newColor12.a = opacityFadeout;
                     iphoneLivesAndCoins.material.color = newColor12;
             
-                    float ahpha13 = opacityFadeout;
                     Color newColor13 = iphoneLivesAndCoinsShadow.material.color;
-                    newColor13.a = ahpha13;
+                    newColor13.a = opacityFadeout;
                     iphoneLivesAndCoinsShadow.material.color = newColor13;
                 }
             }
@@ -544,69 +508,57 @@ public class UI_Controller : MonoBehaviour
                 opacityFadeout += opacitySpeed * Time.deltaTime;
                 if(opacityFadeout <= 0.5f)
                 {
-                    float ahpha = opacityFadeout;
                     Color newColor = speechBackground.color;
-                    newColor.a = ahpha;
+                    newColor.a = opacityFadeout;
                     speechBackground.color = newColor;
 
-                    float ahpha2 = opacityFadeout;
                     Color newColor2 = speechPortrait.color;
-                    newColor2.a = ahpha2;
+                    newColor2.a = opacityFadeout;
                     speechPortrait.color = newColor2;
                 }
                 
-                float ahpha3 = opacityFadeout;
                 Color newColor3 = speechActorName.material.color;
-                newColor3.a = ahpha3;
+                newColor3.a = opacityFadeout;
                 speechActorName.material.color = newColor3;
                 
-                float ahpha4 = opacityFadeout;
                 Color newColor4 = speechTextA.material.color;
-                newColor4.a = ahpha4;
+                newColor4.a = opacityFadeout;
                 speechTextA.material.color = newColor4;
                 
-                float ahpha5 = opacityFadeout;
                 Color newColor5 = speechTextB.material.color;
-                newColor5.a = ahpha5;
+                newColor5.a = opacityFadeout;
                 speechTextB.material.color = newColor5;
                 
-                float ahpha6 = opacityFadeout;
                 Color newColor6 = speechTextC.material.color;
-                newColor6.a = ahpha6;
+                newColor6.a = opacityFadeout;
                 speechTextC.material.color = newColor6;
             }
     
             if(midFade && opacityFadeout >= 1)
             {
                 //Combat to speech bubble...
-                float ahpha = 0.5f;
                 Color newColor = speechBackground.color;
-                newColor.a = ahpha;
+                newColor.a = 0.5f;
                 speechBackground.color = newColor;
                 
-                float ahpha2 = 0.5f;
                 Color newColor2 = speechPortrait.color;
-                newColor2.a = ahpha2;
+                newColor2.a = 0.5f;
                 speechPortrait.color = newColor2;
                 
-                int ahpha3 = 1;
                 Color newColor3 = speechActorName.material.color;
-                newColor3.a = ahpha3;
+                newColor3.a = 1;
                 speechActorName.material.color = newColor3;
                 
-                int ahpha4 = 1;
                 Color newColor4 = speechTextA.material.color;
-                newColor4.a = ahpha4;
+                newColor4.a = 1;
                 speechTextA.material.color = newColor4;
                 
-                int ahpha5 = 1;
                 Color newColor5 = speechTextB.material.color;
-                newColor5.a = ahpha5;
+                newColor5.a = 1;
                 speechTextB.material.color = newColor5;
                 
-                int ahpha6 = 1;
                 Color newColor6 = speechTextC.material.color;
-                newColor6.a = ahpha6;
+                newColor6.a = 1;
                 speechTextC.material.color = newColor6;
                 
                 readyForDialog = true;
@@ -638,34 +590,28 @@ public class UI_Controller : MonoBehaviour
                 
                 opacityFadeout -= 0.01f;
                 
-                float ahpha = opacityFadeout;
                 Color newColor = speechBackground.color;
-                newColor.a = ahpha;
+                newColor.a = opacityFadeout;
                 speechBackground.color = newColor;
 
-                float ahpha2 = opacityFadeout;
                 Color newColor2 = speechPortrait.color;
-                newColor2.a = ahpha2;
+                newColor2.a = opacityFadeout;
                 speechPortrait.color = newColor2;
                 
-                float ahpha3 = opacityFadeout;
                 Color newColor3 = speechActorName.material.color;
-                newColor3.a = ahpha3;
+                newColor3.a = opacityFadeout;
                 speechActorName.material.color = newColor3;
                 
-                float ahpha4 = opacityFadeout;
                 Color newColor4 = speechTextA.material.color;
-                newColor4.a = ahpha4;
+                newColor4.a = opacityFadeout;
                 speechTextA.material.color = newColor4;
                 
-                float ahpha5 = opacityFadeout;
                 Color newColor5 = speechTextB.material.color;
-                newColor5.a = ahpha5;
+                newColor5.a = opacityFadeout;
                 speechTextB.material.color = newColor5;
                 
-                float ahpha6 = opacityFadeout;
                 Color newColor6 = speechTextC.material.color;
-                newColor6.a = ahpha6;
+                newColor6.a = opacityFadeout;
                 speechTextC.material.color = newColor6;
             }
 
@@ -744,24 +690,20 @@ public class UI_Controller : MonoBehaviour
 
                 if(opacityFadeout <= 0.35f)
                 {
-                    float ahpha = opacityFadeout;
                     Color newColor = attackButton.color;
-                    newColor.a = ahpha;
+                    newColor.a = opacityFadeout;
                     attackButton.color = newColor;
                     
-                    float ahpha2 = opacityFadeout;
                     Color newColor2 = jumpButton.color;
-                    newColor2.a = ahpha2;
+                    newColor2.a = opacityFadeout;
                     jumpButton.color = newColor2;
                     
-                    float ahpha3 = opacityFadeout;
                     Color newColor3 = kunaiButton.color;
-                    newColor3.a = ahpha3;
+                    newColor3.a = opacityFadeout;
                     kunaiButton.color = newColor3;
 
-                    float ahpha4 = opacityFadeout;
                     Color newColor4 = specialButton.color;
-                    newColor4.a = ahpha4;
+                    newColor4.a = opacityFadeout;
                     specialButton.color = newColor4;
                 }
                 if(opacityFadeout <= 0.5f)
@@ -769,76 +711,63 @@ public class UI_Controller : MonoBehaviour
                     if(desktopNinjaStarBG != null)
                     if(opacityFadeout <= 0.4f)
                     {
-                        float ahpha5 = opacityFadeout;
                         Color newColor5 = desktopNinjaStarBG.color;
-                        newColor5.a = ahpha5;
+                        newColor5.a = opacityFadeout;
                         desktopNinjaStarBG.color = newColor5;
 
-                        int ahpha6 = 0;
                         Color newColor6 = desktopNinjaStar.color;
-                        newColor6.a = ahpha6;
+                        newColor6.a = 0;
                         desktopNinjaStar.color = newColor6;
 
-                        float ahpha7 = opacityFadeout;
                         Color newColor7 = desktopSpecialAttackBG.color;
-                        newColor7.a = ahpha7;
+                        newColor7.a = opacityFadeout;
                         desktopSpecialAttackBG.color = newColor7;
 
-                        int ahpha8 = 0;
                         Color newColor8 = desktopSpecialAttack.color;
-                        newColor8.a = ahpha8;
+                        newColor8.a = 0;
                         desktopSpecialAttack.color = newColor8;
                     }
                     
                     if(ImmunityEngine.buildForHD && (currentDevice == "iPad" || ImmunityEngine.debugiPad))
                     {
-                        float ahpha9 = opacityFadeout;
                         Color newColor9 = ipadFocusBar.color;
-                        newColor9.a = ahpha9;
+                        newColor9.a = opacityFadeout;
                         ipadFocusBar.color = newColor9;
                         
-                        float ahpha10 = opacityFadeout;
                         Color newColor10 = ipadHealthBar.color;
-                        newColor10.a = ahpha10;
+                        newColor10.a = opacityFadeout;
                         ipadHealthBar.color = newColor10;
                         
-                        float ahpha11 = opacityFadeout;
                         Color newColor11 = ipadHudImage.color;
-                        newColor11.a = ahpha11;
+                        newColor11.a = opacityFadeout;
                         ipadHudImage.color = newColor11;
                     }
                     else if (ImmunityEngine.buildForDesktops)
                     {
-                        float ahpha9 = opacityFadeout;
                         Color newColor9 = desktopFocusBar.color;
-                        newColor9.a = ahpha9;
+                        newColor9.a = opacityFadeout;
                         desktopFocusBar.color = newColor9;
                         
-                        float ahpha10 = opacityFadeout;
                         Color newColor10 = desktopHealthBar.color;
-                        newColor10.a = ahpha10;
+                        newColor10.a = opacityFadeout;
                         desktopHealthBar.color = newColor10;
                         
-                        float ahpha11 = opacityFadeout;
                         Color newColor11 = desktopHudImage.color;
-                        newColor11.a = ahpha11;
+                        newColor11.a = opacityFadeout;
                         desktopHudImage.color = newColor11;
                     }
                     else if (ImmunityEngine.buildForAndroid)
                     {
-                        float ahpha9 = opacityFadeout;
                         Color newColor9 = androidFocusBar.color;
-                        newColor9.a = ahpha9;
+                        newColor9.a = opacityFadeout;
                         androidFocusBar.color = newColor9;
                         
-                        float ahpha10 = opacityFadeout;
                         Color newColor10 = androidHealthBar.color;
-                        newColor10.a = ahpha10;
+                        newColor10.a = opacityFadeout;
                         androidHealthBar.color = newColor10;
                         
-                        float ahpha11 = opacityFadeout;
                         Color newColor11 = androidHudImage.color;
-                        newColor11.a = ahpha11;
+                        newColor11.a = opacityFadeout;
                         androidHudImage.color = newColor11;
                         Color newColor12 = androidJoystickRing.color;
                         newColor12.a = opacityFadeout;
@@ -846,19 +775,16 @@ public class UI_Controller : MonoBehaviour
                     }
                     else
                     {
-                        float ahpha9 = opacityFadeout;
                         Color newColor9 = iphoneFocusBar.color;
-                        newColor9.a = ahpha9;
+                        newColor9.a = opacityFadeout;
                         iphoneFocusBar.color = newColor9;
                         
-                        float ahpha10 = opacityFadeout;
                         Color newColor10 = iphoneHealthBar.color;
-                        newColor10.a = ahpha10;
+                        newColor10.a = opacityFadeout;
                         iphoneHealthBar.color = newColor10;
                         
-                        float ahpha11 = opacityFadeout;
                         Color newColor11 = iphoneHudImage.color;
-                        newColor11.a = ahpha11;
+                        newColor11.a = opacityFadeout;
                         iphoneHudImage.color = newColor11;
                     }
                 }
@@ -868,50 +794,42 @@ public class UI_Controller : MonoBehaviour
                 
                 if(ImmunityEngine.buildForHD && (currentDevice == "iPad" || ImmunityEngine.debugiPad))
                 {
-                    float ahpha = opacityFadeout;
                     Color newColor = ipadLivesAndCoins.material.color;
-                    newColor.a = ahpha;
+                    newColor.a = opacityFadeout;
                     ipadLivesAndCoins.material.color = newColor;
                     
-                    float ahpha2 = opacityFadeout;
                     Color newColor2 = ipadLivesAndCoinsShadow.material.color;
-                    newColor2.a = ahpha2;
+                    newColor2.a = opacityFadeout;
                     ipadLivesAndCoinsShadow.material.color = newColor2;
                 }
                 else if (ImmunityEngine.buildForDesktops)
                 {
-                    float ahpha = opacityFadeout;
                     Color newColor = desktopLivesAndCoins.material.color;
-                    newColor.a = ahpha;
+                    newColor.a = opacityFadeout;
                     desktopLivesAndCoins.material.color = newColor;
                     
-                    float ahpha2 = opacityFadeout;
                     Color newColor2 = desktopLivesAndCoinsShadow.material.color;
-                    newColor2.a = ahpha2;
+                    newColor2.a = opacityFadeout;
                     desktopLivesAndCoinsShadow.material.color = newColor2;
                 }
                 else if (ImmunityEngine.buildForAndroid)
                 {
-                    float ahpha = opacityFadeout;
                     Color newColor = androidLivesAndCoins.material.color;
-                    newColor.a = ahpha;
+                    newColor.a = opacityFadeout;
                     androidLivesAndCoins.material.color = newColor;
                     
-                    float ahpha2 = opacityFadeout;
                     Color newColor2 = androidLivesAndCoinsShadow.material.color;
-                    newColor2.a = ahpha2;
+                    newColor2.a = opacityFadeout;
                     androidLivesAndCoinsShadow.material.color = newColor2;
                 }
                 else
                 {
-                    float ahpha = opacityFadeout;
                     Color newColor = iphoneLivesAndCoins.material.color;
-                    newColor.a = ahpha;
+                    newColor.a = opacityFadeout;
                     iphoneLivesAndCoins.material.color = newColor;
                     
-                    float ahpha2 = opacityFadeout;
                     Color newColor2 = iphoneLivesAndCoinsShadow.material.color;
-                    newColor2.a = ahpha2;
+                    newColor2.a = opacityFadeout;
                     iphoneLivesAndCoinsShadow.material.color = newColor2;
                 }
             }
@@ -938,34 +856,28 @@ public class UI_Controller : MonoBehaviour
         {
             readyForDialog = false;
             
-            float ahpha = speechPortrait.pixelInset.x - (Time.deltaTime * motionSpeed);
             Rect newPixelInset = speechPortrait.pixelInset;
-            newPixelInset.x = ahpha;
+            newPixelInset.x = speechPortrait.pixelInset.x - (Time.deltaTime * motionSpeed);
             speechPortrait.pixelInset = newPixelInset;
             
-            float ahpha2 = speechPortrait.color.a - (0.5f * Time.deltaTime);
             Color newColor = speechPortrait.color;
-            newColor.a = ahpha2;
+            newColor.a = speechPortrait.color.a - (0.5f * Time.deltaTime);
             speechPortrait.color = newColor;
         
-            float ahpha3 = speechActorName.material.color.a - (opacitySpeed*Time.deltaTime);
             Color newColor2 = speechActorName.material.color;
-            newColor2.a = ahpha3;
+            newColor2.a = speechActorName.material.color.a - (opacitySpeed*Time.deltaTime);
             speechActorName.material.color = newColor2;
             
-            float ahpha4 = speechTextA.material.color.a - (opacitySpeed*Time.deltaTime);
             Color newColor3 = speechTextA.material.color;
-            newColor3.a = ahpha4;
+            newColor3.a = speechTextA.material.color.a - (opacitySpeed*Time.deltaTime);
             speechTextA.material.color = newColor3;
             
-            float ahpha5 = speechTextB.material.color.a - (opacitySpeed*Time.deltaTime);
             Color newColor4 = speechTextB.material.color;
-            newColor4.a = ahpha5;
+            newColor4.a = speechTextB.material.color.a - (opacitySpeed*Time.deltaTime);
             speechTextB.material.color = newColor4;
             
-            float ahpha6 = speechTextC.material.color.a - (opacitySpeed*Time.deltaTime);
             Color newColor5 = speechTextC.material.color;
-            newColor5.a = ahpha6;
+            newColor5.a = speechTextC.material.color.a - (opacitySpeed*Time.deltaTime);
             speechTextC.material.color = newColor5;
 
         debugText = "02A Transition Fading Out";
@@ -977,9 +889,8 @@ public class UI_Controller : MonoBehaviour
         {
             portraitFlag = false;
             
-            int ahpha = 0;
             Color newColor = speechPortrait.color;
-            newColor.a = ahpha;
+            newColor.a = 0;
             speechPortrait.color = newColor;
         
             StartCoroutine_Auto(changeScreenMidFadeDelay(portraitChangeBreak));
@@ -989,76 +900,64 @@ public class UI_Controller : MonoBehaviour
         if(changingScreen && changeScreenMidFade)
         if(speechTextA.material.color.a <= 1 && portraitFlag)
         {
-            float ahpha = speechPortrait.pixelInset.x + (Time.deltaTime * motionSpeed);
             Rect newPixelInset = speechPortrait.pixelInset;
-            newPixelInset.x = ahpha;
+            newPixelInset.x = speechPortrait.pixelInset.x + (Time.deltaTime * motionSpeed);
             speechPortrait.pixelInset = newPixelInset;
 
         debugText = "02C Transition Fading In";
         
             if(speechPortrait.pixelInset.x >= originalXposition)
             {
-                int ahpha2 = originalXposition;
                 Rect newPixelInset2 = speechPortrait.pixelInset;
-                newPixelInset2.x = ahpha2;
+                newPixelInset2.x = originalXposition;
                 speechPortrait.pixelInset = newPixelInset2;
             }
             
-            float ahpha3 = speechPortrait.color.a + (opacitySpeed*Time.deltaTime);
             Color newColor = speechPortrait.color;
-            newColor.a = ahpha3;
+            newColor.a = speechPortrait.color.a + (opacitySpeed*Time.deltaTime);
             speechPortrait.color = newColor;
             
             if(speechPortrait.color.a >= 0.5f)
             {
-                float ahpha4 = 0.5f;
                 Color cappedColor = speechPortrait.color;
-                cappedColor.a = ahpha4;
+                cappedColor.a = 0.5f;
                 speechPortrait.color = cappedColor;
             }
         
-            float ahpha5 = speechActorName.material.color.a + (opacitySpeed*Time.deltaTime);
             Color newColor2 = speechActorName.material.color;
-            newColor2.a = ahpha5;
+            newColor2.a = speechActorName.material.color.a + (opacitySpeed*Time.deltaTime);
             speechActorName.material.color = newColor2;
             
-            float ahpha6 = speechTextA.material.color.a + (opacitySpeed*Time.deltaTime);
             Color newColor3 = speechTextA.material.color;
-            newColor3.a = ahpha6;
+            newColor3.a = speechTextA.material.color.a + (opacitySpeed*Time.deltaTime);
             speechTextA.material.color = newColor3;
             
-            float ahpha7 = speechTextB.material.color.a + (opacitySpeed*Time.deltaTime);
             Color newColor4 = speechTextB.material.color;
-            newColor4.a = ahpha7;
+            newColor4.a = speechTextB.material.color.a + (opacitySpeed*Time.deltaTime);
             speechTextB.material.color = newColor4;
             
-            float ahpha8 = speechTextC.material.color.a + (opacitySpeed*Time.deltaTime);
             Color newColor5 = speechTextC.material.color;
-            newColor5.a = ahpha8;
+            newColor5.a = speechTextC.material.color.a + (opacitySpeed*Time.deltaTime);
             speechTextC.material.color = newColor5;
         }
         
         if(changingScreen && changeScreenMidFade)
         if(speechTextA.material.color.a >= 1)
         {
-            int ahpha = 1;
             Color newColor2 = speechActorName.material.color;
-            newColor2.a = ahpha;
+            newColor2.a = 1;
             speechActorName.material.color = newColor2;
             
-            int ahpha2 = 1;
             Color newColor3 = speechTextA.material.color;
-            newColor3.a = ahpha2;
+            newColor3.a = 1;
             speechTextA.material.color = newColor3;
             
-            int ahpha3 = 1;
             Color newColor4 = speechTextB.material.color;
-            newColor4.a = ahpha3;
+            newColor4.a = 1;
             speechTextB.material.color = newColor4;
             
-            int ahpha4 = 1;
             Color newColor5 = speechTextC.material.color;
-            newColor5.a = ahpha4;
+            newColor5.a = 1;
             speechTextC.material.color = newColor5;
             
             opacityFadeout = 0.5f;
@@ -1072,9 +971,8 @@ public class UI_Controller : MonoBehaviour
         //Skip Dialog
         if(!speechActive && skipDialogButton.color.a > 0 || !canSkipDialog && skipDialogButton.color.a > 0)
         {
-            float ahpha = skipDialogButton.color.a - Time.deltaTime*0.5f;
             Color newColor = skipDialogButton.color;
-            newColor.a = ahpha;
+            newColor.a = skipDialogButton.color.a - Time.deltaTime*0.5f;
             skipDialogButton.color = newColor;
         }
         
@@ -1089,78 +987,64 @@ public class UI_Controller : MonoBehaviour
     }
     
     public virtual void  setControlsUIOpacity ( float theValue  ){
-        float ahpha = theValue;
         Color newColor = attackButton.color;
-        newColor.a = ahpha;
+        newColor.a = theValue;
         attackButton.color = newColor;
         
-        float ahpha2 = theValue;
         Color newColor2 = jumpButton.color;
-        newColor2.a = ahpha2;
+        newColor2.a = theValue;
         jumpButton.color = newColor2;
         
-        float ahpha3 = theValue;
         Color newColor3 = kunaiButton.color;
-        newColor3.a = ahpha3;
+        newColor3.a = theValue;
         kunaiButton.color = newColor3;
 
-        float ahpha4 = theValue;
         Color newColor4 = specialButton.color;
-        newColor4.a = ahpha4;
+        newColor4.a = theValue;
         specialButton.color = newColor4;
 
         if(ImmunityEngine.buildForHD && (currentDevice == "iPad" || ImmunityEngine.debugiPad))
         {
-            float ahpha5 = theValue;
             Color newColor5 = ipadFocusBar.color;
-            newColor5.a = ahpha5;
+            newColor5.a = theValue;
             ipadFocusBar.color = newColor5;
             
-            float ahpha6 = theValue;
             Color newColor6 = ipadHealthBar.color;
-            newColor6.a = ahpha6;
+            newColor6.a = theValue;
             ipadHealthBar.color = newColor6;
             
-            float ahpha7 = theValue;
             Color newColor7 = ipadHudImage.color;
-            newColor7.a = ahpha7;
+            newColor7.a = theValue;
             ipadHudImage.color = newColor7;
             
-            float ahpha8 = theValue;
             Color newColor8 = ipadLivesAndCoins.material.color;
-            newColor8.a = ahpha8;
+            newColor8.a = theValue;
             ipadLivesAndCoins.material.color = newColor8;
             
-            float ahpha9 = theValue;
             Color newColor9 = ipadLivesAndCoinsShadow.material.color;
-            newColor9.a = ahpha9;
+            newColor9.a = theValue;
             ipadLivesAndCoinsShadow.material.color = newColor9;
         }
         else if (!ImmunityEngine.buildForDesktops && !ImmunityEngine.buildForAndroid)
         {
-            float ahpha5 = theValue;
             Color newColor5 = iphoneFocusBar.color;
-            newColor5.a = ahpha5;
+            newColor5.a = theValue;
             iphoneFocusBar.color = newColor5;
             
-            float ahpha6 = theValue;
             Color newColor6 = iphoneHealthBar.color;
-            newColor6.a = ahpha6;
+            newColor6.a = theValue;
             iphoneHealthBar.color = newColor6;
             
-            float ahpha7 = theValue;
             Color newColor7 = iphoneHudImage.color;
-            newColor7.a = ahpha7;
+            newColor7.a = theValue;
             iphoneHudImage.color = newColor7;
             
-            float ahpha8 = theValue;
             Color newColor8 = iphoneLivesAndCoins.material.color;
-            newColor8.a = ahpha8;
+            newColor8.a = theValue;
             iphoneLivesAndCoins.material.color = newColor8;
             
-            float ahpha9 = theValue;
             Color newColor9 = iphoneLivesAndCoinsShadow.material.color;
-            newColor9.a = ahpha9;
+            newColor9.a = theValue;
             iphoneLivesAndCoinsShadow.material.color = newColor9;
         }
     }
