@@ -74,14 +74,12 @@ public class Projectile : MonoBehaviour
                     if (hitEnemies)
                     {
                         int i = 0;
-                        var _source = enemies;
-                        int _len = (int) _source.Length;
-                        for (i = 0; i < _len; i++)
+                        for (i = 0; i < enemies.Length; i++)
                         {
-                            if (_source[i] != null && _source[i].GetComponent(typeof(DamageReciever)) as DamageReciever != null)
+                            if (enemies[i] != null && enemies[i].GetComponent(typeof(DamageReciever)) as DamageReciever != null)
                             {
-                                theDamageReciever = _source[i].GetComponent(typeof(DamageReciever)) as DamageReciever;
-                                if (Vector3.Distance(_source[i].transform.position, transform.position) >= distanceProximity + theDamageReciever.HitBufferDistance) continue;
+                                theDamageReciever = enemies[i].GetComponent(typeof(DamageReciever)) as DamageReciever;
+                                if (Vector3.Distance(enemies[i].transform.position, transform.position) >= distanceProximity + theDamageReciever.HitBufferDistance) continue;
                                 if (hitDelayCounter > 0) continue;
                                 theDamageReciever.transferDamage(projectileDamage, transform, true, pushStrength, pushTime);
                                 if (!ignoreHitFlag)
@@ -139,14 +137,12 @@ public class Projectile : MonoBehaviour
             float theBufferSpace;
             bool hitTarget;
             int i = 0;
-            var _source = breakables;
-            int _len = (int) _source.Length;
-            for (i = 0; i < _len; i++)
+            for (i = 0; i < breakables.Length; i++)
             {
-                if (_source[i] != null && _source[i].GetComponent(typeof(DamageReciever)) as DamageReciever != null)
+                if (breakables[i] != null && breakables[i].GetComponent(typeof(DamageReciever)) as DamageReciever != null)
                 {
-                    theBreakable = _source[i].transform;
-                    theDamageReciever = _source[i].GetComponent(typeof(DamageReciever)) as DamageReciever;
+                    theBreakable = breakables[i].transform;
+                    theDamageReciever = breakables[i].GetComponent(typeof(DamageReciever)) as DamageReciever;
                     theBufferSpace = theDamageReciever.HitBufferDistance;
                     hitTarget = false;
                     if (Vector3.Dot(transform.TransformDirection(Vector3.forward), theBreakable.position - transform.position) >= 0.5f) hitTarget = true;

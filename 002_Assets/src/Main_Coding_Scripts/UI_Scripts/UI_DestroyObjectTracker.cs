@@ -25,17 +25,15 @@ public class UI_DestroyObjectTracker : MonoBehaviour
 	{
 		if (trackObjects.Length > 0)
 		{
-			int num = 0;
-			GameObject[] array = trackObjects;
-			int i = 0;
-			for (int length = array.Length; i < length; i++)
+			int destroyedCount = 0;
+			for (int i = 0; i < trackObjects.Length; i++)
 			{
-                if (array[i] == null)
+                if (trackObjects[i] == null)
 				{
-					num++;
+					destroyedCount++;
 				}
 			}
-			objectsDestroyed = num;
+			objectsDestroyed = destroyedCount;
 		}
 		else
 		{
