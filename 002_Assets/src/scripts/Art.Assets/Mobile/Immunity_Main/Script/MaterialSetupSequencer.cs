@@ -36,15 +36,14 @@ public class MaterialSetupSequencer : MonoBehaviour
 				{
 					print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object)this.gameObject).name, " - MaterialSetupSequencer - Creating Object: "), (object)this.currentObject));
 				}
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.thePrefabs[this.currentObject]);
-				this.trackObject = gameObject;
+				this.trackObject = (GameObject)UnityEngine.Object.Instantiate(this.thePrefabs[this.currentObject]);
 				this.waitForDeletion = true;
 				this.currentObject ++;
 			}
 			if (this.waitForDeletion && (UnityEngine.Object)this.trackObject == (UnityEngine.Object)null)
 			{
 				this.waitForDeletion = false;
-				this.trackObject = (GameObject)null;
+				this.trackObject = null;
 				if (this.debug)
 				{
 					print(RuntimeServices.op_Addition(((UnityEngine.Object)this.gameObject).name, " - MaterialSetupSequencer - Garbage Collect Unused Assets"));
