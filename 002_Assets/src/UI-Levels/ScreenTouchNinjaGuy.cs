@@ -163,8 +163,7 @@ public class TouchNinjaGuy : MonoBehaviour
                 lookAtCamera = true;
                 GlobalAudioSFX.HitPlay();
                 randomInt = UnityEngine.Random.Range(0, ninjaTaunts.Length);
-                string theClip = ninjaTaunts[randomInt];
-                LoadAndPlayTheSound(theClip, 1f, 1.2f);
+                LoadAndPlayTheSound(ninjaTaunts[randomInt], 1f, 1.2f);
             }
             else
             {
@@ -177,8 +176,7 @@ public class TouchNinjaGuy : MonoBehaviour
                 lookAtCamera = true;
                 GlobalAudioSFX.HitPlay();
                 randomInt = UnityEngine.Random.Range(0, ninjaTaunts.Length);
-                string theClip2 = ninjaTaunts[randomInt];
-                LoadAndPlayTheSound(theClip2, 1f, 1.2f);
+                LoadAndPlayTheSound(ninjaTaunts[randomInt], 1f, 1.2f);
             }
         }
     }
@@ -244,9 +242,9 @@ public class TouchNinjaGuy : MonoBehaviour
             {
                 if (theParent.eulerAngles.y > 300)
                 {
-                    Vector3 angles2 = theParent.eulerAngles;
-                    angles2.y = theParent.eulerAngles.y - Time.deltaTime * 100;
-                    theParent.eulerAngles = angles2;
+                    Vector3 angles = theParent.eulerAngles;
+                    angles.y = theParent.eulerAngles.y - Time.deltaTime * 100;
+                    theParent.eulerAngles = angles;
                 }
             }
             GetCurrentAnimation();
@@ -295,9 +293,9 @@ public class TouchNinjaGuy : MonoBehaviour
             {
                 if (theParent.eulerAngles.y > 300)
                 {
-                    Vector3 angles3 = theParent.eulerAngles;
-                    angles3.y = theParent.eulerAngles.y - Time.deltaTime * 100;
-                    theParent.eulerAngles = angles3;
+                    Vector3 angles = theParent.eulerAngles;
+                    angles.y = theParent.eulerAngles.y - Time.deltaTime * 100;
+                    theParent.eulerAngles = angles;
                 }
             }
         }
