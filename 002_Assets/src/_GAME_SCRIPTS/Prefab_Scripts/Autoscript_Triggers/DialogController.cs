@@ -55,8 +55,8 @@ public class DialogController : MonoBehaviour {
 		currentID = 0;
 		currentDialog = null;//plays the screen, the references and gets it started
 		Component[] src = gameObject.GetComponents(typeof(DialogScreen));
-		foreach (DialogScreen j in src) {if (object.Equals(j.dialogID, theID)) {
-			currentDialog		= j;
+		foreach (DialogScreen dialogScreen in src) {if (object.Equals(dialogScreen.dialogID, theID)) {
+			currentDialog		= dialogScreen;
 			currentDialog.isActive	= true;
 			currentID		= System.Convert.ToInt32(theID);
 		}}

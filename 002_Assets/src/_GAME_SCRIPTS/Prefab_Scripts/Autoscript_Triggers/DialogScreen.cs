@@ -150,12 +150,12 @@ public class DialogScreen : UnityEngine.MonoBehaviour
 					if (actions.createObjectsAtEnd.Length>0) {
 						for (int i=0;i<actions.createObjectsAtEnd.Length; i++) {if (actions.createObjectsAtEnd[i].createObject!=null) {
 							// decide where to spawn this object
-							Transform theLocation2	= transform;
-							if (actions.createObjectsAtEnd[i].createLocation!=null) {theLocation2	= actions.createObjectsAtEnd[i].createLocation;}
-							if (GameObject.Find(actions.createObjectsAtEnd[i].findGameObjectLocation)!=null) {theLocation2	= GameObject.Find(actions.createObjectsAtEnd[i].findGameObjectLocation).transform;}
+							Transform theLocation	= transform;
+							if (actions.createObjectsAtEnd[i].createLocation!=null) {theLocation	= actions.createObjectsAtEnd[i].createLocation;}
+							if (GameObject.Find(actions.createObjectsAtEnd[i].findGameObjectLocation)!=null) {theLocation	= GameObject.Find(actions.createObjectsAtEnd[i].findGameObjectLocation).transform;}
 							
 							// spawn this object
-							UnityEngine.Object.Instantiate(actions.createObjectsAtEnd[i].createObject, theLocation2.position,theLocation2.rotation);
+							UnityEngine.Object.Instantiate(actions.createObjectsAtEnd[i].createObject, theLocation.position,theLocation.rotation);
 					}}}
 
 
