@@ -105,17 +105,17 @@ public class AI_Controller_PumpkinHead : UnityEngine.MonoBehaviour {
     // UI Link
     public void UI_Link() {
         // Bar to Use
-        ExtraUISetup t = null;
-        if (this.UI.use == UI_Bar_Choice.BAR_A) t = this.theExtraUIController.barA; else if (this.UI.use == UI_Bar_Choice.BAR_B) t = this.theExtraUIController.barB; else if (this.UI.use == UI_Bar_Choice.BAR_C) t = this.theExtraUIController.barC;
+        ExtraUISetup bar = null;
+        if (this.UI.use == UI_Bar_Choice.BAR_A) bar = this.theExtraUIController.barA; else if (this.UI.use == UI_Bar_Choice.BAR_B) bar = this.theExtraUIController.barB; else if (this.UI.use == UI_Bar_Choice.BAR_C) bar = this.theExtraUIController.barC;
         // In Use
-        if (this.health > 0) t.isActive = true; else t.isActive = false;
-        t.barMode = this.UI.style;
-        t.subtitle = this.UI.title;
+        if (this.health > 0) bar.isActive = true; else bar.isActive = false;
+        bar.barMode = this.UI.style;
+        bar.subtitle = this.UI.title;
         if (this.UI.linkHealth) {
-            t.currentValue = this.health;
-            t.minValue = 0;
-            t.maxValue = this.maxHealth;
-            t.standardDivider = (float)this.maxHealth * 1f / 50f;
+            bar.currentValue = this.health;
+            bar.minValue = 0;
+            bar.maxValue = this.maxHealth;
+            bar.standardDivider = (float)this.maxHealth * 1f / 50f;
         }
     }
 }

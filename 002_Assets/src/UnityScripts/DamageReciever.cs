@@ -50,11 +50,11 @@ public class DamageReciever : UnityEngine.MonoBehaviour {
         // spawn point
         if (UnityEngine.GameObject.Find("SpawnManager") != null) this.theSpawnManager = (SpawnManager)UnityEngine.GameObject.Find("SpawnManager").GetComponent(typeof(SpawnManager));
     }
-    public void transferDamage(float theDamage, UnityEngine.Transform theTransform, bool isProjectile, float pushStrengh, float pushTime) {
+    public void transferDamage(float theDamage, UnityEngine.Transform attacker, bool isProjectile, float pushStrength, float pushTime) {
         if (!(this.hitDelay > 0)) if (!this.onlyActiveWithSpawnPoints || this.onlyActiveWithSpawnPoints && this.theSpawnManager != null && this.theSpawnManager.currentSpawnPoint != null) if (this.onlyActiveWithThisSpawnPoint == null || this.onlyActiveWithThisSpawnPoint != null && this.theSpawnManager != null && this.theSpawnManager.currentSpawnPoint == this.onlyActiveWithThisSpawnPoint) {
             UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this.gameObject).name + " (DamageReciever): Transfer Damage Recieved");
             if (this.thePlayerController != null && !this.thePlayerController.flags.jumping) if (isProjectile && !this.ignoreProjectiles || !isProjectile && !this.ignoreMeleeDamage) {
-                this.thePlayerController.InflictDamage((int)theDamage, theTransform);
+                this.thePlayerController.InflictDamage((int)theDamage, attacker);
                 // Play Sound
                 PlayHitSound();
                 this.hitDelay = this.hitPause;
@@ -63,7 +63,7 @@ public class DamageReciever : UnityEngine.MonoBehaviour {
                 return;
             }
             if (this.theAI_Controller_Simple != null) if (isProjectile && !this.ignoreProjectiles || !isProjectile && !this.ignoreMeleeDamage) {
-                this.theAI_Controller_Simple.InflictDamage((int)theDamage, pushStrengh, pushTime, theTransform);
+                this.theAI_Controller_Simple.InflictDamage((int)theDamage, pushStrength, pushTime, attacker);
                 // Play Sound
                 PlayHitSound();
                 this.hitDelay = this.hitPause;
