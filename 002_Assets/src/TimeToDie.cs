@@ -25,18 +25,15 @@ public class TimeToDie : MonoBehaviour
             if (destroyPrefab != null)
             {
                 var theObject = (GameObject) UnityEngine.Object.Instantiate(destroyPrefab, transform.position, transform.rotation);
-                float x = theObject.transform.position.x + prefabOffset.x;
                 Vector3 position = theObject.transform.position;
-                position.x = x;
+                position.x = theObject.transform.position.x + prefabOffset.x;
                 theObject.transform.position = position;
-                float y = theObject.transform.position.y + prefabOffset.y;
-                Vector3 position0 = theObject.transform.position;
-                position0.y = y;
-                theObject.transform.position = position0;
-                float z = theObject.transform.position.z + prefabOffset.z;
-                Vector3 position1 = theObject.transform.position;
-                position1.z = z;
-                theObject.transform.position = position1;
+                position = theObject.transform.position;
+                position.y = theObject.transform.position.y + prefabOffset.y;
+                theObject.transform.position = position;
+                position = theObject.transform.position;
+                position.z = theObject.transform.position.z + prefabOffset.z;
+                theObject.transform.position = position;
             }
             UnityEngine.Object.Destroy(gameObject);
         }
@@ -49,18 +46,15 @@ public class TimeToDie : MonoBehaviour
         if (destroyPrefab != null)
         {
             var theObject = (GameObject) UnityEngine.Object.Instantiate(destroyPrefab, transform.position, transform.rotation);
-            float x = theObject.transform.position.x + prefabOffset.x;
             Vector3 position = theObject.transform.position;
-            position.x = x;
+            position.x = theObject.transform.position.x + prefabOffset.x;
             theObject.transform.position = position;
-            float y = theObject.transform.position.y + prefabOffset.y;
-            Vector3 position0 = theObject.transform.position;
-            position0.y = y;
-            theObject.transform.position = position0;
-            float z = theObject.transform.position.z + prefabOffset.z;
-            Vector3 position1 = theObject.transform.position;
-            position1.z = z;
-            theObject.transform.position = position1;
+            position = theObject.transform.position;
+            position.y = theObject.transform.position.y + prefabOffset.y;
+            theObject.transform.position = position;
+            position = theObject.transform.position;
+            position.z = theObject.transform.position.z + prefabOffset.z;
+            theObject.transform.position = position;
         }
     }
 }
