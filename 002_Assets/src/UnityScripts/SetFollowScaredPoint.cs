@@ -1,6 +1,6 @@
 [System.Serializable]
 public class SetFollowScaredPoint : UnityEngine.MonoBehaviour {
-    private bool trigger;
+    private bool hasRun;
     public string[] objectsToFindAndSet;
     public UnityEngine.Transform scarePoint;
     public bool disableGameObjectAtStart;
@@ -14,14 +14,14 @@ public class SetFollowScaredPoint : UnityEngine.MonoBehaviour {
         if (this.disableGameObjectAtStart) this.gameObject.active = false;
     }
     public void Update() {
-        if (!this.trigger) {
-            this.trigger = true;
+        if (!this.hasRun) {
+            this.hasRun = true;
             if (this.objectsToFindAndSet.Length > 0) {
                 foreach (string objectName in this.objectsToFindAndSet) if (UnityEngine.GameObject.Find(objectName) != null) {
                     UnityEngine.GameObject targetObject = UnityEngine.GameObject.Find(objectName);
                     if (targetObject.GetComponent(typeof(AI_Controller_Follow)) != null) {
-                        AI_Controller_Follow tempAI = (AI_Controller_Follow)targetObject.GetComponent(typeof(AI_Controller_Follow));
-                        tempAI.scared.scarePoint = this.scarePoint;
+                        AI_Controller_Follow followController = (AI_Controller_Follow)targetObject.GetComponent(typeof(AI_Controller_Follow));
+                        followController.scared.scarePoint = this.scarePoint;
                     }
                 }
             }

@@ -13,7 +13,7 @@ public class Extra_UI_Controller : MonoBehaviour
 	public int guiMultiplyer = 1;
 	
 	//Private Variables
-	private float theValue;
+	private float barWidth;
 	
 	//Setup Variables
 	public ExtraUISetup barA;
@@ -128,9 +128,9 @@ public class Extra_UI_Controller : MonoBehaviour
 						barA.currentValue = barA.maxValue;
 						
 					//Update Bar Value
-					theValue = ((barA.currentValue / barA.standardDivider) * guiMultiplyer); 
+					barWidth = ((barA.currentValue / barA.standardDivider) * guiMultiplyer); 
 					Rect barRect = references.extraBarA.pixelInset;
-					barRect.width = theValue;
+					barRect.width = barWidth;
 					references.extraBarA.pixelInset = barRect;
 					
 					//Work Out the bar mode on show
@@ -177,9 +177,9 @@ public class Extra_UI_Controller : MonoBehaviour
 						barB.currentValue = barB.maxValue;
 						
 					//Update Bar Value
-					theValue = ((barB.currentValue / barB.standardDivider) * guiMultiplyer); 
+					barWidth = ((barB.currentValue / barB.standardDivider) * guiMultiplyer); 
 					Rect barRect = references.extraBarB.pixelInset;
-					barRect.width = theValue;
+					barRect.width = barWidth;
 					references.extraBarB.pixelInset = barRect;
 					
 					//Work Out the bar mode on show
@@ -226,9 +226,9 @@ public class Extra_UI_Controller : MonoBehaviour
 						barC.currentValue = barC.maxValue;
 						
 					//Update Bar Value
-					theValue = ((barC.currentValue / barC.standardDivider) * guiMultiplyer); 
+					barWidth = ((barC.currentValue / barC.standardDivider) * guiMultiplyer); 
 					Rect barRect = references.extraBarC.pixelInset;
-					barRect.width = theValue;
+					barRect.width = barWidth;
 					references.extraBarC.pixelInset = barRect;
 					
 					//Work Out the bar mode on show

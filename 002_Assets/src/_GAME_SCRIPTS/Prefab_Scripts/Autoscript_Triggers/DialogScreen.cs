@@ -15,7 +15,7 @@ public class DialogScreen : UnityEngine.MonoBehaviour
 	
 	int count;
 	Touch touch;
-	bool getReferences;
+	bool gotReferences;
 	
 
 	
@@ -40,14 +40,14 @@ public class DialogScreen : UnityEngine.MonoBehaviour
 	public void Update ()
 	{
 		// CREATE THE UI OBJECT REFERENCES
-		if (!getReferences){
+		if (!gotReferences){
 			references.actorName 	= references.uiController.speechActorName;
 			references.textLineA 	= references.uiController.speechTextA;
 			references.textLineB 	= references.uiController.speechTextB;
 			references.textLineC 	= references.uiController.speechTextC;
 			references.portrait 	= references.uiController.speechPortrait;
 			
-			getReferences 			= true;
+			gotReferences 			= true;
 		}
 		//===========================================================================================================
 		//	Main Dialog Handling Section for this screen
