@@ -159,9 +159,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 {
                     if (this.theLock.material.color.a < 1)
                     {
-                        float a1 = this.theLock.material.color.a + (UnityEngine.Time.deltaTime * 1f);
                         UnityEngine.Color newal1 = this.theLock.material.color;
-                        newal1.a = a1;
+                        newal1.a = this.theLock.material.color.a + (UnityEngine.Time.deltaTime * 1f);
                         this.theLock.material.color = newal1;
                     }
                 }
@@ -169,9 +168,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 {
                     if (this.theLock.material.color.a > 0)
                     {
-                        float a2 = this.theLock.material.color.a - (UnityEngine.Time.deltaTime * 1f);
                         UnityEngine.Color newal2 = this.theLock.material.color;
-                        newal2.a = a2;
+                        newal2.a = this.theLock.material.color.a - (UnityEngine.Time.deltaTime * 1f);
                         this.theLock.material.color = newal2;
                     }
                 }
@@ -179,9 +177,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 {
                     if (this.playButton.color.a > 0.15f)
                     {
-                        float a3 = this.playButton.color.a - (UnityEngine.Time.deltaTime * 0.5f);
                         UnityEngine.Color newal3 = this.playButton.color;
-                        newal3.a = a3;
+                        newal3.a = this.playButton.color.a - (UnityEngine.Time.deltaTime * 0.5f);
                         this.playButton.color = newal3;
                     }
                 }
@@ -189,9 +186,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 {
                     if (this.playButton.color.a < 0.5f)
                     {
-                        float a4 = this.playButton.color.a + (UnityEngine.Time.deltaTime * 0.5f);
                         UnityEngine.Color newal4 = this.playButton.color;
-                        newal4.a = a4;
+                        newal4.a = this.playButton.color.a + (UnityEngine.Time.deltaTime * 0.5f);
                         this.playButton.color = newal4;
                     }
                 }
@@ -236,9 +232,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                     {
                         if (this.leftArrow.color.a < 0.5f)
                         {
-                            float a5 = this.leftArrow.color.a + (UnityEngine.Time.deltaTime * 0.75f);
                             UnityEngine.Color newal5 = this.leftArrow.color;
-                            newal5.a = a5;
+                            newal5.a = this.leftArrow.color.a + (UnityEngine.Time.deltaTime * 0.75f);
                             this.leftArrow.color = newal5;
                         }
                     }
@@ -246,9 +241,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                     {
                         if (this.leftArrow.color.a > 0)
                         {
-                            float a6 = this.leftArrow.color.a - (UnityEngine.Time.deltaTime * 0.75f);
                             UnityEngine.Color newal6 = this.leftArrow.color;
-                            newal6.a = a6;
+                            newal6.a = this.leftArrow.color.a - (UnityEngine.Time.deltaTime * 0.75f);
                             this.leftArrow.color = newal6;
                         }
                     }
@@ -256,9 +250,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                     {
                         if (this.rightArrow.color.a < 0.5f)
                         {
-                            float a7 = this.rightArrow.color.a + (UnityEngine.Time.deltaTime * 0.75f);
                             UnityEngine.Color newal7 = this.rightArrow.color;
-                            newal7.a = a7;
+                            newal7.a = this.rightArrow.color.a + (UnityEngine.Time.deltaTime * 0.75f);
                             this.rightArrow.color = newal7;
                         }
                     }
@@ -266,9 +259,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                     {
                         if (this.rightArrow.color.a > 0)
                         {
-                            float a8 = this.rightArrow.color.a - (UnityEngine.Time.deltaTime * 0.75f);
                             UnityEngine.Color newal8 = this.rightArrow.color;
-                            newal8.a = a8;
+                            newal8.a = this.rightArrow.color.a - (UnityEngine.Time.deltaTime * 0.75f);
                             this.rightArrow.color = newal8;
                         }
                     }
@@ -304,34 +296,27 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
             }
             if (ScreenController.currentScreen != 2)
             {
-                int a13 = 0;
                 UnityEngine.Color newal13 = this.theLock.material.color;
-                newal13.a = a13;
+                newal13.a = 0;
                 this.theLock.material.color = newal13;
                 this.imageUpdateOnce = false;
-                float a14 = 0.5f;
                 UnityEngine.Color newal14 = this.rightArrow.color;
-                newal14.r = a14;
+                newal14.r = 0.5f;
                 this.rightArrow.color = newal14;
-                float a15 = 0.5f;
                 UnityEngine.Color newal15 = this.rightArrow.color;
-                newal15.g = a15;
+                newal15.g = 0.5f;
                 this.rightArrow.color = newal15;
-                float a16 = 0.5f;
                 UnityEngine.Color newal16 = this.rightArrow.color;
-                newal16.b = a16;
+                newal16.b = 0.5f;
                 this.rightArrow.color = newal16;
-                float a17 = 0.5f;
                 UnityEngine.Color newal17 = this.leftArrow.color;
-                newal17.r = a17;
+                newal17.r = 0.5f;
                 this.leftArrow.color = newal17;
-                float a18 = 0.5f;
                 UnityEngine.Color newal18 = this.leftArrow.color;
-                newal18.g = a18;
+                newal18.g = 0.5f;
                 this.leftArrow.color = newal18;
-                float a19 = 0.5f;
                 UnityEngine.Color newal19 = this.leftArrow.color;
-                newal19.b = a19;
+                newal19.b = 0.5f;
                 this.leftArrow.color = newal19;
             }
             if (this.tapCountdown > 0)
@@ -391,22 +376,19 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         }
         this.idlePositionDebug += UnityEngine.Time.deltaTime;
         UnityEngine.Vector2 axes;
-        float a1 = this.idleAngle;
         UnityEngine.Vector3 vec1 = this.coverFlow.eulerAngles;
-        vec1.y = a1;
+        vec1.y = this.idleAngle;
         this.coverFlow.eulerAngles = vec1;
         if (this.theRenderer.sharedMaterial.color.a != 1)
         {
-            int a = 1;
             UnityEngine.Color newal1 = this.theRenderer.sharedMaterial.color;
-            newal1.a = a;
+            newal1.a = 1;
             this.theRenderer.sharedMaterial.color = newal1;
         }
         if (this.shadowRenderer.sharedMaterial.color.a != 0.65f)
         {
-            float a2 = 0.65f;
             UnityEngine.Color newal2 = this.shadowRenderer.sharedMaterial.color;
-            newal2.a = a2;
+            newal2.a = 0.65f;
             this.shadowRenderer.sharedMaterial.color = newal2;
         }
         if (UnityEngine.Input.touchCount == 0)
@@ -417,23 +399,20 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         {
             if ((this.hasLevelAfter && this.coverFlow.localPosition.x < this.idlePos.x && this.coverFlow.localPosition.x > this.leftLimitX) || (!this.hasLevelAfter && this.coverFlow.localPosition.x < this.idlePos.x))
             {
-                float a3 = this.coverFlow.localPosition.x + (UnityEngine.Time.deltaTime * (this.scrollBackSpeed * 0.8f));
                 UnityEngine.Vector3 vec2 = this.coverFlow.localPosition;
-                vec2.x = a3;
+                vec2.x = this.coverFlow.localPosition.x + (UnityEngine.Time.deltaTime * (this.scrollBackSpeed * 0.8f));
                 this.coverFlow.localPosition = vec2;
             }
             if ((this.hasLevelBefore && this.coverFlow.localPosition.x > this.idlePos.x && this.coverFlow.localPosition.x < this.rightLimitX) || (!this.hasLevelBefore && this.coverFlow.localPosition.x > this.idlePos.x))
             {
-                float a4 = this.coverFlow.localPosition.x - (UnityEngine.Time.deltaTime * (this.scrollBackSpeed * 0.8f));
                 UnityEngine.Vector3 vec3 = this.coverFlow.localPosition;
-                vec3.x = a4;
+                vec3.x = this.coverFlow.localPosition.x - (UnityEngine.Time.deltaTime * (this.scrollBackSpeed * 0.8f));
                 this.coverFlow.localPosition = vec3;
             }
             if (this.idlePositionDebug > 0.05f)
             {
-                float a5 = this.idlePos.x;
                 UnityEngine.Vector3 vec4 = this.coverFlow.localPosition;
-                vec4.x = a5;
+                vec4.x = this.idlePos.x;
                 this.coverFlow.localPosition = vec4;
             }
         }
@@ -450,9 +429,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 {
                     if (this.coverFlow.localPosition.x + UnityEngine.Input.GetAxis("Horizontal") * -1 * (this.scrollSpeed * 4) > this.idlePos.x)
                     {
-                        float a6 = this.coverFlow.localPosition.x + UnityEngine.Input.GetAxis("Horizontal") * -1 * (this.scrollSpeed * 10);
                         UnityEngine.Vector3 vec5 = this.coverFlow.localPosition;
-                        vec5.x = a6;
+                        vec5.x = this.coverFlow.localPosition.x + UnityEngine.Input.GetAxis("Horizontal") * -1 * (this.scrollSpeed * 10);
                         this.coverFlow.localPosition = vec5;
                     }
                 }
@@ -460,9 +438,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 {
                     if (this.coverFlow.localPosition.x + UnityEngine.Input.GetAxis("Horizontal") * -1 * (this.scrollSpeed * 4) < this.idlePos.x)
                     {
-                        float a7 = this.coverFlow.localPosition.x + UnityEngine.Input.GetAxis("Horizontal") * -1 * (this.scrollSpeed * 10);
                         UnityEngine.Vector3 vec6 = this.coverFlow.localPosition;
-                        vec6.x = a7;
+                        vec6.x = this.coverFlow.localPosition.x + UnityEngine.Input.GetAxis("Horizontal") * -1 * (this.scrollSpeed * 10);
                         this.coverFlow.localPosition = vec6;
                     }
                 }
@@ -495,9 +472,8 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                         {
                             UnityEngine.MonoBehaviour.print(axes);
                         }
-                        float a8 = this.coverFlow.localPosition.x + axes.x * this.scrollSpeed;
                         UnityEngine.Vector3 vec7 = this.coverFlow.localPosition;
-                        vec7.x = a8;
+                        vec7.x = this.coverFlow.localPosition.x + axes.x * this.scrollSpeed;
                         this.coverFlow.localPosition = vec7;
                         if (this.hasLevelAfter)
                         {
@@ -528,25 +504,20 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                     this.isDragging = true;
                     this.theMode = 2;
                     this.rightArrow.color = UnityEngine.Color.white;
-                    float a9 = 0.5f;
                     UnityEngine.Color newal9 = this.rightArrow.color;
-                    newal9.a = a9;
+                    newal9.a = 0.5f;
                     this.rightArrow.color = newal9;
-                    float a10 = 0.5f;
                     UnityEngine.Color newal10 = this.leftArrow.color;
-                    newal10.r = a10;
+                    newal10.r = 0.5f;
                     this.leftArrow.color = newal10;
-                    float a11 = 0.5f;
                     UnityEngine.Color newal11 = this.leftArrow.color;
-                    newal11.g = a11;
+                    newal11.g = 0.5f;
                     this.leftArrow.color = newal11;
-                    float a12 = 0.5f;
                     UnityEngine.Color newal12 = this.leftArrow.color;
-                    newal12.b = a12;
+                    newal12.b = 0.5f;
                     this.leftArrow.color = newal12;
-                    float a13 = 0.5f;
                     UnityEngine.Color newal13 = this.leftArrow.color;
-                    newal13.a = a13;
+                    newal13.a = 0.5f;
                     this.leftArrow.color = newal13;
                     rightArrowTouched = true;
                 }
@@ -562,57 +533,46 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                     this.isDragging = true;
                     this.theMode = 4;
                     this.leftArrow.color = UnityEngine.Color.white;
-                    float a14 = 0.5f;
                     UnityEngine.Color newal14 = this.leftArrow.color;
-                    newal14.a = a14;
+                    newal14.a = 0.5f;
                     this.leftArrow.color = newal14;
-                    float a15 = 0.5f;
                     UnityEngine.Color newal15 = this.rightArrow.color;
-                    newal15.r = a15;
+                    newal15.r = 0.5f;
                     this.rightArrow.color = newal15;
-                    float a16 = 0.5f;
                     UnityEngine.Color newal16 = this.rightArrow.color;
-                    newal16.g = a16;
+                    newal16.g = 0.5f;
                     this.rightArrow.color = newal16;
-                    float a17 = 0.5f;
                     UnityEngine.Color newal17 = this.rightArrow.color;
-                    newal17.b = a17;
+                    newal17.b = 0.5f;
                     this.rightArrow.color = newal17;
-                    float a18 = 0.5f;
                     UnityEngine.Color newal18 = this.rightArrow.color;
-                    newal18.a = a18;
+                    newal18.a = 0.5f;
                     this.rightArrow.color = newal18;
                 }
             }
         }
         if (this.rightArrow.color.r > 0.5f)
         {
-            float a19 = this.rightArrow.color.r - (UnityEngine.Time.deltaTime / 4);
             UnityEngine.Color newal19 = this.rightArrow.color;
-            newal19.r = a19;
+            newal19.r = this.rightArrow.color.r - (UnityEngine.Time.deltaTime / 4);
             this.rightArrow.color = newal19;
-            float a20 = this.rightArrow.color.r;
             UnityEngine.Color newal20 = this.rightArrow.color;
-            newal20.g = a20;
+            newal20.g = this.rightArrow.color.r;
             this.rightArrow.color = newal20;
-            float a21 = this.rightArrow.color.r;
             UnityEngine.Color newal21 = this.rightArrow.color;
-            newal21.b = a21;
+            newal21.b = this.rightArrow.color.r;
             this.rightArrow.color = newal21;
         }
         if (this.leftArrow.color.r > 0.5f)
         {
-            float a22 = this.leftArrow.color.r - (UnityEngine.Time.deltaTime / 4);
             UnityEngine.Color newal22 = this.leftArrow.color;
-            newal22.r = a22;
+            newal22.r = this.leftArrow.color.r - (UnityEngine.Time.deltaTime / 4);
             this.leftArrow.color = newal22;
-            float a23 = this.leftArrow.color.r;
             UnityEngine.Color newal23 = this.leftArrow.color;
-            newal23.g = a23;
+            newal23.g = this.leftArrow.color.r;
             this.leftArrow.color = newal23;
-            float a24 = this.leftArrow.color.r;
             UnityEngine.Color newal24 = this.leftArrow.color;
-            newal24.b = a24;
+            newal24.b = this.leftArrow.color.r;
             this.leftArrow.color = newal24;
         }
     }
@@ -623,28 +583,24 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         {
             if (this.coverFlow.localPosition.x > this.leftSpawnX)
             {
-                float a1 = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.leftSpawnX, UnityEngine.Time.deltaTime * this.lerpSpeed);
                 UnityEngine.Vector3 vec1 = this.coverFlow.localPosition;
-                vec1.x = a1;
+                vec1.x = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.leftSpawnX, UnityEngine.Time.deltaTime * this.lerpSpeed);
                 this.coverFlow.localPosition = vec1;
                 if (this.coverFlow.eulerAngles.y > (this.idleAngle - 90))
                 {
-                    float a2 = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle - 90, UnityEngine.Time.deltaTime * 360);
                     UnityEngine.Vector3 vec2 = this.coverFlow.eulerAngles;
-                    vec2.y = a2;
+                    vec2.y = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle - 90, UnityEngine.Time.deltaTime * 360);
                     this.coverFlow.eulerAngles = vec2;
                 }
                 if (this.theRenderer.sharedMaterial.color.a > 0)
                 {
-                    float a3 = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                     UnityEngine.Color vec3 = this.theRenderer.sharedMaterial.color;
-                    vec3.a = a3;
+                    vec3.a = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                     this.theRenderer.sharedMaterial.color = vec3;
                     if (this.shadowRenderer.sharedMaterial.color.a > 0)
                     {
-                        float a4 = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                         UnityEngine.Color vec4 = this.shadowRenderer.sharedMaterial.color;
-                        vec4.a = a4;
+                        vec4.a = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                         this.shadowRenderer.sharedMaterial.color = vec4;
                     }
                 }
@@ -655,13 +611,11 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         ScreenController.selectedLevel = this.selectedLevel + 1;
         this.selectedLevel = ScreenController.selectedLevel;
         this.theRenderer.sharedMaterial.mainTexture = (UnityEngine.Texture)UnityEngine.Resources.Load(this.theLevels.episodes[this.selectedEpisode].levels[this.selectedLevel].uiFilePath);
-        float a5 = this.rightSpawnX;
         UnityEngine.Vector3 vec5 = this.coverFlow.localPosition;
-        vec5.x = a5;
+        vec5.x = this.rightSpawnX;
         this.coverFlow.localPosition = vec5;
-        float a6 = this.idleAngle + 135;
         UnityEngine.Vector3 vec6 = this.coverFlow.eulerAngles;
-        vec6.y = a6;
+        vec6.y = this.idleAngle + 135;
         this.coverFlow.eulerAngles = vec6;
         this.CheckIfLocked();
         UnityEngine.Resources.UnloadUnusedAssets();
@@ -675,29 +629,25 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         this.idlePositionDebug = 0;
         if (this.theRenderer.sharedMaterial.color.a < 1)
         {
-            float a1 = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
             UnityEngine.Color vec1 = this.theRenderer.sharedMaterial.color;
-            vec1.a = a1;
+            vec1.a = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
             this.theRenderer.sharedMaterial.color = vec1;
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                float a2 = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
                 UnityEngine.Color vec2 = this.shadowRenderer.sharedMaterial.color;
-                vec2.a = a2;
+                vec2.a = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
                 this.shadowRenderer.sharedMaterial.color = vec2;
             }
         }
         if (this.coverFlow.localPosition.x > this.idlePos.x)
         {
-            float a3 = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.idlePos.x, UnityEngine.Time.deltaTime * this.lerpSpeed);
             UnityEngine.Vector3 vec3 = this.coverFlow.localPosition;
-            vec3.x = a3;
+            vec3.x = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.idlePos.x, UnityEngine.Time.deltaTime * this.lerpSpeed);
             this.coverFlow.localPosition = vec3;
             if (this.coverFlow.eulerAngles.y > this.idleAngle)
             {
-                float a4 = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle, UnityEngine.Time.deltaTime * 180);
                 UnityEngine.Vector3 vec4 = this.coverFlow.eulerAngles;
-                vec4.y = a4;
+                vec4.y = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle, UnityEngine.Time.deltaTime * 180);
                 this.coverFlow.eulerAngles = vec4;
             }
         }
@@ -713,28 +663,24 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         {
             if (this.coverFlow.localPosition.x < this.rightSpawnX)
             {
-                float a1 = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.rightSpawnX, UnityEngine.Time.deltaTime * this.lerpSpeed);
                 UnityEngine.Vector3 vec1 = this.coverFlow.localPosition;
-                vec1.x = a1;
+                vec1.x = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.rightSpawnX, UnityEngine.Time.deltaTime * this.lerpSpeed);
                 this.coverFlow.localPosition = vec1;
                 if (this.coverFlow.eulerAngles.y > (this.idleAngle - 90))
                 {
-                    float a2 = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle + 90, UnityEngine.Time.deltaTime * 360);
                     UnityEngine.Vector3 vec2 = this.coverFlow.eulerAngles;
-                    vec2.y = a2;
+                    vec2.y = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle + 90, UnityEngine.Time.deltaTime * 360);
                     this.coverFlow.eulerAngles = vec2;
                 }
                 if (this.theRenderer.sharedMaterial.color.a > 0)
                 {
-                    float a3 = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                     UnityEngine.Color vec3 = this.theRenderer.sharedMaterial.color;
-                    vec3.a = a3;
+                    vec3.a = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                     this.theRenderer.sharedMaterial.color = vec3;
                     if (this.shadowRenderer.sharedMaterial.color.a > 0)
                     {
-                        float a4 = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                         UnityEngine.Color vec4 = this.shadowRenderer.sharedMaterial.color;
-                        vec4.a = a4;
+                        vec4.a = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
                         this.shadowRenderer.sharedMaterial.color = vec4;
                     }
                 }
@@ -745,13 +691,11 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         ScreenController.selectedLevel = this.selectedLevel - 1;
         this.selectedLevel = ScreenController.selectedLevel;
         this.theRenderer.sharedMaterial.mainTexture = (UnityEngine.Texture)UnityEngine.Resources.Load(this.theLevels.episodes[this.selectedEpisode].levels[this.selectedLevel].uiFilePath);
-        float a5 = this.leftSpawnX;
         UnityEngine.Vector3 vec5 = this.coverFlow.localPosition;
-        vec5.x = a5;
+        vec5.x = this.leftSpawnX;
         this.coverFlow.localPosition = vec5;
-        float a6 = this.idleAngle - 90;
         UnityEngine.Vector3 vec6 = this.coverFlow.eulerAngles;
-        vec6.y = a6;
+        vec6.y = this.idleAngle - 90;
         this.coverFlow.eulerAngles = vec6;
         this.CheckIfLocked();
         UnityEngine.Resources.UnloadUnusedAssets();
@@ -765,29 +709,25 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         this.idlePositionDebug = 0;
         if (this.theRenderer.sharedMaterial.color.a < 1)
         {
-            float a1 = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
             UnityEngine.Color vec1 = this.theRenderer.sharedMaterial.color;
-            vec1.a = a1;
+            vec1.a = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
             this.theRenderer.sharedMaterial.color = vec1;
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                float a2 = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
                 UnityEngine.Color vec2 = this.shadowRenderer.sharedMaterial.color;
-                vec2.a = a2;
+                vec2.a = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
                 this.shadowRenderer.sharedMaterial.color = vec2;
             }
         }
         if (this.coverFlow.localPosition.x < this.idlePos.x)
         {
-            float a3 = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.idlePos.x, UnityEngine.Time.deltaTime * this.lerpSpeed);
             UnityEngine.Vector3 vec3 = this.coverFlow.localPosition;
-            vec3.x = a3;
+            vec3.x = UnityEngine.Mathf.MoveTowards(this.coverFlow.localPosition.x, this.idlePos.x, UnityEngine.Time.deltaTime * this.lerpSpeed);
             this.coverFlow.localPosition = vec3;
             if (this.coverFlow.eulerAngles.y < this.idleAngle)
             {
-                float a4 = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle, UnityEngine.Time.deltaTime * 180);
                 UnityEngine.Vector3 vec4 = this.coverFlow.eulerAngles;
-                vec4.y = a4;
+                vec4.y = UnityEngine.Mathf.MoveTowards(this.coverFlow.eulerAngles.y, this.idleAngle, UnityEngine.Time.deltaTime * 180);
                 this.coverFlow.eulerAngles = vec4;
             }
         }
@@ -961,33 +901,27 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         {
             if (this.cooldown > 0)
             {
-                float a1 = 0.8f;
                 UnityEngine.Color newal1 = this.playButton.color;
-                newal1.r = a1;
+                newal1.r = 0.8f;
                 this.playButton.color = newal1;
-                float a2 = 0.8f;
                 UnityEngine.Color newal2 = this.playButton.color;
-                newal2.g = a2;
+                newal2.g = 0.8f;
                 this.playButton.color = newal2;
-                float a3 = 0.8f;
                 UnityEngine.Color newal3 = this.playButton.color;
-                newal3.b = a3;
+                newal3.b = 0.8f;
                 this.playButton.color = newal3;
                 this.cooldown -= UnityEngine.Time.deltaTime;
             }
             else
             {
-                float a4 = 0.5f;
                 UnityEngine.Color newal4 = this.playButton.color;
-                newal4.r = a4;
+                newal4.r = 0.5f;
                 this.playButton.color = newal4;
-                float a5 = 0.5f;
                 UnityEngine.Color newal5 = this.playButton.color;
-                newal5.g = a5;
+                newal5.g = 0.5f;
                 this.playButton.color = newal5;
-                float a6 = 0.5f;
                 UnityEngine.Color newal6 = this.playButton.color;
-                newal6.b = a6;
+                newal6.b = 0.5f;
                 this.playButton.color = newal6;
                 this.cooldown = 0;
             }
