@@ -594,14 +594,14 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 }
                 if (this.theRenderer.sharedMaterial.color.a > 0)
                 {
-                    UnityEngine.Color vec3 = this.theRenderer.sharedMaterial.color;
-                    vec3.a = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
-                    this.theRenderer.sharedMaterial.color = vec3;
+                    UnityEngine.Color coverColor = this.theRenderer.sharedMaterial.color;
+                    coverColor.a = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
+                    this.theRenderer.sharedMaterial.color = coverColor;
                     if (this.shadowRenderer.sharedMaterial.color.a > 0)
                     {
-                        UnityEngine.Color vec4 = this.shadowRenderer.sharedMaterial.color;
-                        vec4.a = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
-                        this.shadowRenderer.sharedMaterial.color = vec4;
+                        UnityEngine.Color shadowColor = this.shadowRenderer.sharedMaterial.color;
+                        shadowColor.a = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
+                        this.shadowRenderer.sharedMaterial.color = shadowColor;
                     }
                 }
                 return;
@@ -629,14 +629,14 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         this.idlePositionDebug = 0;
         if (this.theRenderer.sharedMaterial.color.a < 1)
         {
-            UnityEngine.Color vec1 = this.theRenderer.sharedMaterial.color;
-            vec1.a = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
-            this.theRenderer.sharedMaterial.color = vec1;
+            UnityEngine.Color coverColor = this.theRenderer.sharedMaterial.color;
+            coverColor.a = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
+            this.theRenderer.sharedMaterial.color = coverColor;
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                UnityEngine.Color vec2 = this.shadowRenderer.sharedMaterial.color;
-                vec2.a = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
-                this.shadowRenderer.sharedMaterial.color = vec2;
+                UnityEngine.Color shadowColor = this.shadowRenderer.sharedMaterial.color;
+                shadowColor.a = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
+                this.shadowRenderer.sharedMaterial.color = shadowColor;
             }
         }
         if (this.coverFlow.localPosition.x > this.idlePos.x)
@@ -674,14 +674,14 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
                 }
                 if (this.theRenderer.sharedMaterial.color.a > 0)
                 {
-                    UnityEngine.Color vec3 = this.theRenderer.sharedMaterial.color;
-                    vec3.a = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
-                    this.theRenderer.sharedMaterial.color = vec3;
+                    UnityEngine.Color coverColor = this.theRenderer.sharedMaterial.color;
+                    coverColor.a = this.theRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
+                    this.theRenderer.sharedMaterial.color = coverColor;
                     if (this.shadowRenderer.sharedMaterial.color.a > 0)
                     {
-                        UnityEngine.Color vec4 = this.shadowRenderer.sharedMaterial.color;
-                        vec4.a = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
-                        this.shadowRenderer.sharedMaterial.color = vec4;
+                        UnityEngine.Color shadowColor = this.shadowRenderer.sharedMaterial.color;
+                        shadowColor.a = this.shadowRenderer.sharedMaterial.color.a - (UnityEngine.Time.deltaTime * 1.25f);
+                        this.shadowRenderer.sharedMaterial.color = shadowColor;
                     }
                 }
                 return;
@@ -709,14 +709,14 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         this.idlePositionDebug = 0;
         if (this.theRenderer.sharedMaterial.color.a < 1)
         {
-            UnityEngine.Color vec1 = this.theRenderer.sharedMaterial.color;
-            vec1.a = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
-            this.theRenderer.sharedMaterial.color = vec1;
+            UnityEngine.Color coverColor = this.theRenderer.sharedMaterial.color;
+            coverColor.a = this.theRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
+            this.theRenderer.sharedMaterial.color = coverColor;
             if (this.shadowRenderer.sharedMaterial.color.a < 0.65f)
             {
-                UnityEngine.Color vec2 = this.shadowRenderer.sharedMaterial.color;
-                vec2.a = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
-                this.shadowRenderer.sharedMaterial.color = vec2;
+                UnityEngine.Color shadowColor = this.shadowRenderer.sharedMaterial.color;
+                shadowColor.a = this.shadowRenderer.sharedMaterial.color.a + (UnityEngine.Time.deltaTime * 1.25f);
+                this.shadowRenderer.sharedMaterial.color = shadowColor;
             }
         }
         if (this.coverFlow.localPosition.x < this.idlePos.x)
@@ -747,17 +747,15 @@ public class LevelSelectTransitions : UnityEngine.MonoBehaviour
         }
         if (thelevel.locked && thelevel.unlockedWithKeys.Length > 0)
         {
-            int c = 0;
-            int i = 0;
-            string[] array = thelevel.unlockedWithKeys;
-            for (int len = array.Length; i < len; i += 1)
+            int keysFound = 0;
+            for (int i = 0; i < thelevel.unlockedWithKeys.Length; i += 1)
             {
-                if (UnityEngine.PlayerPrefs.HasKey(array[i]))
+                if (UnityEngine.PlayerPrefs.HasKey(thelevel.unlockedWithKeys[i]))
                 {
-                    c += 1;
+                    keysFound += 1;
                 }
             }
-            if (c == thelevel.unlockedWithKeys.Length)
+            if (keysFound == thelevel.unlockedWithKeys.Length)
             {
                 this.isLocked = false;
                 if (this.debug)
