@@ -7,7 +7,7 @@ using UnityEngine;
 public class HealthAndFocus : MonoBehaviour
 {
 	private PlayerController thePlayer;
-	private float theValue;
+	private float barWidth;
 	private int guiMultiplyer;
 	public bool isFocus = false;
 	
@@ -27,12 +27,12 @@ public class HealthAndFocus : MonoBehaviour
 		if(Mathf.RoundToInt(ImmunityEngine.count %10) != 0)
 		{
 			if(isFocus == false)
-				theValue = (((thePlayer.playerStats.health / 2) * guiMultiplyer) - 1);
+				barWidth = (((thePlayer.playerStats.health / 2) * guiMultiplyer) - 1);
 			else
-				theValue = (((thePlayer.playerStats.focus / 2) * guiMultiplyer) - 1);
+				barWidth = (((thePlayer.playerStats.focus / 2) * guiMultiplyer) - 1);
 				
 			Rect inset = this.guiTexture.pixelInset;
-			inset.width = this.theValue;
+			inset.width = this.barWidth;
 			this.guiTexture.pixelInset = inset;
 		}
 	}
