@@ -24,7 +24,7 @@ public class AdjustAudio : MonoBehaviour
 
 	public virtual void Start()
 	{
-		theAudio = (AudioSource)((Component)this).GetComponent(typeof(AudioSource));
+		theAudio = (AudioSource)this.GetComponent(typeof(AudioSource));
 		if (adjustVolumeWithMusicSaveSettings && PlayerPrefs.HasKey("SETTINGS_MUSIC"))
 		{
 			theAudio.volume = 0.65f * PlayerPrefs.GetFloat("SETTINGS_MUSIC");
@@ -36,7 +36,7 @@ public class AdjustAudio : MonoBehaviour
 		}
 		if (destroyComponent)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)this);
+			UnityEngine.Object.Destroy(this);
 		}
 	}
 }
