@@ -330,12 +330,12 @@ public class ImmunityClasses : MonoBehaviour
             if (GameObject.Find("Interface Hider") == null) print("NOTE: RunImmunityActions - Skipping UI mods because 'Interface Hider' cant be found. Action called from (" + callingObject.gameObject.name + ")");
             else
             {
-                InterfaceHider levelInt = (InterfaceHider)GameObject.Find("Interface Hider").GetComponent(typeof(InterfaceHider));
-                levelInt.showJump = actions.UI.showJump;
-                levelInt.showAttack = actions.UI.showAttack;
-                levelInt.showKunai = actions.UI.showKunai;
-                levelInt.showSpecial = actions.UI.showSpecial;
-                levelInt.forceShowUI = actions.UI.forceShowUI;
+                InterfaceHider interfaceHider = (InterfaceHider)GameObject.Find("Interface Hider").GetComponent(typeof(InterfaceHider));
+                interfaceHider.showJump = actions.UI.showJump;
+                interfaceHider.showAttack = actions.UI.showAttack;
+                interfaceHider.showKunai = actions.UI.showKunai;
+                interfaceHider.showSpecial = actions.UI.showSpecial;
+                interfaceHider.forceShowUI = actions.UI.forceShowUI;
             }
             if (actions.UI.resetLocations == true)
             {
